@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using TalbeRel.Nodeconfig;
 
 /// <summary>
 /// ANodeNetwork holds the individual Nodes (AnodeCls) on the AdRadionet

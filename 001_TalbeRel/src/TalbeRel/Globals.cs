@@ -447,6 +447,17 @@ namespace TalbeRel
 		    NF_FAN_CH_6LBR = 15       
         }
 
+        /// <summary>
+        /// Closing state of a form that owns the serial port: 0 running, then waiting for the
+        /// port to shut, then port shut and the form may close.
+        /// </summary>
+        public enum FRMCLOSING
+        {
+            FRM_CLOSING_NONE,
+            FRM_CLOSING_WAITING_FOR_COMPLETE,
+            FRM_CLOSING_COM_DONE
+        }
+
         public const uint MS_PER_PC_INTERVAL = 25; // period in ms that the watchdog register is serviced
         public const uint MISED_TICKS_LIMIT = 5; // now 125ms after no usb traffic or from PC any token detected by Embedded Sw
 

@@ -1,9 +1,6 @@
-using ABus;
-using ADataCommon;
 using TalbeRel;
 using ValnoLio;
 using ValnoLio.Properties;
-using ConfigElements;
 using PSLib;
 using _6LowAN_Demo_Kit;
 

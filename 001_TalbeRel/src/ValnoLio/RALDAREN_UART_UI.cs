@@ -7,8 +7,6 @@ using Microsoft.Win32;
 using System.Management;
 using System.Configuration;
 using System.Windows.Forms.DataVisualization.Charting;
-using SYSANO;
-using Dispatchar;
 using Microsoft.VisualBasic.PowerPacks;
 
 namespace ValnoLio 
