@@ -82,6 +82,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class Legend : ChartNamedElement
     {
+        public bool Enabled { get; set; } = true;
         public StringAlignment Alignment { get; set; }
         public Docking Docking { get; set; }
         public Color TitleBackColor { get; set; }

@@ -2,8 +2,8 @@
 // the program's side of the protocol. socat links a pty to its standard input and output:
 //   socat PTY,link=/dev/ttyUSB0,raw,echo=0 EXEC:"mono node.exe FUNCTION [options]"
 // FUNCTION is the device-function word (function in the low 4 bits, channel in the high 4 bits).
-// Options: --mac 16 hex digits, --pan hex, --orbit n, --chan n, --nodes mac,mac (the radio nodes
-// it reports while auto-reply is on), --log file (one line for each command it gets), --loader
+// Options: --mac 16 hex digits, --pan hex, --orbit n, --chan n, --node mac (a radio node it
+// reports while auto-reply is on; repeatable), --log file (one line for each command it gets), --loader
 // (be the node's serial firmware loader instead).
 using System;
 using System.Collections.Generic;
@@ -45,7 +45,7 @@ static class Node
                 case "--pan": PanId = Convert.ToUInt16(args[++i], 16); break;
                 case "--orbit": Orbit = byte.Parse(args[++i]); break;
                 case "--chan": Channel = byte.Parse(args[++i]); break;
-                case "--nodes": foreach (string mac in args[++i].Split(',')) RadioNodes.Add(Hex(mac)); break;
+                case "--node": RadioNodes.Add(Hex(args[++i])); break;
                 case "--log": Log = TextWriter.Synchronized(new StreamWriter(args[++i], true) { AutoFlush = true }); break;
                 case "--loader": loader = true; break;
             }

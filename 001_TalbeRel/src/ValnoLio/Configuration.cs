@@ -245,6 +245,8 @@ namespace ValnoLio
         /// </summary>
         private void DispStruct()
         {
+            ChangeSource callerSource = mChangeSource;
+            mChangeSource = ChangeSource.US_PARAM;
             try
             {
                 // Switch UI as per the device programmed
@@ -446,6 +448,10 @@ namespace ValnoLio
             catch (Exception ex)
             {                
                 StatusTB.AppendText(ex.ToString()+"  Set-up problems\r\n");
+            }
+            finally
+            {
+                mChangeSource = callerSource;
             }
         }
 
