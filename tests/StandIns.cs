@@ -49,16 +49,20 @@ namespace Tests
         {
             for (int i = 0; i < 100; i++)
             {
-                if (File.Exists(Log))
-                {
-                    using (FileStream fs = new FileStream(Log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                    using (StreamReader reader = new StreamReader(fs))
-                        if (reader.ReadToEnd().Contains(Text))
-                            return true;
-                }
+                if (LogText(Log).Contains(Text))
+                    return true;
                 Thread.Sleep(50);
             }
             return false;
+        }
+
+        public static string LogText(string Log)
+        {
+            if (!File.Exists(Log))
+                return "";
+            using (FileStream fs = new FileStream(Log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (StreamReader reader = new StreamReader(fs))
+                return reader.ReadToEnd();
         }
 
         public void Dispose()

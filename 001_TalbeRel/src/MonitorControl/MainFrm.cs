@@ -1416,6 +1416,12 @@ public partial class MainFrm : Form
 
         private void AvailableDevicesLB_MouseDown(object sender, MouseEventArgs e)
         {
+            // A right click selects the device under the mouse and offers the device menu.
+            if (e.Button == MouseButtons.Right)
+            {
+                AvailableDevicesLB.SelectedIndex = AvailableDevicesLB.IndexFromPoint(e.Location);
+                AvailableDevicesLB.ContextMenuStrip = AvailableDevicesLB.SelectedIndex > -1 ? DeviceOptins : null;
+            }
         }
         private void FirmareUpdate_Click(object sender, EventArgs e)
         {

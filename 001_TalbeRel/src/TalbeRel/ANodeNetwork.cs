@@ -273,10 +273,8 @@ namespace TalbeRel
         }
 
         /// <summary>
-        /// Returns true only when the packet's address matches a node already in the table; a new
-        /// registration returns false even though it succeeded, so callers must read TabPos rather
-        /// than the return value to find the slot. Any exception, including a full array, also
-        /// yields false.
+        /// Returns true when the packet's node is in the table, already or newly placed there, with
+        /// TabPos its slot. Any exception, including a full array, yields false.
         /// </summary>
         public bool PlaceNodeInNetworkAry(ref byte[] OTABuf,ref uint TabPos, int datalen)
         {
@@ -338,7 +336,8 @@ namespace TalbeRel
                     // Once the count reaches the capacity given to the constructor, this store
                     // throws, and the catch reports false.
                     ANodeAry[rx] = NewNode;
-                    return false;
+                    NewNode.AddBuffer(OTABuf, datalen);
+                    return true;
 
                 
                 }

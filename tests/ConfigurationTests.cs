@@ -1,0 +1,110 @@
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("App")]
+    public class ConfigurationTests
+    {
+        private readonly App app;
+
+        public ConfigurationTests(App App)
+        {
+            app = App;
+        }
+
+        private ListBox FindDevices(params string[] Expected)
+        {
+            app.Menu("ConfigurationMI");
+            app.Click("FndDevBtn");
+            ListBox devices = app.Find<ListBox>("AvailableDevicesLB");
+            Assert.Equal(Expected, app.Ui(() => devices.Items.Cast<string>().ToArray()));
+            return devices;
+        }
+
+        private bool AnswerMessageBox(string Expected, string Button)
+        {
+            string text = null;
+            Form box = null;
+            Assert.True(app.Until(() => (box = app.MessageBox(out text)) != null));
+            Button answer = app.Ui(() => box.Controls.OfType<Button>().First(b => b.Text.Contains(Button)));
+            app.Ui(() => answer.PerformClick());
+            return text == Expected;
+        }
+
+        [Fact]
+        public void FindReadWriteResetAndEraseANode()
+        {
+            using (StandIns nodes = new StandIns())
+            {
+                nodes.StartNode(0, "8 --mac 00124B0000000001");
+                string log = nodes.StartNode(1, "6 --mac 00124B0000000003 --orbit 2");
+                ListBox devices = FindDevices("Border Router", "Node");
+
+                app.Ui(() => devices.SelectedIndex = 1);
+                NumericUpDown orbit = app.Find<NumericUpDown>("OrbitNud_6LP");
+                NumericUpDown pan = app.Find<NumericUpDown>("PANID_NUD_6LP");
+                TextBox description = app.Find<TextBox>("NodeDescriptionTB_6LP");
+                Assert.True(app.Until(() => description.Text == "ANode device"));
+                Assert.Equal(2, app.Ui(() => orbit.Value));
+                Assert.Equal(0x0AD0, app.Ui(() => pan.Value));
+
+                app.Ui(() =>
+                {
+                    orbit.Value = 5;
+                    pan.Value = 0x1234;
+                    description.Text = "Kitchen";
+                });
+                app.Click("UpdateEPParamBtn");
+                Assert.True(StandIns.LogHas(log, "cmd 50"));
+                app.Ui(() =>
+                {
+                    orbit.Value = 1;
+                    description.Text = "";
+                });
+                app.Click("ReadNodeBtn");
+                Assert.True(app.Until(() => description.Text == "Kitchen"));
+                Assert.Equal(5, app.Ui(() => orbit.Value));
+                Assert.Equal(0x1234, app.Ui(() => pan.Value));
+
+                app.Click("RstBtn");
+                Assert.True(StandIns.LogHas(log, "cmd 44"));
+                app.Click("EraseBtn", null, false);
+                Assert.True(AnswerMessageBox("Do you want to erase the configuration?", "Yes"));
+                Assert.True(StandIns.LogHas(log, "cmd 45"));
+            }
+        }
+
+        [Fact]
+        public void UpdateWithMoreGoodCcaTriesThanTotalIsRefused()
+        {
+            using (StandIns nodes = new StandIns())
+            {
+                string log = nodes.StartNode(0, "2 --mac 00124B0000000002");
+                ListBox devices = FindDevices("Router (chan. 0)");
+                app.Ui(() => devices.SelectedIndex = 0);
+                // The ADRadioNet read chain shows the radio's registers on its way.
+                Form transceiver = null;
+                Assert.True(app.Until(() => (transceiver = Application.OpenForms.OfType<ValnoLio.TransceiverForm>().FirstOrDefault()) != null));
+                DataGridView registers = app.Find<DataGridView>("RegistersDG", transceiver);
+                Assert.True(app.Until(() => registers.Rows.Count == 64 && "0x03".Equals(registers.Rows[1].Cells[2].Value)));
+                TextBox version = app.Find<TextBox>("DeviceVerTB");
+                Assert.True(app.Until(() => version.Text.Contains("V1.0.29")));
+
+                NumericUpDown good = app.Find<NumericUpDown>("GoodCCAQtySB");
+                NumericUpDown total = app.Find<NumericUpDown>("TotalCCASB");
+                app.Ui(() =>
+                {
+                    good.Value = 5;
+                    total.Value = 3;
+                });
+                app.Click("UpdateEPParamBtn", null, false);
+                Assert.True(AnswerMessageBox("Good CCA attempts must be less than total", "OK"));
+                Thread.Sleep(500);
+                Assert.DoesNotContain("cmd 4D", StandIns.LogText(log));
+            }
+        }
+    }
+}
