@@ -52,6 +52,14 @@ namespace Tests
         /// <summary>
         /// Clicks the button; a click that opens a message box is not waited for.
         /// </summary>
+        /// <summary>
+        /// One of the views hosted in the main window: "Configuration" or "MainFrm".
+        /// </summary>
+        public Form View(string Name)
+        {
+            return Ui(() => (Form)Window.Controls.Find(Name, true).First());
+        }
+
         public void Click(string Name, Form In = null, bool Wait = true)
         {
             Button button = Find<Button>(Name, In);

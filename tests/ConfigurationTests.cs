@@ -18,8 +18,9 @@ namespace Tests
         private ListBox FindDevices(params string[] Expected)
         {
             app.Menu("ConfigurationMI");
-            app.Click("FndDevBtn");
-            ListBox devices = app.Find<ListBox>("AvailableDevicesLB");
+            Form configuration = app.View("Configuration");
+            app.Click("FndDevBtn", configuration);
+            ListBox devices = app.Find<ListBox>("AvailableDevicesLB", configuration);
             Assert.Equal(Expected, app.Ui(() => devices.Items.Cast<string>().ToArray()));
             return devices;
         }

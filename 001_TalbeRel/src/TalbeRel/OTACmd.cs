@@ -169,6 +169,10 @@ namespace TalbeRel
                 string CmdTxt;
 
                 string ParamType = mRunParmas.ParamTable.Rows[kk].Cells[0].Value.ToString();
+                // A value that does not read as its type (text, or too large) is a problem with the
+                // command too.
+                try
+                {
                 switch (ParamType)
                 {
                     case "BYTE":
@@ -248,6 +252,11 @@ namespace TalbeRel
                         mRunParmas.CmdOkay = false;
                         return "Problem with command\r\n";
 
+                }
+                }
+                catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+                {
+                    return "Problem with command\r\n";
                 }
                 AddPos = TxBufAddPos;
             }

@@ -208,6 +208,7 @@ namespace ValnoLio
         private void InitializeComponent()
         {
             SuspendLayout();
+            Name = "Configuration";
             Text = "Configuration";
             ClientSize = new Size(980, 600);
             ClosingTimer = new Timer(components);

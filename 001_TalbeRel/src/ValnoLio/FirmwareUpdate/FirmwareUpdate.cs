@@ -123,13 +123,22 @@ namespace ValnoLio.FirmwareUpdate
         /// </summary>
         private void RunLoader(List<byte[]> Packets)
         {
+            try
+            {
+                Finish(DriveLoader(Packets));
+            }
+            catch (Exception ex)
+            {
+                Finish("Firmware update failed: " + ex.Message);
+            }
+        }
+
+        private string DriveLoader(List<byte[]> Packets)
+        {
             string result = "Firmware updated";
             SerialComm comm = SerialComm.Instance;
             if (!comm.serialConnect())
-            {
-                Finish("Could not open " + Constants.PRIMARY_PORT);
-                return;
-            }
+                return "Could not open " + Constants.PRIMARY_PORT;
             comm.ClearResponseQueue();
             comm.WriteToSerialPort(new byte[] { 0x08 });
             byte[] id = null;
@@ -162,7 +171,7 @@ namespace ValnoLio.FirmwareUpdate
                 }
             }
             comm.CloseSerialPort();
-            Finish(result);
+            return result;
         }
 
         private void Finish(string Result)

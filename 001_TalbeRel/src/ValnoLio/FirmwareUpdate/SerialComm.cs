@@ -91,11 +91,10 @@ namespace ValnoLio.FirmwareUpdate
         private SerialComm()
         {
             serialPort = new SerialPort();
-            // Keeps 0x00 bytes in the stream, since replies are binary data.
-            serialPort.DiscardNull = false;
-            // A threshold of 1 raises DataReceived as soon as any byte arrives, so a one-byte
-            // reply is not held back.
-            serialPort.ReceivedBytesThreshold = 1;
+            // 0x00 bytes stay in the stream, since replies are binary data, and DataReceived is
+            // raised as soon as any byte arrives, so a one-byte reply is not held back: DiscardNull
+            // and ReceivedBytesThreshold keep their defaults, false and 1 (Mono throws when either
+            // is set).
             serialPort.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(serialPort_DataReceived);
         }
        
