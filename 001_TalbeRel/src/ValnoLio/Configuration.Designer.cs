@@ -547,12 +547,13 @@ namespace ValnoLio
 
         /// <summary>
         /// As the monitor does: the selected device's port names the loader's port and is closed so
-        /// that the firmware form can open it. Started from the demo, the demo comes back when the
-        /// firmware form is closed.
+        /// that the firmware form can open it. The demo's device list is its own, so started from
+        /// the demo the port is picked in the firmware form, and the demo comes back when that
+        /// form is closed.
         /// </summary>
         public void launchFirmwareUpdate(bool From3NodeDemo)
         {
-            if (ComDevice.checkPortValid(AvailableDevicesLB.SelectedIndex))
+            if (!From3NodeDemo && ComDevice.checkPortValid(AvailableDevicesLB.SelectedIndex))
             {
                 ComDevice.InitPort(AvailableDevicesLB.SelectedIndex);
                 ValnoLio.FirmwareUpdate.Constants.PRIMARY_PORT = ComDevice.comPort.PortName;
