@@ -32,13 +32,15 @@ namespace Tests
         }
 
         /// <summary>
-        /// A node stand-in with the given function word and options; returns its log file.
+        /// A node stand-in with the given function word and options, once it runs; returns its log
+        /// file.
         /// </summary>
         public string StartNode(int Number, string Args)
         {
             string log = Path.Combine(Path.GetTempPath(), "node" + Number + ".log");
             File.Delete(log);
             StartPty(Number, "EXEC:\"mono " + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "node.exe") + " " + Args + " --log " + log + "\"");
+            Assert.True(LogHas(log, "started"));
             return log;
         }
 

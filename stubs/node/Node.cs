@@ -3,8 +3,8 @@
 //   socat PTY,link=/dev/ttyUSB0,raw,echo=0 EXEC:"mono node.exe FUNCTION [options]"
 // FUNCTION is the device-function word (function in the low 4 bits, channel in the high 4 bits).
 // Options: --mac 16 hex digits, --pan hex, --orbit n, --chan n, --node mac (a radio node it
-// reports while auto-reply is on; repeatable), --log file (one line for each command it gets), --loader
-// (be the node's serial firmware loader instead).
+// reports while auto-reply is on; repeatable), --log file (a line when it runs, then one for each
+// command it gets), --loader (be the node's serial firmware loader instead).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -50,6 +50,7 @@ static class Node
                 case "--loader": loader = true; break;
             }
         }
+        Log.WriteLine("started");
         if (loader)
         {
             Loader();
