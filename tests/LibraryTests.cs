@@ -64,10 +64,13 @@ namespace Tests
         }
 
         [Fact]
-        public void AddressTextRoundTripsThroughThePacketParser()
+        public void AddressShownForAPacketIsReadBackAsTheSameAddress()
         {
             byte[] adr = { 0x00, 0x12, 0x4B, 0x00, 0xAB, 0xCD, 0xEF, 0x01 };
-            string text = UtilFunctions.AdrAryToString(adr);
+            byte[] packet = new byte[128];
+            packet[0] = 26;
+            adr.CopyTo(packet, 12);
+            string text = EzDispItems.GetHeaderDescriptionString(ref packet).Split('\r')[0];
             Assert.Equal("00:12:4B:00:AB:CD:EF:01", text);
             byte[] back = new byte[8];
             Assert.True(OTAPacketParts.ConvertIPv6StringToAry(text, ref back));
