@@ -56,9 +56,7 @@ namespace ValnoLio
             dy = new USBDevConnected(USBDetected);
             dz = new USBDevRemoved(USBRemoved);
             obj3NodeDemo = _3_Node_Demo.Instance(this);
-            mChangeSource = ChangeSource.US_PARAM;
             SetUpControls();
-            mChangeSource = ChangeSource.CS_UI;
             LoadStructAndDispWithDefaults();
             BindWriteBack();
         }
