@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using ValnoLio.FirmwareUpdate;
 using Xunit;
@@ -54,6 +55,26 @@ namespace Tests
             Assert.Equal("Checksum error in line 2 of " + file, FirmwareUpdate.ReadHexFile(file, out records));
         }
 
+        /// <summary>
+        /// Monitor and Control, Find Devices, a right click on the one device found, Update Firmware.
+        /// </summary>
+        private FirmwareUpdate OpenFromTheMonitorsDeviceMenu()
+        {
+            app.Menu("MonitorMI");
+            Form monitor = app.View("MainFrm");
+            app.Click("FndDevBtn", monitor);
+            ListBox devices = app.Find<ListBox>("AvailableDevicesLB", monitor);
+            Assert.True(app.Until(() => devices.Items.Count == 1 && devices.Enabled));
+            app.Ui(() =>
+            {
+                System.Drawing.Rectangle item = devices.GetItemRectangle(0);
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(devices, new object[] { new MouseEventArgs(MouseButtons.Right, 1, item.X + 5, item.Y + 5, 0) });
+                devices.ContextMenuStrip.Items["FirmareUpdate"].PerformClick();
+            });
+            return app.Ui(() => Application.OpenForms.OfType<FirmwareUpdate>().Single());
+        }
+
         [Fact]
         public void UpdateFirmwareFromTheMonitorsDeviceMenuReachesTheLoader()
         {
@@ -61,19 +82,7 @@ namespace Tests
             {
                 nodes.StartNode(0, "8 --mac 00124B0000000001");
                 string loader = nodes.StartNode(1, "0 --loader");
-                app.Menu("MonitorMI");
-                Form monitor = app.View("MainFrm");
-                app.Click("FndDevBtn", monitor);
-                ListBox devices = app.Find<ListBox>("AvailableDevicesLB", monitor);
-                Assert.True(app.Until(() => devices.Items.Count == 1 && devices.Enabled));
-                app.Ui(() =>
-                {
-                    System.Drawing.Rectangle item = devices.GetItemRectangle(0);
-                    typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
-                        .Invoke(devices, new object[] { new MouseEventArgs(MouseButtons.Right, 1, item.X + 5, item.Y + 5, 0) });
-                    devices.ContextMenuStrip.Items["FirmareUpdate"].PerformClick();
-                });
-                FirmwareUpdate form = app.Ui(() => Application.OpenForms.OfType<FirmwareUpdate>().Single());
+                FirmwareUpdate form = OpenFromTheMonitorsDeviceMenu();
                 ComboBox port = app.Find<ComboBox>("PortCB", form);
                 Assert.Equal("/dev/ttyUSB0", app.Ui(() => port.Text));
 
@@ -87,6 +96,22 @@ namespace Tests
                 TextBox status = app.Find<TextBox>("StatusTB", form);
                 Assert.True(app.Until(() => status.Text.Contains("No acknowledgement from the node's loader on /dev/ttyUSB1")));
                 app.Ui(() => form.Close());
+            }
+        }
+
+        [Fact]
+        public void ClosingTheFirmwareWindowDuringAnUpdateLeavesTheProgramRunning()
+        {
+            using (StandIns nodes = new StandIns())
+            {
+                nodes.StartNode(0, "8 --mac 00124B0000000001");
+                FirmwareUpdate form = OpenFromTheMonitorsDeviceMenu();
+                app.Ui(() => app.Find<TextBox>("HexFileTB", form).Text = HexFile(Image));
+                app.Click("UpdateBtn", form);
+                app.Ui(() => form.Close());
+                // The node gives no loader answer: the result comes after the handshake timeout.
+                Thread.Sleep(3000);
+                Assert.True(app.Ui(() => app.Window.Visible && form.IsDisposed));
             }
         }
     }

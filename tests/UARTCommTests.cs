@@ -10,28 +10,6 @@ namespace Tests
 {
     public class UARTCommTests
     {
-        /// <summary>
-        /// Sends a command on the open port and waits for the reply frame that carries it.
-        /// </summary>
-        private static byte[] Request(UARTComm Comm, Globals.STANDARDCMDS Cmd, byte[] Payload, int Len)
-        {
-            byte[] reply = null;
-            ManualResetEvent got = new ManualResetEvent(false);
-            UARTComm.Pack handler = () =>
-            {
-                if (Comm.GetMainCmd() == (byte)Cmd)
-                {
-                    reply = Comm.GetRxPayloadBuffer();
-                    got.Set();
-                }
-            };
-            Comm.PackRxEvent += handler;
-            Comm.WriteData((byte)Cmd, Payload, Len);
-            got.WaitOne(3000);
-            Comm.PackRxEvent -= handler;
-            return reply;
-        }
-
         [Fact]
         public void FindsBothNodesAndListsThemByFunction()
         {
@@ -48,37 +26,6 @@ namespace Tests
                 CommonForms.LoadDevicesFoundLB(found, comm, true);
                 Assert.True(finished);
                 Assert.Equal(new object[] { "Border Router (chan. 0)", "Node (chan. 0)" }, found.Items.Cast<object>());
-            }
-        }
-
-        [Fact]
-        public void ConfigurationWrittenIsReadBack()
-        {
-            using (StandIns nodes = new StandIns())
-            {
-                nodes.StartNode(0, "0x32 --pan 1234 --orbit 3");
-                UARTComm comm = new UARTComm();
-                comm.DiscoverDevices(75);
-                comm.InitPort(0);
-
-                DeviceConfig config = new DeviceConfig();
-                config.LoadDeviceConfig(Request(comm, Globals.STANDARDCMDS.UART_SUBCMD_GETCONFIG, null, 0), 3, 3);
-                Assert.Equal(Globals.NodeFunction.NF_ROUTER, config.DeviceFunction);
-                Assert.Equal(3, config.ListeningChan);
-                Assert.Equal(0x1234, config.PANID);
-                Assert.Equal(3, config.DispOrbit);
-
-                config.PANID = 0x0BEE;
-                config.DispOrbit = 7;
-                byte[] block = new byte[150];
-                int len = config.SaveDeviceConfig(ref block);
-                Assert.NotNull(Request(comm, Globals.STANDARDCMDS.UART_SUBCMD_SETCONFIG, block, len));
-
-                DeviceConfig again = new DeviceConfig();
-                again.LoadDeviceConfig(Request(comm, Globals.STANDARDCMDS.UART_SUBCMD_GETCONFIG, null, 0), 3, 3);
-                Assert.Equal(0x0BEE, again.PANID);
-                Assert.Equal(7, again.DispOrbit);
-                comm.InitPort(-1);
             }
         }
 

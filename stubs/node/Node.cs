@@ -91,6 +91,8 @@ static class Node
         RunState[46] = unchecked((byte)-80);                    // minimum RSS
         RunState[47] = (byte)(Function & 0x0F);
         RunState[48] = 4;                                       // auto Tx power
+        new byte[] { 192, 168, 1, 2 }.CopyTo(RunState, 52);     // server IP
+        new byte[] { 192, 168, 1, 20 }.CopyTo(RunState, 56);    // device IP
         RunState[92] = Channel;
         RunState[93] = 63;
         Description = "ANode device";
@@ -140,9 +142,12 @@ static class Node
                     pos = SimpleDataObjects.AddStringToBuffer(GatewayStrings[which & 1], GatewayStrings[which & 1].Length, reply, pos, 146);
                     break;
                 case 0x51:
-                    // device, DNS, server, gateway and mask addresses, MAC, lease time, domain name
-                    byte[] wired = { 192, 168, 1, 20, 192, 168, 1, 1, 192, 168, 1, 2, 192, 168, 1, 1, 255, 255, 255, 0 };
+                    // device, DNS, server, gateway and mask addresses, MAC, lease time, domain name;
+                    // the device and server addresses are those of the stored configuration
+                    byte[] wired = { 0, 0, 0, 0, 192, 168, 1, 1, 0, 0, 0, 0, 192, 168, 1, 1, 255, 255, 255, 0 };
                     wired.CopyTo(reply, 0);
+                    Array.Copy(RunState, 56, reply, 0, 4);
+                    Array.Copy(RunState, 52, reply, 8, 4);
                     Mac.CopyTo(reply, 20);
                     BitConverter.GetBytes(86400u).CopyTo(reply, 28);
                     Encoding.ASCII.GetBytes("nodes.example").CopyTo(reply, 52);
@@ -166,7 +171,7 @@ static class Node
                     pos = SimpleDataObjects.AddByteToBuffer(on, reply, pos, 146);
                     break;
                 case 0x44:
-                    StartState();
+                    AutoReply = false;                      // a restart keeps the stored configuration
                     continue;
                 case 0x45:
                     for (int i = 0; i < RunStateLen; i++) RunState[i] = 0xFF;

@@ -975,17 +975,14 @@ namespace TalbeRel
         public Boolean CheckAES(DataGridView DataTable)
         {
             Boolean bisok;
-            int j, i, MaxChars;
+            int i;
 
             bisok = true;
-            // Grid columns map to key bytes in reverse. With 16 columns, column 15 holds key byte
-            // 0 and column 0 holds byte 15.
-            MaxChars = DataTable.ColumnCount - 1;
+            // Grid column i holds key byte i, as DisplAESKey shows the key.
             for (i = 0; i < DataTable.ColumnCount; i++)
             {
-                j = MaxChars - i;
-                bisok &= ChangeAESAryByte(i, DataTable.Rows[0].Cells[j].Value.ToString());
-                DataTable.Rows[0].Cells[j].Value = String.Format("{0:X2}", GetAESByte(i));
+                bisok &= ChangeAESAryByte(i, DataTable.Rows[0].Cells[i].Value.ToString());
+                DataTable.Rows[0].Cells[i].Value = String.Format("{0:X2}", GetAESByte(i));
             }
             return (bisok);
         }

@@ -136,7 +136,7 @@ namespace TalbeRel
 
         /// <summary>
         /// Opens the port of a found device at UARTBAUDRATE 8N1, closing the one before, and starts
-        /// receiving on it.
+        /// receiving on it; a device whose port fails to open is no longer listed.
         /// </summary>
         public void InitPort(int DeviceNo)
         {
@@ -155,6 +155,10 @@ namespace TalbeRel
             }
             catch
             {
+                // A device whose port no longer opens is dropped from the found devices before the
+                // error is raised, so that a view reloading its list on the error can't pick it again.
+                mDevicePorts.RemoveAt(DeviceNo);
+                mDeviceFunctions.RemoveAt(DeviceNo);
                 RaiseError(UARTErrors.UART_PORT_ERR);
             }
         }

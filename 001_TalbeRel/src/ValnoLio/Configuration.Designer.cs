@@ -423,7 +423,7 @@ namespace ValnoLio
         private void SecOption_CheckedChanged(object sender, EventArgs e)
         {
             if (mChangeSource == ChangeSource.CS_UI)
-                mDeviceConfig.SecOptions = (byte)((InternetCB.Checked ? 1 : 0) | (UseFixedServerIPCB.Checked ? 2 : 0));
+                mDeviceConfig.SecOptions = (byte)((mDeviceConfig.SecOptions & ~3) | (InternetCB.Checked ? 1 : 0) | (UseFixedServerIPCB.Checked ? 2 : 0));
         }
 
         /// <summary>
@@ -434,6 +434,7 @@ namespace ValnoLio
             TabPage shown = PageToHide == TabBS ? Tab6LOWPAN : TabBS;
             if (!DeviceTabs.TabPages.Contains(shown))
                 DeviceTabs.TabPages.Add(shown);
+            DeviceTabs.SelectedTab = shown;
             DeviceTabs.TabPages.Remove(PageToHide);
         }
 
@@ -513,6 +514,16 @@ namespace ValnoLio
         {
             if (mRunParmas.NoOfDevices > 0 && ComDevice.checkPortValid(AvailableDevicesLB.SelectedIndex))
                 GetConfiguration(AvailableDevicesLB.SelectedIndex);
+        }
+
+        /// <summary>
+        /// Opens the selected device's port again when the view takes the port back from the
+        /// monitor.
+        /// </summary>
+        public void ReopenSelectedPort()
+        {
+            if (ComDevice.checkPortValid(AvailableDevicesLB.SelectedIndex))
+                ComDevice.InitPort(AvailableDevicesLB.SelectedIndex);
         }
 
         /// <summary>

@@ -74,7 +74,7 @@ namespace ValnoLio
 
         /// <summary>
         /// Brings the Configuration view to the front without a new scan; it takes the port over
-        /// from the monitor when the monitor had it.
+        /// from the monitor when the monitor had it, and opens the selected device's port.
         /// </summary>
         public void ShowForm()
         {
@@ -82,6 +82,7 @@ namespace ValnoLio
             {
                 ClosePort(monitor.ComDevice);
                 configuration.ComDevice = configuration.setCOMObject(monitor.ComDevice);
+                configuration.ReopenSelectedPort();
             }
             Activate(configuration);
         }

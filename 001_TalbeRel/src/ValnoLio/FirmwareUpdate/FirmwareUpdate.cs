@@ -167,7 +167,7 @@ namespace ValnoLio.FirmwareUpdate
                         break;
                     }
                     comm.ClearResponseQueue();
-                    BeginInvoke((MethodInvoker)(() => UpdateProgress.PerformStep()));
+                    OnForm(() => UpdateProgress.PerformStep());
                 }
             }
             comm.CloseSerialPort();
@@ -176,19 +176,31 @@ namespace ValnoLio.FirmwareUpdate
 
         private void Finish(string Result)
         {
-            BeginInvoke((MethodInvoker)(() =>
+            OnForm(() =>
             {
                 Report(Result);
                 UpdateBtn.Enabled = true;
-            }));
+            });
         }
 
         private void Report(string Text)
         {
-            if (InvokeRequired)
-                BeginInvoke((MethodInvoker)(() => Report(Text)));
-            else
-                StatusTB.AppendText(Text + "\r\n");
+            OnForm(() => StatusTB.AppendText(Text + "\r\n"));
+        }
+
+        /// <summary>
+        /// Runs Act on the form's thread; what the loader thread reports after the form was closed
+        /// is dropped.
+        /// </summary>
+        private void OnForm(MethodInvoker Act)
+        {
+            try
+            {
+                BeginInvoke(Act);
+            }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         /// <summary>
