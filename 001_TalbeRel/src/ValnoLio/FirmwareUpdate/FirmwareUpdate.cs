@@ -176,11 +176,8 @@ namespace ValnoLio.FirmwareUpdate
 
         private void Finish(string Result)
         {
-            OnForm(() =>
-            {
-                Report(Result);
-                UpdateBtn.Enabled = true;
-            });
+            Report(Result);
+            OnForm(() => UpdateBtn.Enabled = true);
         }
 
         private void Report(string Text)
