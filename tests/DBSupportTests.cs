@@ -61,6 +61,31 @@ namespace Tests
         }
 
         [Fact]
+        public void ConnectionThatCannotBeReopenedIsReportedAsAFailure()
+        {
+            // Without pooling each call logs in again, and the database named in the string is gone.
+            string gone = Server + ";Database=" + Database + ";Pooling=false";
+            DBSupport inserts = NewKeyDatabase();
+            inserts.CloseDB();
+            Assert.True(inserts.OpenDB(gone), inserts.DBErr);
+            Assert.True(inserts.AddMAC_Key(1, new byte[16], "dave"), inserts.DBErr);
+            DBSupport creates = new DBSupport();
+            Assert.True(creates.OpenDB(gone), creates.DBErr);
+            creates.CloseDB();
+            using (MySqlConnection conn = new MySqlConnection(Server))
+            {
+                conn.Open();
+                new MySqlCommand("DROP DATABASE " + Database, conn).ExecuteNonQuery();
+            }
+            Assert.False(inserts.AddMAC_Key(2, new byte[16], "erin"));
+            Assert.False(inserts.ConnOK);
+            Assert.Contains("Unknown database", inserts.DBErr);
+            Assert.False(creates.CreatNewDB(Database));
+            Assert.False(creates.ConnOK);
+            Assert.Contains("Unknown database", creates.DBErr);
+        }
+
+        [Fact]
         public void FailedInsertStopsLaterInserts()
         {
             DBSupport db = NewKeyDatabase();

@@ -71,11 +71,10 @@ namespace TalbeRel
         {
             if (!mRunParmas.ConnOK)
                 return false;
-            if (!(mRunParmas.DBConn.State == ConnectionState.Open))
-                mRunParmas.DBConn.Open();
             try
             {
-                
+                if (!(mRunParmas.DBConn.State == ConnectionState.Open))
+                    mRunParmas.DBConn.Open();
                 MySqlCommand DBCmd = mRunParmas.DBConn.CreateCommand();
                 DBCmd.CommandText = "INSERT INTO MACKey(IPv6Address, AESKey, Owner)"
                     + "VALUES(@MAC, @AES, @OWN)";
@@ -89,8 +88,8 @@ namespace TalbeRel
             catch (Exception e)
             {
                 mRunParmas.DBException = e.ToString();
-                // Any failed insert clears ConnOK, so later AddMAC_Key and CreatNewDB calls return
-                // false until OpenDB succeeds again.
+                // Any failed reopen or insert clears ConnOK, so later AddMAC_Key and CreatNewDB calls
+                // return false until OpenDB succeeds again.
                 mRunParmas.ConnOK = false;
                 return false;
             }
@@ -113,18 +112,17 @@ namespace TalbeRel
         {
             if (!mRunParmas.ConnOK)
                 return false;
-            if (!(mRunParmas.DBConn.State == ConnectionState.Open))
-                mRunParmas.DBConn.Open();
             string QuotedName = QuoteIdent(DBName);
             // The backtick-quoted name is reused for both statements. Example: a name containing
             // a`b becomes `a``b`, so the backtick cannot end the identifier early.
             string CreatCmd = "Create Database " + QuotedName + "; CREATE TABLE "
                  + QuotedName + ".MACKey(IPv6Address BIGINT, " 
-                 + "AESKey VARCHAR(16), DateCreated TIMESTAMP, Owner VARCHAR(32));";
+                 + "AESKey VARBINARY(16), DateCreated TIMESTAMP, Owner VARCHAR(32));";
             
             try
             {
-                                
+                if (!(mRunParmas.DBConn.State == ConnectionState.Open))
+                    mRunParmas.DBConn.Open();
                 MySqlCommand DBCmd = mRunParmas.DBConn.CreateCommand();
                 // Drops any existing database of this name first, so everything already in it is
                 // lost.
