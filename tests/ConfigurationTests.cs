@@ -92,15 +92,19 @@ namespace Tests
         {
             using (StandIns nodes = new StandIns())
             {
-                nodes.StartNode(0, "8 --mac 00124B0000000011");
+                nodes.StartNode(0, "6 --mac 00124B0000000011 --orbit 2");
+                nodes.StartNode(2, "8 --mac 00124B0000000013");
                 ListBox devices;
                 using (StandIns unplugged = new StandIns())
                 {
                     unplugged.StartNode(1, "6 --mac 00124B0000000012 --orbit 2");
-                    devices = FindDevices("Border Router", "Node");
+                    devices = FindDevices("Node", "Node", "Border Router");
                 }
+                // Listed by port: the second Node goes away; the entry that moves up into its
+                // place is another device and is not selected for it.
                 app.Ui(() => devices.SelectedIndex = 1);
-                Assert.Equal(new[] { "Border Router" }, app.Ui(() => devices.Items.Cast<string>().ToArray()));
+                Assert.Equal(new[] { "Node", "Border Router" }, app.Ui(() => devices.Items.Cast<string>().ToArray()));
+                Assert.Equal(-1, app.Ui(() => devices.SelectedIndex));
                 Assert.True(app.Ui(() => app.Window.Visible));
             }
         }
@@ -139,6 +143,10 @@ namespace Tests
                 Assert.True(app.Until(() => (transceiver = Application.OpenForms.OfType<ValnoLio.TransceiverForm>().FirstOrDefault()) != null));
                 DataGridView registers = app.Find<DataGridView>("RegistersDG", transceiver);
                 Assert.True(app.Until(() => registers.Rows.Count == 64 && "0x03".Equals(registers.Rows[1].Cells[2].Value)));
+                // Registers 0x109..0x10B hold 0x211E1B, and 0x11A has bit 3 (Rx to Tx) set.
+                string decoded = app.Find<TextBox>("RegisterValuesTB", transceiver).Text;
+                Assert.Contains("Channel freq     = 861.058 MHz", decoded);
+                Assert.Contains("Rx -> Tx turnaround enabled", decoded);
                 TextBox version = app.Find<TextBox>("DeviceVerTB");
                 Assert.True(app.Until(() => version.Text.Contains("V1.0.29")));
                 IPv4Field deviceIP = app.Find<IPv4Field>("iPv4Host");

@@ -16,6 +16,10 @@ namespace Tests
             Assert.Equal(1, CRCCheck.CRCCheckOrAdd(0, frame, frame.Length));
             frame[5] ^= 0x01;
             Assert.Equal(0, CRCCheck.CRCCheckOrAdd(0, frame, frame.Length));
+            // CRC-16/BUYPASS of "123456789" is 0xFEE8, stored low byte first.
+            byte[] check = System.Text.Encoding.ASCII.GetBytes("123456789\0\0");
+            CRCCheck.CRCCheckOrAdd(1, check, check.Length);
+            Assert.Equal(new byte[] { 0xE8, 0xFE }, check.Skip(9));
         }
 
         [Fact]
@@ -37,6 +41,13 @@ namespace Tests
             Assert.Equal(2.5f, SimpleDataObjects.GetSingleFromBuffer(0, buf, 0, pos));
             Assert.Equal(new byte[] { 9, 8 }, SimpleDataObjects.GetByteAryFromBuffer(0, buf, 0, pos).Take(2));
             Assert.Equal(2, SimpleDataObjects.GetNoOfBytes(buf, 0, pos));
+            // An object that ends exactly at the buffer's end is counted and read: a byte, and a
+            // one-character string.
+            Assert.Equal(7, SimpleDataObjects.GetNoOfObjects(buf, 0, pos));
+            Assert.Equal("5", SimpleDataObjects.GetNextObjects(6, buf, 0, pos));
+            int end = SimpleDataObjects.AddStringToBuffer("z", 1, buf, pos, 64);
+            Assert.Equal(2, SimpleDataObjects.GetNoOfStrings(buf, 0, end));
+            Assert.Equal("z", SimpleDataObjects.GetStringFromBuffer(1, buf, 0, end));
             // An unknown mark ends every scan there.
             buf[0] = (byte)'?';
             Assert.Null(SimpleDataObjects.GetStringFromBuffer(0, buf, 0, pos));

@@ -323,7 +323,7 @@ public partial class MainFrm : Form
             {
                 mBindList.Close();
                 BindAdrTB.Text = NewBindArdStr;
-                MainTab.SelectedIndex = 3;   //switch to commmand tab
+                MainTab.SelectedIndex = 4;   //switch to commmand tab
             }
             catch
             {
@@ -866,9 +866,11 @@ public partial class MainFrm : Form
                                                lbl = this.Controls.Find(ss, true).FirstOrDefault() as Label;
                                                lbl.Text = data.units;
                                                lbl = this.Controls.Find(ss, true).FirstOrDefault() as Label;
+                                               lbl.Visible = true;
                                                ss = "lblSensorXUnit" + (ListField).ToString();
                                                lbl = this.Controls.Find(ss, true).FirstOrDefault() as Label;
                                                lbl = this.Controls.Find(ss, true).FirstOrDefault() as Label;
+                                               lbl.Visible = true;
                                            }
                                            ListField++;
                                        }
@@ -933,9 +935,8 @@ public partial class MainFrm : Form
                 catch
                 {
                     //A thread successfully might to call Invoke just as the Form beings its close
-                    //This generates and exception.  If exception caught, then the control caller was not
-                    //called so close in the normal way.
-                    this.Invoke(CommDescDelegate);
+                    //This generates and exception.  If exception caught, the form is closing and
+                    //there is no window left to tell, so the error is dropped.
                 }
             }
            
@@ -1358,7 +1359,7 @@ public partial class MainFrm : Form
 
         private void cmbNodeAddrsList_SelectedIndexChanged(object sender, EventArgs e)
         {
-            SelectedNodeAddrss = cmbNodeAddrsList.SelectedItem.ToString();
+            SelectedNodeAddrss = Convert.ToString(cmbNodeAddrsList.SelectedItem);
             ClearSensorCharts();
         }
 

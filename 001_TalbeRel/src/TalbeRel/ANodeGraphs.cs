@@ -10,6 +10,15 @@ namespace TalbeRel
 {
     public static class ANodeGraphs
     {
+        /// <summary>
+        /// A share's text cut to its first four characters, "33.333" giving "33.3"; shorter text,
+        /// such as "50", is kept whole.
+        /// </summary>
+        private static string FirstFourChars(string Share)
+        {
+            return Share.Length > 4 ? Share.Substring(0, 4) : Share;
+        }
+
         public static void ConfigPERGraph(Chart AChart)
         {
             try
@@ -403,9 +412,8 @@ namespace TalbeRel
                     }
                     else
                     {
-                       // Substring(0, 4) would throw on a short string such as "0" or "100". When
-                       // either time is zero, one share is 0 and the other is 100, so the
-                       // untrimmed text is used instead.
+                       // When either time is zero, one share is 0 and the other is 100, so the
+                       // untrimmed text is used; otherwise each share is cut to four characters.
                        if(RxTime==0 || CCATime==0)
                        {
                         Labels = new string[2] { "Tx " + ((RxTime / Total) * 100).ToString() + "%", 
@@ -413,8 +421,8 @@ namespace TalbeRel
                        }
                        else
                        {
-                         Labels = new string[2] { "Tx " + ((RxTime / Total) * 100).ToString().Substring(0, 4) + "%", 
-                                                  "Rx " + ((CCATime / Total) * 100).ToString().Substring(0, 4) + "%" };
+                         Labels = new string[2] { "Tx " + FirstFourChars(((RxTime / Total) * 100).ToString()) + "%", 
+                                                  "Rx " + FirstFourChars(((CCATime / Total) * 100).ToString()) + "%" };
                        }
                     }
                 }
@@ -457,15 +465,15 @@ namespace TalbeRel
                 {
                     if (ConfigurationManager.AppSettings["ExtendedStatisticsBytes"].ToString().ToLower().Trim() == "true")
                     {
-                        // The digit count of this base Tx plus CCA sum picks the leading padding
-                        // of the label. The number actually displayed, though, is the 6LP total,
-                        // which is a different sum.
+                        // The digit count of the 6LP total displayed below picks the leading
+                        // padding of the label.
                         int RxCca = (int)OTAPacketParts.StatsRadioTxTime(ref OTABuf, Is6lp)
-                                  + (int)OTAPacketParts.StatsGetCCATime(ref OTABuf, Is6lp);
+                                  + (int)OTAPacketParts.StatsGetRxTime_6LP(ref OTABuf, Is6lp)
+                                  + (int)OTAPacketParts.StatsGetCCATime_6LP(ref OTABuf, Is6lp);
 
-                        // A sum of 1 to 9 gets two leading spaces and 11 to 99 gets one, which
-                        // roughly right-aligns the text. Exactly 10, 0 and values of 100 or more
-                        // all fall through to the unpadded form.
+                        // A sum of 1 to 9 gets two leading spaces and 10 to 99 gets one, which
+                        // roughly right-aligns the text. 0 and values of 100 or more fall through
+                        // to the unpadded form.
                         if (RxCca > 0 && RxCca < 10)
                         {
                             CompleteTimeLbl.Text = "  "
@@ -474,7 +482,7 @@ namespace TalbeRel
                                      (int)OTAPacketParts.StatsGetCCATime_6LP(ref OTABuf, Is6lp)).ToString("0")
                                   + "s";
                         }
-                        else if (RxCca > 10 && RxCca < 100)
+                        else if (RxCca >= 10 && RxCca < 100)
                         {
                             CompleteTimeLbl.Text = " "
                               + (OTAPacketParts.StatsRadioTxTime(ref OTABuf, Is6lp) +
@@ -496,7 +504,7 @@ namespace TalbeRel
                                   + (int)OTAPacketParts.StatsGetCCATime(ref OTABuf, Is6lp);
 
                         // The padding follows the digit count, with two spaces for 1 to 9 and one
-                        // for 11 to 99. A sum of exactly 10 falls to the unpadded branch.
+                        // for 10 to 99.
                         if (RxCca > 0 && RxCca < 10)
                         {
                             CompleteTimeLbl.Text = "  "
@@ -504,7 +512,7 @@ namespace TalbeRel
                                   (int)OTAPacketParts.StatsGetCCATime(ref OTABuf, Is6lp)).ToString("0")
                                   + "s";
                         }
-                        else if (RxCca > 10 && RxCca < 100)
+                        else if (RxCca >= 10 && RxCca < 100)
                         {
                             CompleteTimeLbl.Text = " "
                               + (OTAPacketParts.StatsRadioTxTime(ref OTABuf, Is6lp) +
@@ -530,14 +538,14 @@ namespace TalbeRel
                 // ConfigNodeExchangeTimes are discarded on the first update.
                 AChart.Series["ExchTimes"].Points.DataBindXY(Labels, Values);
 
-                // Three points are coloured here, but the non-extended 6LP path binds only two.
-                // Points[2] then throws, and the catch swallows it after the data has already been
-                // bound.
+                // The non-extended 6LP path binds only two points, so the third colour is set only
+                // when there is a third point.
                 if (Is6lp == true)
                 {
                     AChart.Series["ExchTimes"].Points[0].Color = Color.Red;
                     AChart.Series["ExchTimes"].Points[1].Color = Color.Orange;
-                    AChart.Series["ExchTimes"].Points[2].Color = Color.Yellow;
+                    if (AChart.Series["ExchTimes"].Points.Count > 2)
+                        AChart.Series["ExchTimes"].Points[2].Color = Color.Yellow;
                 }
 
                 AChart.Invalidate();
@@ -637,8 +645,8 @@ namespace TalbeRel
                     string LabelActiveTx;
                     string LabelActiveRx;
 
-                    // Any zero time gives a short ToString result such as "0", which Substring(0,
-                    // 4) cannot cut. In that case the full, untrimmed percentages are used.
+                    // Any zero time gives a short ToString result such as "0". In that case the
+                    // full, untrimmed percentages are used; otherwise each is cut to four characters.
                     if (TxTime == 0 || Extended_RunningTime == 0
                         || RxTime == 0 || Extended_SleepTime == 0)
                     {
@@ -649,10 +657,10 @@ namespace TalbeRel
                     }
                     else
                     {
-                        LabelSleepTime1 = "Sleep 1" + ((RxTime / Total) * 100).ToString().Substring(0, 4) + "%";
-                        LabelSleepTime2 = "Sleep 2" + ((Extended_SleepTime / Total) * 100).ToString().Substring(0, 4) + "%";
-                        LabelActiveTx = "Active Tx" + ((TxTime / Total) * 100).ToString().Substring(0, 4) + "%";
-                        LabelActiveRx = "Active Rx" + ((Extended_RunningTime / Total) * 100).ToString().Substring(0, 4) + "%";
+                        LabelSleepTime1 = "Sleep 1" + FirstFourChars(((RxTime / Total) * 100).ToString()) + "%";
+                        LabelSleepTime2 = "Sleep 2" + FirstFourChars(((Extended_SleepTime / Total) * 100).ToString()) + "%";
+                        LabelActiveTx = "Active Tx" + FirstFourChars(((TxTime / Total) * 100).ToString()) + "%";
+                        LabelActiveRx = "Active Rx" + FirstFourChars(((Extended_RunningTime / Total) * 100).ToString()) + "%";
                     }
 
                     Single ESt = ((RxTime / Total) * 100);
@@ -669,7 +677,7 @@ namespace TalbeRel
 
                     // When all the times are zero no bars are drawn and the previous bars stay on
                     // screen, because Total would be zero and every share would be NaN.
-                    if (TxTime != 0 || CCATime != 0 || RxTime != 0)
+                    if (Total != 0)
                     {
                         //Tx start chart
 
@@ -695,10 +703,7 @@ namespace TalbeRel
                         AChart.Series["ExchTimesRx"].Points[0].Color = Color.Orange;
                         AChart.Invalidate();
 
-                        // Substring(0, 4) throws when the text is shorter than four characters,
-                        // for example a whole "50". The outer catch then swallows that error, so
-                        // the label keeps its previous text.
-                        lblSleeptime.Text = "Sleep time (" + TotalSleep.ToString().Substring(0, 4) + " %)";
+                        lblSleeptime.Text = "Sleep time (" + FirstFourChars(TotalSleep.ToString()) + " %)";
                     }
                     else
                     {
@@ -720,8 +725,8 @@ namespace TalbeRel
                     string LabelActiveTx;
                     string LabelActiveRx;
 
-                    // A zero time would give a short percentage string, and Substring(0, 4) would
-                    // throw on it, so this branch keeps the full text.
+                    // A zero time gives a short percentage string, so this branch keeps the full
+                    // text; otherwise each share is cut to four characters.
                     if (TxTime == 0 || CCATime == 0 || RxTime == 0)
                     {
                         LabelSleepTime1 = "Sleep " + ((RxTime / Total) * 100).ToString() + "%";
@@ -730,9 +735,9 @@ namespace TalbeRel
                     }
                     else
                     {
-                        LabelSleepTime1 = "Sleep " + ((RxTime / Total) * 100).ToString().Substring(0, 4) + "%";
-                        LabelActiveTx = "Active Tx" + ((TxTime / Total) * 100).ToString().Substring(0, 4) + "%";
-                        LabelActiveRx = "Active Rx" + ((CCATime / Total) * 100).ToString().Substring(0, 4) + "%";
+                        LabelSleepTime1 = "Sleep " + FirstFourChars(((RxTime / Total) * 100).ToString()) + "%";
+                        LabelActiveTx = "Active Tx" + FirstFourChars(((TxTime / Total) * 100).ToString()) + "%";
+                        LabelActiveRx = "Active Rx" + FirstFourChars(((CCATime / Total) * 100).ToString()) + "%";
                     }
 
                     Single ESt = ((RxTime / Total) * 100);
@@ -760,7 +765,7 @@ namespace TalbeRel
                         AChart.Series["ExchTimesRx"].Points[0].Color = Color.Orange;
                         AChart.Invalidate();
 
-                        lblSleeptime.Text = "Sleep time (" + ESt.ToString().Substring(0,4) + " %)";
+                        lblSleeptime.Text = "Sleep time (" + FirstFourChars(ESt.ToString()) + " %)";
                     }
                     else
                     {
@@ -1030,12 +1035,13 @@ namespace TalbeRel
             int DataPointsIfCleared = (MaxGraphDataPoints - 1);
             float[] SensorData;
 
-            // The legends for Value2 and Value3 are hidden first and shown again only when a
-            // sample carries that many values.
-            SensorChart.Series["Value2"].IsVisibleInLegend = false;
-            SensorChart.Series["Value3"].IsVisibleInLegend = false;
             try
             {
+                // The legends for Value2 and Value3 are hidden first and shown again only when a
+                // sample carries that many values. After an LED report rebuilt the chart these
+                // series are gone, and the sample is dropped in the catch.
+                SensorChart.Series["Value2"].IsVisibleInLegend = false;
+                SensorChart.Series["Value3"].IsVisibleInLegend = false;
                 // Numeric samples are timestamped with HH:mm:ss, so samples that arrive within the
                 // same second share an X label.
                 if (objSensor.DataMark == "SINGLE_MARK")
@@ -1070,7 +1076,7 @@ namespace TalbeRel
 
                         // An LED report is recognised when the first string contains "LED".
                         // UpdateLEDGraph then rebuilds this chart, removing the Value1 to Value3
-                        // series, and the lookups that follow will throw.
+                        // series, so the lookups that follow throw into the catch.
                         if (Title.ToUpper().Contains("LED"))
                         {
                             // The array is sized by the number of strings, including the title

@@ -325,17 +325,15 @@ namespace TalbeRel
                     // After a full scan without a match, rx equals the old node count, so the new
                     // node goes into the first unused slot. For example, with 3 nodes it lands at
                     // index 3 and the count becomes 4.
-                    TabPos = rx;
-                    // The count rises before the array store below. If anything between here and
-                    // that store throws, the counter covers a slot that was never filled.
-                    IncNoOfNodes();
                     NewNode.AddAdr(Adr);
                     NewNode.TablePos = rx;
                     mDevType = NewNode.DeviceType;
                     NewNode.DeviceDescription = CommonForms.GetDeviceTypeDescription(global::ValnoLio.Properties.Resources.ADRadioNetDevicetypes, mDevType);
                     // Once the count reaches the capacity given to the constructor, this store
-                    // throws, and the catch reports false.
+                    // throws, and the catch reports false with the count and TabPos unchanged.
                     ANodeAry[rx] = NewNode;
+                    TabPos = rx;
+                    IncNoOfNodes();
                     NewNode.AddBuffer(OTABuf, datalen);
                     return true;
 
@@ -358,16 +356,16 @@ namespace TalbeRel
 
                 if (GetNoOfNodes > 0)
                 {
-                    // The counter drops by one before the removal is attempted, whether or not any
-                    // node matches Addr.
-                    mNodeCntr = (uint)GetNoOfNodes - 1;
-
                     // FindAll keeps every element for which the delegate returns true, so each
-                    // slot in the array is tested, including null slots beyond the counter. The
+                    // slot in the array is tested; the null slots beyond the counter are kept. The
                     // result holds only the kept nodes, so the array shrinks and later
                     // registrations index into the smaller array.
-                    ANodeAry = Array.FindAll(ANodeAry, delegate(AnodeCls x) { return !x.CheckAdrMatch(Addr, ref TabPos); });
+                    int OldLength = ANodeAry.Length;
+                    ANodeAry = Array.FindAll(ANodeAry, delegate(AnodeCls x) { return x == null || !x.CheckAdrMatch(Addr, ref TabPos); });
 
+                    // The counter drops by one only when a node matching Addr was removed.
+                    if (ANodeAry.Length < OldLength)
+                        mNodeCntr = (uint)GetNoOfNodes - 1;
                 }
             }
             catch

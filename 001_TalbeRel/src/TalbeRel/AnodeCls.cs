@@ -57,7 +57,8 @@ namespace TalbeRel
         }
 
         //############ Props ##########################
-        public double PacketErrorRate { get { return mNodeParmas.NoOfGoodMsgs; } }
+        // Missed messages in percent of all messages, as the packet error rates shown elsewhere.
+        public double PacketErrorRate { get { return mNodeParmas.NoOfGoodMsgs + mNodeParmas.NoOfMissedMsgs == 0 ? 0.0 : 100.0 * mNodeParmas.NoOfMissedMsgs / (mNodeParmas.NoOfGoodMsgs + mNodeParmas.NoOfMissedMsgs); } }
         public uint GoodMsgs { get { return mNodeParmas.NoOfGoodMsgs; } }
         public uint MissedMsgs { get { return mNodeParmas.NoOfMissedMsgs; } }
         public uint MissedSlots { get { return mNodeParmas.NoOfMissedSlots; } }
@@ -317,7 +318,7 @@ namespace TalbeRel
                     outpstr += string.Format("BYTE[{0}] = {1}\r\n", i, SimpleDataObjects.GetByteFromBuffer(i, mNodeParmas.DataBuffer, Offs, pLen));
                 }
                 k = SimpleDataObjects.GetNoOfInt(mNodeParmas.DataBuffer, Offs, pLen);
-                for (i = 1; i < k; i++)
+                for (i = 0; i < k; i++)
                 {
                     outpstr += string.Format("INT[{0}] = {1}\r\n", i, SimpleDataObjects.GetIntFromBuffer(i, mNodeParmas.DataBuffer, Offs, pLen));
                 }

@@ -546,7 +546,7 @@ namespace TalbeRel
 
                 // Synthesiser frequency
 
-                double valChanFreq = (26.0 * (BitConverter.ToUInt32(AryVal, 9) & 0x00FFFFFF)) / 0xFFFF;
+                double valChanFreq = (26.0 * (BitConverter.ToUInt32(AryVal, 9) & 0x00FFFFFF)) / 0x10000;
 
                 // Baud rate
 
@@ -669,7 +669,7 @@ namespace TalbeRel
                 byte valAryVal26 = AryVal[26];
 
                 ParamValuesTB.AppendText("Mode control     = ");
-                // Byte 26 flags: 0x10 Tx to Rx turnaround, 0x80 Rx to Tx turnaround, 0x40 IF
+                // Byte 26 flags: 0x10 Tx to Rx turnaround, 0x08 Rx to Tx turnaround, 0x40 IF
                 // filter calibration.
                 if ((valAryVal26 & 0x10) == 0x10)
                     ParamValuesTB.AppendText("Tx -> Rx turnaround enabled\r\n");
@@ -677,7 +677,7 @@ namespace TalbeRel
                     ParamValuesTB.AppendText("Tx -> Rx turnaround disabled\r\n");
 
                 ParamValuesTB.AppendText("                   ");
-                if ((valAryVal26 & 0x80) == 0x80)
+                if ((valAryVal26 & 0x08) == 0x08)
                     ParamValuesTB.AppendText("Rx -> Tx turnaround enabled\r\n");
                 else
                     ParamValuesTB.AppendText("Rx -> Tx turnaround disabled\r\n");

@@ -307,10 +307,11 @@ namespace TalbeRel
         {
             int len = Marshal.SizeOf(structType);
             // The length is replaced by everything from the offset to the end of the array, so the
-            // buffer holds whatever the device sent past the header.
+            // buffer holds whatever the device sent past the header, followed by zeros when that
+            // is shorter than the struct.
             len = array.Length - offset;
 
-            byte[] buffer = new byte[len];
+            byte[] buffer = new byte[Math.Max(len, Marshal.SizeOf(structType))];
             Array.Copy(array, offset, buffer, 0, len);
 
             // The buffer is pinned so its address stays fixed while PtrToStructure reads it.

@@ -94,8 +94,10 @@ namespace TalbeRel
         /// <param name="e"></param>
         private void DeviceList_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Cancelling keeps the form undisposed, so AddDeviceDataAndShow can show it again
-            // later.
+            // Cancelling a user's close keeps the form undisposed, so AddDeviceDataAndShow can
+            // show it again later; an application exit or shutdown closes it.
+            if (e.CloseReason != CloseReason.UserClosing)
+                return;
             e.Cancel = true;
             Hide();
         }

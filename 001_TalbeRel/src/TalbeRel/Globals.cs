@@ -20,8 +20,9 @@ namespace TalbeRel
         /// </summary>
         public const string Version = "V1.0.29 0715";
         /// <summary>
-        /// Value is 0xFF00000000; a full device address is formed by adding a smaller per-device
-        /// part to this block.
+        /// Value is 0xFEFFF70500: stored least significant byte first, as a device address is, it
+        /// gives 00 05 F7 FF FE, the first five bytes of a node's address; the last three are the
+        /// device's own.
         /// </summary>
         public const long EUI_64_ADRBLOCK = 1095216071936;  // first 5 bytes of the mac adr
 

@@ -119,14 +119,14 @@ namespace TalbeRel
                     if (jj == lineNo)
                     {
                         mRunParmas.CmdOkay = true;
-                        // CmdOkay is set before the port is parsed, so a bad port string throws
-                        // into the empty catch with CmdOkay still true and the parameters unset.
+                        // CmdOkay is set before the port is parsed; a bad port string throws into
+                        // the catch, which clears it again.
                         mRunParmas.CmdPort = Convert.ToInt16((string)CmdNode["port"].InnerText);
                         foreach (XmlNode parmVal in parmLst)
                         {
                             // There is no row-count check here, so a command with more CMDPARMS
-                            // than grid rows throws on the extra parameter. The parameters read
-                            // before that remain counted in NoOfParams.
+                            // than grid rows throws on the extra parameter, and the catch marks
+                            // the command not okay.
                             mRunParmas.ParamTable.Rows[mRunParmas.NoOfParams].Cells[0].Value = parmVal["ParamType"].InnerText;
                             mRunParmas.ParamTable.Rows[mRunParmas.NoOfParams++].Cells[1].Value = parmVal["ParamValue"].InnerText;
                         }
@@ -134,7 +134,10 @@ namespace TalbeRel
                     jj++;
                 }
             }
-            catch { }
+            catch
+            {
+                mRunParmas.CmdOkay = false;
+            }
         }
 
         public short GetCmdPort()
@@ -145,7 +148,7 @@ namespace TalbeRel
         public string ReadUIParams(ref byte[] TxBuf, ref int AddPos, int Buflen)
         {
             if (mRunParmas.CmdOkay == false)
-                return "";
+                return "Problem with command\r\n";
             if (mRunParmas.FileOkay == false)
                 return "";
 
@@ -210,12 +213,13 @@ namespace TalbeRel
                     case "STRING":
                         string sVal=Convert.ToString(mRunParmas.ParamTable.Rows[kk].Cells[1].Value);
                         int len = sVal.Length;
-                        // An empty string, or one that would overrun the buffer, is skipped
-                        // without any error, and the packing goes on with the next parameter.
+                        // An empty string is skipped without any error, and the packing goes on
+                        // with the next parameter; one that would overrun the buffer (mark, length
+                        // byte, text and null) is a problem with the command.
                         if (len <= 0)
                             break;
-                        if (len + TxBufAddPos > Buflen)
-                            break;
+                        if (len + 3 + TxBufAddPos > Buflen)
+                            return "Problem with command\r\n";
                         TxBufAddPos = SimpleDataObjects.AddStringToBuffer(sVal, len, TxBuf, TxBufAddPos, Buflen);
                         mRunParmas.ParamTable.Rows[kk].Cells[1].Value = sVal;
                         if (TxBufAddPos >= Buflen)
@@ -247,8 +251,8 @@ namespace TalbeRel
                         break;
 
                     default:
-                        // An unknown type string marks the command invalid, so later calls return
-                        // "" until FindCmd runs again.
+                        // An unknown type string marks the command invalid, so later calls report
+                        // the problem too until FindCmd runs again.
                         mRunParmas.CmdOkay = false;
                         return "Problem with command\r\n";
 

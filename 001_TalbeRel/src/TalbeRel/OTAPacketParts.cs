@@ -187,7 +187,7 @@ namespace TalbeRel
         private const int OTAPACK_MAX_PAYLOAD = 128;
 
         public const string Version = "OTAPackParts lib. \tV1.0 - 20.06.2012 08:26";
-        static int previousSleepTime = 0; 
+        static Dictionary<ulong, int> previousSleepTimes = new Dictionary<ulong, int>(); 
 
         /// <summary>
         /// Accepts a packet only when the length byte at index 0 is between 9 and the number of
@@ -222,9 +222,9 @@ namespace TalbeRel
                return 0;  
             }
 
-            // Over the accepted length bytes 9..128 the result runs from -17 up to 102. A length
-            // byte of 20 gives -6.
-            return( OTABuffer[0] - 9 - OTA_PACK_HEAD_LEN);
+            // Over the accepted length bytes 9..128 the result runs from 0 up to 102; a length
+            // byte below 26 leaves no payload and gives 0.
+            return Math.Max(0, OTABuffer[0] - 9 - OTA_PACK_HEAD_LEN);
         }
  
         public static int GetPacketLength(ref Byte[] OTABuffer)
@@ -642,13 +642,16 @@ namespace TalbeRel
             {
                 // Sleep time is total - (tx + CCA). For example, 1000 - (300 + 200) = 500.
                 sleept = (tmp1 - (tmp2 + tmp3));
-                // previousSleepTime is static, so it is shared by all packets and nodes. It is
-                // replaced when the total drops below it (counter restarted) or the new value is
-                // larger. Otherwise the stored value is returned, so with 500 stored, a new 400
-                // with total 900 returns 500.
+                // The sleep time held for the packet's node (by its address) is replaced when the
+                // total drops below it (counter restarted) or the new value is larger. Otherwise
+                // the stored value is returned, so with 500 stored, a new 400 with total 900
+                // returns 500.
+                ulong node = BitConverter.ToUInt64(OTABuffer, 12);
+                int previousSleepTime;
+                previousSleepTimes.TryGetValue(node, out previousSleepTime);
                 if (tmp1 < previousSleepTime || sleept > previousSleepTime)
                 {
-                    previousSleepTime = (int)sleept;
+                    previousSleepTimes[node] = (int)sleept;
                 }
                 else
                 {
@@ -1112,9 +1115,9 @@ namespace TalbeRel
                 {
                     if (OTABuffer[index] == Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("6C", 16))), 16))
                     {
-                        // The index advances by one only, so every 0x6C byte, including one inside
-                        // a value, starts another reading.
+                        // Skips the tag and its 2 value bytes, together with the loop's ++.
                         shorts.Add(getSensorInt16(OTABuffer, index));
+                        index = index + 2;
                     }
                 }
                 return shorts;

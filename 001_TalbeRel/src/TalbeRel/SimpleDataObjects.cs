@@ -72,9 +72,9 @@ namespace TalbeRel
         int dstart = DataStart;
         int objs = 0;
         
-        // Stops five bytes short of BufEnd, so a string starting in those last bytes is not
-        // counted.
-        while(dstart < (BufEnd - 5))
+        // The shortest string, one character, takes four bytes, so a string starting up to four
+        // bytes before BufEnd is counted, as GetStringFromBuffer reads it.
+        while(dstart < (BufEnd - 3))
             {                                           
             if (DataBuffer[dstart] == STR_MARK)                          // is this a string ?
             {
@@ -102,7 +102,7 @@ namespace TalbeRel
             int foundobjlen;
             int objs = 0;
 
-            while (dstart < (BufEnd - 2))
+            while (dstart <= (BufEnd - BYTEOJLEN))
             {
                 foundobjlen = GetNextBufPos(dstart, DataBuffer);
                 if (foundobjlen == 0)
@@ -129,7 +129,7 @@ namespace TalbeRel
             if(objs == 0) // return empty as warning of a failure
                 return "";
 
-            while(dstart < (BufEnd - 2))
+            while(dstart <= (BufEnd - BYTEOJLEN))
             {
                 foundobjlen = GetNextBufPos(dstart, DataBuffer);
                 if (foundobjlen == 0) return ""; // not found return how many had been discovered accurately - shoudl have objs by this time

@@ -153,9 +153,9 @@ namespace ValnoLio
 			if (CommPort.GetTotalPorts > 0)
 				DeviceLB.Enabled = true;
 
-            // The selection is restored by its old index once the old text is found anywhere in
-            // the list. If discovery reorders the list, a different entry can end up selected.
-            if (SelItem != string.Empty && DeviceLB.Items.Contains(SelItem))
+            // The selection is restored by its old index only when that entry still holds the
+            // old text; when the list shrank or changed there, nothing is selected.
+            if (SelItem != string.Empty && Index < DeviceLB.Items.Count && DeviceLB.Items[Index].ToString() == SelItem)
             {
                 DeviceLB.SelectedIndex = Index;
             }

@@ -51,7 +51,7 @@ namespace ValnoLio.Classes
         const bool DEBUG_PRINT = true;
         System.Random _myRandom = new Random((int)DateTime.Now.Ticks);
         long start_time_in_ticks;
-        byte byte_ctr;
+        ushort byte_ctr;
         string port;
 
         /* EPOCH in Unix Timestamp */
@@ -127,6 +127,8 @@ namespace ValnoLio.Classes
                 catch (Exception)
                 {
                     p.Close();
+                    MessageBox.Show("Could not open " + port + " for the capture.");
+                    return;
                 }
                 // Ten random upper-case letters give each launch its own pipe name.
                 string pipeName = _RandomString(10);
@@ -161,6 +163,7 @@ namespace ValnoLio.Classes
                 catch (Exception)
                 {
                     p.Close();
+                    _disposePipe();
                     MessageBox.Show("Could not launch Wireshark, please verfy if WireShark Installation folder path is updated correctly in " + Directory.GetCurrentDirectory().ToString() + "\\SYSANO-UI-Tool.exe.config file.");
                 }
             }
@@ -207,12 +210,15 @@ namespace ValnoLio.Classes
             close();
         }
         /// <summary>
-        /// Drains every available byte per event and stops as soon as PS leaves SNIFFING.
+        /// Drains every available byte per event and stops as soon as PS leaves SNIFFING, or when
+        /// the port was closed under it (the analyser exited).
         /// </summary>
         void SerialDataReceived(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
         {
             if (PS == PROGRAM_STATE.SNIFFING)
             {
+                try
+                {
                 while (p.BytesToRead != 0 && PS == PROGRAM_STATE.SNIFFING)
                 {
                     byte ch = (byte)p.ReadByte();
@@ -234,7 +240,7 @@ namespace ValnoLio.Classes
                                 byte_ctr++;
                                 write_frame(len);
                                 byte_ctr = 0;
-			                    state = FSM.GET_PAYLOAD;
+			                    state = len == 0 ? FSM.START_CAPTURE : FSM.GET_PAYLOAD;
 
                             }
                             else
@@ -305,7 +311,7 @@ namespace ValnoLio.Classes
                                 len = (ushort)((ch << 8) | len);
                                 write_frame(len);
                                 byte_ctr = 0;
-                                state = FSM.GET_PAYLOAD;
+                                state = len == 0 ? FSM.START_CAPTURE : FSM.GET_PAYLOAD;
                             }
                             else
                             {
@@ -320,12 +326,13 @@ namespace ValnoLio.Classes
 				            {
                                 packetDebugging.IGNORE_10B_GARBAGE++;
 					            byte_ctr = 0;
-                                state = FSM.GET_PAYLOAD;
+                                // A frame of length zero has no payload to copy.
+                                state = len == 0 ? FSM.START_CAPTURE : FSM.GET_PAYLOAD;
 				            }
 				            break;
 			            case FSM.GET_PAYLOAD:
 				            this.writeByte(ch);
-                            byte_ctr = (byte)(byte_ctr + 1);
+                            byte_ctr = (ushort)(byte_ctr + 1);
 				            // After len bytes are copied to the pipe, the machine waits for the
 				            // next frame.
 				            if (byte_ctr >= len)
@@ -336,6 +343,10 @@ namespace ValnoLio.Classes
 				            break;
 		            }
 
+                }
+                }
+                catch (InvalidOperationException)
+                {
                 }
             }
         

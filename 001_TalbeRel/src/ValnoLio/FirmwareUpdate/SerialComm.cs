@@ -67,7 +67,10 @@ namespace ValnoLio.FirmwareUpdate
         {
             if (qReceivedBytes != null)
             {
-                qReceivedBytes.Clear();
+                lock (lckByteQ)
+                {
+                    qReceivedBytes.Clear();
+                }
             }
         }
         #endregion
@@ -106,7 +109,7 @@ namespace ValnoLio.FirmwareUpdate
                 {
                     if (serialPort.IsOpen)
                     {
-                        serialPort.ReadLine();
+                        serialPort.ReadExisting();
                         serialPort.DiscardInBuffer();
                         serialPort.Close();
                     }
@@ -245,7 +248,7 @@ namespace ValnoLio.FirmwareUpdate
             {
                 if (serialPort.IsOpen)
                 {
-                    serialPort.ReadLine();
+                    serialPort.ReadExisting();
                     serialPort.DiscardInBuffer();
                     serialPort.Close();
                 }
