@@ -387,26 +387,11 @@ namespace TalbeRel
                         Total = RxTime + CCATime_6LP + RxTime_6LP;
 
                         float A = (RxTime / Total) * 100;
-                        string Tx = A.ToString();
-                        string Rx = ((RxTime_6LP / Total) * 100).ToString();
-                        string Cca = ((CCATime_6LP / Total) * 100).ToString();
-                        
                         // Each percentage is cut to its first four characters rather than rounded.
                         // For example, 33.333332 becomes "33.3" and 7.1428571 becomes "7.14".
-                        if (Tx.Length > 4)
-                        {
-                            Tx = Tx.Substring(0, 4);
-                        }
-
-                        if (Rx.Length > 4)
-                        {
-                            Rx = Rx.Substring(0, 4);
-                        }
-
-                        if (Cca.Length > 4)
-                        {
-                            Cca = Cca.Substring(0, 4);
-                        }
+                        string Tx = FirstFourChars(A.ToString());
+                        string Rx = FirstFourChars(((RxTime_6LP / Total) * 100).ToString());
+                        string Cca = FirstFourChars(((CCATime_6LP / Total) * 100).ToString());
 
                         Labels = new string[3] { "Tx " + Tx + "%", "Rx " + Rx + "%", "CCA " + Cca + "%" };
                     }
