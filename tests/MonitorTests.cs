@@ -173,14 +173,10 @@ namespace Tests
         public void MalformedRadioPacketIsNotPlacedButARegistrationIsAtOnce()
         {
             ANodeNetwork network = new ANodeNetwork(10);
-            byte[] packet = new byte[146];
-            int pos = SimpleDataObjects.AddStringToBuffer("Sensor", 6, packet, 26, 128);
-            packet[0] = (byte)pos;
-            packet[12] = 0xA1;
-            packet[24] = 1033 & 0xFF;
-            packet[25] = 1033 >> 8;
+            int length;
+            byte[] packet = Registration(0xA1, "Sensor", out length);
             uint field = 7;
-            Assert.True(network.PlaceNodeInNetworkAry(ref packet, ref field, pos + 6));
+            Assert.True(network.PlaceNodeInNetworkAry(ref packet, ref field, length));
             Assert.Equal(0u, field);
             Assert.Equal("Sensor", network.GetShortDescription(0));
             byte[] stored = null;
@@ -189,7 +185,7 @@ namespace Tests
             byte[] malformed = (byte[])packet.Clone();
             malformed[0] = 5;
             malformed[12] = 0xA2;
-            Assert.False(network.PlaceNodeInNetworkAry(ref malformed, ref field, pos + 6));
+            Assert.False(network.PlaceNodeInNetworkAry(ref malformed, ref field, length));
             Assert.Equal(1u, network.GetNoOfNodes);
         }
 
