@@ -114,7 +114,7 @@ namespace ValnoLio.Classes
         }
         public void start()
         {
-            string filename = System.Configuration.ConfigurationManager.AppSettings["ProSharkInstallationPath"].ToString();
+            string filename = System.Configuration.ConfigurationManager.AppSettings["WireSharkInstallationPath"].ToString();
             if (Validatefile(filename))
             {
                 try
@@ -181,8 +181,8 @@ namespace ValnoLio.Classes
             try
             {
                 string ext = System.IO.Path.GetExtension(filename);
-                string ProSharkName = System.IO.Path.GetFileName(filename);
-                if (ext == ".exe" && ProSharkName.ToLower() == "wireshark.exe")
+                string WireSharkName = System.IO.Path.GetFileName(filename);
+                if (ext == ".exe" && WireSharkName.ToLower() == "wireshark.exe")
                     return true;
                 else
                     return false;
