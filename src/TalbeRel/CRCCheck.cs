@@ -38,20 +38,20 @@ namespace TalbeRel
             // k=LUT_high[j];
             // }
             int a;
-            // The running CRC is held as two bytes: crc_no is the low byte and crc_mh the high
-            // byte. crc_ml is the table index for the current byte.
-            byte crc_ml = 0;
-            byte crc_mh = 0;
-            byte crc_no = 0;
+            // The running CRC is held as two bytes: crc_low is the low byte and crc_high the high
+            // byte. crc_index is the table index for the current byte.
+            byte crc_index = 0;
+            byte crc_high = 0;
+            byte crc_low = 0;
             // Calculate CRC. 2 bytes must be reserved at the end for CRC.
             for (a = 0; a < (EndPos - 2); a++)
             {
                 // Each step XORs the data byte into the high byte for the table index, shifts the
                 // low byte up with the table's high part folded in, then loads the new low byte
                 // from the table.
-                crc_ml = (byte)(crc_mh ^ Buffer[a]);
-                crc_mh = (byte)(crc_no ^ crc_lut_high[crc_ml]);
-                crc_no = crc_lut_low[crc_ml];
+                crc_index = (byte)(crc_high ^ Buffer[a]);
+                crc_high = (byte)(crc_low ^ crc_lut_high[crc_index]);
+                crc_low = crc_lut_low[crc_index];
             }
             // Add CRC if flag is 1
             if (Add > 0)
@@ -59,15 +59,15 @@ namespace TalbeRel
                 // The CRC is stored low byte first, in the two bytes just before EndPos. They are
                 // not part of the covered data, so adding and later checking give the same result.
                 // EndPos must be at least 2 and no greater than Buffer.Length.
-                Buffer[EndPos - 2] = crc_no;      // CRC LOW
-                Buffer[EndPos - 1] = crc_mh;      // CRC HIGH
+                Buffer[EndPos - 2] = crc_low;      // CRC LOW
+                Buffer[EndPos - 1] = crc_high;      // CRC HIGH
                 return (1);
             }
             else
             { // check
                 // Any Add of zero or below means check. Returns 1 only when both stored bytes
                 // match, otherwise 0.
-                if ((Buffer[EndPos - 2] == crc_no) && (Buffer[EndPos - 1] == crc_mh))
+                if ((Buffer[EndPos - 2] == crc_low) && (Buffer[EndPos - 1] == crc_high))
                     return (1);
                 else
                     return (0);

@@ -536,8 +536,8 @@ namespace TalbeRel
         /// </summary>
         public static void UpdateBBRAMTextBox(byte[] AryVal, int AryLen, ref TextBox ParamValuesTB)
         {
-            int PAModeCode;
-            string PAModeString = " ";
+            int FieldCode;
+            string FieldText = " ";
 
             try
             {
@@ -592,47 +592,47 @@ namespace TalbeRel
                 ParamValuesTB.AppendText(string.Format("Freq. deviation  = {0:0.0} kHz\r\n", valFreqDev));
                 ParamValuesTB.AppendText(string.Format("Post demod b/w   = {0:0} kHz\r\n", valPostDemodBW));
 
-                // Bits 7 and 6 of byte 21 select one of four IF bandwidths. PAModeString is reused
+                // Bits 7 and 6 of byte 21 select one of four IF bandwidths. FieldText is reused
                 // for several fields, so every code 0 to 3 must assign it.
-                PAModeCode = (AryVal[21] & 0xC0) >> 6;
-                if (PAModeCode == 0)
+                FieldCode = (AryVal[21] & 0xC0) >> 6;
+                if (FieldCode == 0)
                 {
-                    PAModeString = "100kHz";
+                    FieldText = "100kHz";
                 }
-                if (PAModeCode == 1)
+                if (FieldCode == 1)
                 {
-                    PAModeString = "150kHz";
+                    FieldText = "150kHz";
                 }
-                if (PAModeCode == 2)
+                if (FieldCode == 2)
                 {
-                    PAModeString = "200kHz";
+                    FieldText = "200kHz";
                 }
-                if (PAModeCode == 3)
+                if (FieldCode == 3)
                 {
-                    PAModeString = "300kHz";
+                    FieldText = "300kHz";
                 }
 
-                ParamValuesTB.AppendText(string.Format("IF bandwidth b/w = {0}\r\n", PAModeString));
+                ParamValuesTB.AppendText(string.Format("IF bandwidth b/w = {0}\r\n", FieldText));
 
                 // Bits 7 and 6 of byte 19 hold the AGC lock mode.
-                PAModeCode = (AryVal[19] & 0xC0) >> 6;
-                if (PAModeCode == 0)
+                FieldCode = (AryVal[19] & 0xC0) >> 6;
+                if (FieldCode == 0)
                 {
-                    PAModeString = "Free running";
+                    FieldText = "Free running";
                 }
-                if (PAModeCode == 1)
+                if (FieldCode == 1)
                 {
-                    PAModeString = "manual";
+                    FieldText = "manual";
                 }
-                if (PAModeCode == 2)
+                if (FieldCode == 2)
                 {
-                    PAModeString = "hold";
+                    FieldText = "hold";
                 }
-                if (PAModeCode == 3)
+                if (FieldCode == 3)
                 {
-                    PAModeString = "lock after preamble/synch word";
+                    FieldText = "lock after preamble/synch word";
                 }
-                ParamValuesTB.AppendText(string.Format("AGC lock mode    = {0}\r\n", PAModeString));
+                ParamValuesTB.AppendText(string.Format("AGC lock mode    = {0}\r\n", FieldText));
 
                 ParamValuesTB.AppendText("Data whitening   = ");
                 // Byte 28 carries separate flag bits: 0x08 whitening, 0x10 8b/10b, 0x20 CRC, 0x40
@@ -666,24 +666,24 @@ namespace TalbeRel
                 else
                     ParamValuesTB.AppendText("single-ended\r\n");
 
-                byte valAryVal26 = AryVal[26];
+                byte ModeControl = AryVal[26];
 
                 ParamValuesTB.AppendText("Mode control     = ");
                 // Byte 26 flags: 0x10 Tx to Rx turnaround, 0x08 Rx to Tx turnaround, 0x40 IF
                 // filter calibration.
-                if ((valAryVal26 & 0x10) == 0x10)
+                if ((ModeControl & 0x10) == 0x10)
                     ParamValuesTB.AppendText("Tx -> Rx turnaround enabled\r\n");
                 else
                     ParamValuesTB.AppendText("Tx -> Rx turnaround disabled\r\n");
 
                 ParamValuesTB.AppendText("                   ");
-                if ((valAryVal26 & 0x08) == 0x08)
+                if ((ModeControl & 0x08) == 0x08)
                     ParamValuesTB.AppendText("Rx -> Tx turnaround enabled\r\n");
                 else
                     ParamValuesTB.AppendText("Rx -> Tx turnaround disabled\r\n");
 
                 ParamValuesTB.AppendText("                   ");
-                if ((valAryVal26 & 0x40) == 0x40)
+                if ((ModeControl & 0x40) == 0x40)
                     ParamValuesTB.AppendText("IF filter calibration enabled\r\n");
                 else
                     ParamValuesTB.AppendText("IF filter calibration disabled\r\n");

@@ -622,12 +622,12 @@ namespace TalbeRel
             return mRunParams.UpChanNoAry[Chan];
         }
 
-        public void SetUpChanNo(int TapPos, byte ChNo)
+        public void SetUpChanNo(int TabPos, byte ChNo)
         {
-            // A negative TapPos passes this test and throws on the array index.
-            if (TapPos < 9)
+            // A negative TabPos passes this test and throws on the array index.
+            if (TabPos < 9)
             {
-                mRunParams.UpChanNoAry[TapPos] = ChNo;
+                mRunParams.UpChanNoAry[TabPos] = ChNo;
             }
         }
 
@@ -907,20 +907,20 @@ namespace TalbeRel
             {
                 Regex regex = new Regex("^[a-zA-Z0-9 ]*$");
                 uint NewAdrByteValue;
-                Boolean RegexOK = false;
-                Boolean Tooshort = false;
-                // RegexOK is set when the text holds anything other than letters, digits and
+                Boolean BadChars = false;
+                Boolean TooLong = false;
+                // BadChars is set when the text holds anything other than letters, digits and
                 // spaces, and then leads to rejection.
                 if (!regex.IsMatch(NewAdrByteStr))
-                    RegexOK = true;
+                    BadChars = true;
                 // More than two characters is rejected.
                 if (NewAdrByteStr.Length > 2)
-                    Tooshort = true;
+                    TooLong = true;
                 
                 //A little error checking to make sure we don't behave oddly if the user inputs strange values
                 NewAdrByteValue = (uint)UtilFunctions.xtoi(NewAdrByteStr.ToUpper());
 
-                if ((BytePos >= 8) || (RegexOK) || (Tooshort)) 
+                if ((BytePos >= 8) || (BadChars) || (TooLong)) 
                     return (false);
                 // The value is unsigned, so only the 0xFF upper limit matters.
                 if ((NewAdrByteValue >= 0) && (NewAdrByteValue <= 0xff))

@@ -229,23 +229,23 @@ namespace TalbeRel
                         CmdTxt=mRunParmas.ParamTable.Rows[kk].Cells[1].Value.ToString();
                         // Hex text is packed two characters per byte, high nibble first. For
                         // example, "1A2" gives 0x1A, 0x20. With an odd length, the final half byte
-                        // is not counted in lll and so is not sent. More than 2 * Buflen
+                        // is not counted in ByteCount and so is not sent. More than 2 * Buflen
                         // characters overruns gVal.
                         byte[] gVal=new byte[Buflen];
-                        Int32 kkk = 0;
-                        Int32 lll = 0;
+                        Int32 CharCount = 0;
+                        Int32 ByteCount = 0;
                         foreach (char Ch in CmdTxt)
                         {
-                            if (kkk % 2 == 0)
-                                gVal[lll] = ConvertCharToNibble(Ch, false);
+                            if (CharCount % 2 == 0)
+                                gVal[ByteCount] = ConvertCharToNibble(Ch, false);
                             else
                             {
-                                gVal[lll] = (byte)(gVal[lll] | ConvertCharToNibble(Ch, true));
-                                lll++;
+                                gVal[ByteCount] = (byte)(gVal[ByteCount] | ConvertCharToNibble(Ch, true));
+                                ByteCount++;
                             }
-                            kkk++;
+                            CharCount++;
                         }
-                        TxBufAddPos = SimpleDataObjects.AddByteAryToBuffer(gVal, lll, TxBuf, TxBufAddPos, Buflen);
+                        TxBufAddPos = SimpleDataObjects.AddByteAryToBuffer(gVal, ByteCount, TxBuf, TxBufAddPos, Buflen);
                         if (TxBufAddPos >= Buflen)
                             return "Problem with command\r\n";
                         break;

@@ -324,9 +324,9 @@ namespace TalbeRel
             DataBuffer[BufPos] = INT_MARK;                               // iuint identifier
             // GetBytes gives four little-endian bytes; only the low two are stored, so values
             // outside 16 bits lose their upper part.
-            Byte[] FloatAsByteAry = BitConverter.GetBytes(iVal);    // interepret int wrt buffer endian-ness
-            DataBuffer[BufPos + 1] = FloatAsByteAry[0];                  // subsequent bytes
-            DataBuffer[BufPos + 2] = FloatAsByteAry[1];
+            Byte[] IntAsByteAry = BitConverter.GetBytes(iVal);    // interepret int wrt buffer endian-ness
+            DataBuffer[BufPos + 1] = IntAsByteAry[0];                  // subsequent bytes
+            DataBuffer[BufPos + 2] = IntAsByteAry[1];
 
             return BufPos + INTOBJLEN;
         } // end AddIntToBuffer

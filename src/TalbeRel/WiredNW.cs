@@ -141,7 +141,7 @@ namespace TalbeRel
         /// <summary>
         /// Gets the 48 MAC-address of the device itself
         /// </summary>
-        public string IEU48MACAdr
+        public string EUI48MACAdr
         {
             get
             {

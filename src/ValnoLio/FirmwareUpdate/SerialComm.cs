@@ -34,7 +34,7 @@ namespace ValnoLio.FirmwareUpdate
         public static byte[] GetReceivedBytes()
         {
             byte[] bytesArray = null;
-            List<byte> ArryIrish = new List<byte>();
+            List<byte> receivedBytes = new List<byte>();
             if (qReceivedBytes != null)
             {
                 lock (lckByteQ)
@@ -46,18 +46,18 @@ namespace ValnoLio.FirmwareUpdate
                     {
                         int count = qReceivedBytes.Count;
                         for (int i = 0; i < count; i++)
-                            ArryIrish.Add(qReceivedBytes.Dequeue());
+                            receivedBytes.Add(qReceivedBytes.Dequeue());
                     }
                     else if (qReceivedBytes.Count == 1)
                     {
-                        ArryIrish.Add(qReceivedBytes.Dequeue());
+                        receivedBytes.Add(qReceivedBytes.Dequeue());
                     }
                 }
             }
-            bytesArray = ArryIrish.ToArray();
+            bytesArray = receivedBytes.ToArray();
 
             // Callers get null, never an empty array, when nothing was taken.
-            if (ArryIrish.Count > 0)
+            if (receivedBytes.Count > 0)
                 return bytesArray;
             else
                 return null;
