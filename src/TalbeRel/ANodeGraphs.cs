@@ -368,11 +368,10 @@ namespace TalbeRel
             {
                 string[] Labels;
 
-                float RxTime = OTAPacketParts.StatsRadioTxTime(ref OTABuf, Is6lp);
+                float TxTime = OTAPacketParts.StatsRadioTxTime(ref OTABuf, Is6lp);
                 float CCATime = OTAPacketParts.StatsGetCCATime(ref OTABuf, Is6lp);
-                // By the names, RxTime actually holds the radio Tx time. In the 6LP labels it is
-                // shown as "Tx" while CCATime is shown as "Rx".
-                float Total = RxTime + CCATime;
+                // In the 6LP labels TxTime is shown as "Tx" and CCATime as "Rx".
+                float Total = TxTime + CCATime;
 
                 if (Is6lp == true)
                 {
@@ -384,12 +383,11 @@ namespace TalbeRel
                         // The extended total uses the 6LP-specific CCA and Rx times in place of
                         // the base CCA time. The percentages below are taken from this total, so
                         // they sum to about 100.
-                        Total = RxTime + CCATime_6LP + RxTime_6LP;
+                        Total = TxTime + CCATime_6LP + RxTime_6LP;
 
-                        float A = (RxTime / Total) * 100;
                         // Each percentage is cut to its first four characters rather than rounded.
                         // For example, 33.333332 becomes "33.3" and 7.1428571 becomes "7.14".
-                        string Tx = FirstFourChars(A.ToString());
+                        string Tx = FirstFourChars(((TxTime / Total) * 100).ToString());
                         string Rx = FirstFourChars(((RxTime_6LP / Total) * 100).ToString());
                         string Cca = FirstFourChars(((CCATime_6LP / Total) * 100).ToString());
 
@@ -399,14 +397,14 @@ namespace TalbeRel
                     {
                        // When either time is zero, one share is 0 and the other is 100, so the
                        // untrimmed text is used; otherwise each share is cut to four characters.
-                       if(RxTime==0 || CCATime==0)
+                       if(TxTime==0 || CCATime==0)
                        {
-                        Labels = new string[2] { "Tx " + ((RxTime / Total) * 100).ToString() + "%", 
+                        Labels = new string[2] { "Tx " + ((TxTime / Total) * 100).ToString() + "%", 
                                                  "Rx " + ((CCATime / Total) * 100).ToString() + "%" };
                        }
                        else
                        {
-                         Labels = new string[2] { "Tx " + FirstFourChars(((RxTime / Total) * 100).ToString()) + "%", 
+                         Labels = new string[2] { "Tx " + FirstFourChars(((TxTime / Total) * 100).ToString()) + "%", 
                                                   "Rx " + FirstFourChars(((CCATime / Total) * 100).ToString()) + "%" };
                        }
                     }
@@ -452,14 +450,14 @@ namespace TalbeRel
                     {
                         // The digit count of the 6LP total displayed below picks the leading
                         // padding of the label.
-                        int RxCca = (int)OTAPacketParts.StatsRadioTxTime(ref OTABuf, Is6lp)
+                        int ShownTotal = (int)OTAPacketParts.StatsRadioTxTime(ref OTABuf, Is6lp)
                                   + (int)OTAPacketParts.StatsGetRxTime_6LP(ref OTABuf, Is6lp)
                                   + (int)OTAPacketParts.StatsGetCCATime_6LP(ref OTABuf, Is6lp);
 
                         // A sum of 1 to 9 gets two leading spaces and 10 to 99 gets one, which
                         // roughly right-aligns the text. 0 and values of 100 or more fall through
                         // to the unpadded form.
-                        if (RxCca > 0 && RxCca < 10)
+                        if (ShownTotal > 0 && ShownTotal < 10)
                         {
                             CompleteTimeLbl.Text = "  "
                                   + (OTAPacketParts.StatsRadioTxTime(ref OTABuf, Is6lp) +
@@ -467,7 +465,7 @@ namespace TalbeRel
                                      (int)OTAPacketParts.StatsGetCCATime_6LP(ref OTABuf, Is6lp)).ToString("0")
                                   + "s";
                         }
-                        else if (RxCca >= 10 && RxCca < 100)
+                        else if (ShownTotal >= 10 && ShownTotal < 100)
                         {
                             CompleteTimeLbl.Text = " "
                               + (OTAPacketParts.StatsRadioTxTime(ref OTABuf, Is6lp) +
@@ -485,19 +483,19 @@ namespace TalbeRel
                     }
                     else
                     {
-                        int RxCca = (int)OTAPacketParts.StatsRadioTxTime(ref OTABuf, Is6lp)
+                        int ShownTotal = (int)OTAPacketParts.StatsRadioTxTime(ref OTABuf, Is6lp)
                                   + (int)OTAPacketParts.StatsGetCCATime(ref OTABuf, Is6lp);
 
                         // The padding follows the digit count, with two spaces for 1 to 9 and one
                         // for 10 to 99.
-                        if (RxCca > 0 && RxCca < 10)
+                        if (ShownTotal > 0 && ShownTotal < 10)
                         {
                             CompleteTimeLbl.Text = "  "
                                   + (OTAPacketParts.StatsRadioTxTime(ref OTABuf, Is6lp) +
                                   (int)OTAPacketParts.StatsGetCCATime(ref OTABuf, Is6lp)).ToString("0")
                                   + "s";
                         }
-                        else if (RxCca >= 10 && RxCca < 100)
+                        else if (ShownTotal >= 10 && ShownTotal < 100)
                         {
                             CompleteTimeLbl.Text = " "
                               + (OTAPacketParts.StatsRadioTxTime(ref OTABuf, Is6lp) +
@@ -606,10 +604,10 @@ namespace TalbeRel
             try
             {
                 lblSleeptime.Visible = true;
-                float RxTime = OTAPacketParts.StatsGetRxTime(ref OTABuf, true);
+                float SleepTime = OTAPacketParts.StatsGetRxTime(ref OTABuf, true);
                 float TxTime = OTAPacketParts.StatsRadioTxTime(ref OTABuf, true);
                 float CCATime = OTAPacketParts.StatsGetCCATime(ref OTABuf, true);
-                float Total = RxTime + TxTime + CCATime;
+                float Total = SleepTime + TxTime + CCATime;
 
                 // This value is read even when the extended setting is off. It is used only inside
                 // the extended branch, where it fills the "Active Rx" share.
@@ -618,11 +616,11 @@ namespace TalbeRel
 
                 if (ConfigurationManager.AppSettings["ExtendedStatisticsBytes"].ToString().ToLower().Trim() == "true")
                 {
-                    // RxTime is reassigned here to the first sleep time. From this point on in the
-                    // extended branch, "RxTime" holds sleep 1 and no longer holds receive time.
-                    RxTime = OTAPacketParts.StatsGetSleepTime1_6LP(ref OTABuf, true);
+                    // The extended statistics split the sleep time in two; SleepTime holds the
+                    // first from here on.
+                    SleepTime = OTAPacketParts.StatsGetSleepTime1_6LP(ref OTABuf, true);
                     Extended_SleepTime = OTAPacketParts.StatsGetSleepTime2_6LP(ref OTABuf, true);
-                    Total = RxTime + Extended_SleepTime + TxTime + Extended_RunningTime;
+                    Total = SleepTime + Extended_SleepTime + TxTime + Extended_RunningTime;
 
 
                     string LabelSleepTime1;
@@ -633,32 +631,32 @@ namespace TalbeRel
                     // Any zero time gives a short ToString result such as "0". In that case the
                     // full, untrimmed percentages are used; otherwise each is cut to four characters.
                     if (TxTime == 0 || Extended_RunningTime == 0
-                        || RxTime == 0 || Extended_SleepTime == 0)
+                        || SleepTime == 0 || Extended_SleepTime == 0)
                     {
-                        LabelSleepTime1 = "Sleep 1" + ((RxTime / Total) * 100).ToString() + "%";
+                        LabelSleepTime1 = "Sleep 1" + ((SleepTime / Total) * 100).ToString() + "%";
                         LabelSleepTime2 = "Sleep 2" + ((Extended_SleepTime / Total) * 100).ToString() + "%";
                         LabelActiveTx = "Active Tx" + ((TxTime / Total) * 100).ToString() + "%";
                         LabelActiveRx = "Active Rx" + ((Extended_RunningTime / Total) * 100).ToString() + "%";
                     }
                     else
                     {
-                        LabelSleepTime1 = "Sleep 1" + FirstFourChars(((RxTime / Total) * 100).ToString()) + "%";
+                        LabelSleepTime1 = "Sleep 1" + FirstFourChars(((SleepTime / Total) * 100).ToString()) + "%";
                         LabelSleepTime2 = "Sleep 2" + FirstFourChars(((Extended_SleepTime / Total) * 100).ToString()) + "%";
                         LabelActiveTx = "Active Tx" + FirstFourChars(((TxTime / Total) * 100).ToString()) + "%";
                         LabelActiveRx = "Active Rx" + FirstFourChars(((Extended_RunningTime / Total) * 100).ToString()) + "%";
                     }
 
-                    Single ESt = ((RxTime / Total) * 100);
+                    Single Share = ((SleepTime / Total) * 100);
                     // Each share is truncated to a whole percent, so the three truncated values
                     // can sum to less than the exact total; for example 33.9, 33.9 and 20.9 give
                     // 33, 33 and 20.
-                    int ESt_int = (int)ESt;
-                    ESt = ((Extended_SleepTime / Total) * 100);
-                    int ESt_2_int = (int)ESt;
-                    ESt = ((TxTime / Total) * 100);
-                    int EATx_int = (int)ESt;
+                    int Sleep1Share = (int)Share;
+                    Share = ((Extended_SleepTime / Total) * 100);
+                    int Sleep2Share = (int)Share;
+                    Share = ((TxTime / Total) * 100);
+                    int TxShare = (int)Share;
 
-                    float TotalSleep = ((RxTime + Extended_SleepTime) / Total) * 100;
+                    float TotalSleep = ((SleepTime + Extended_SleepTime) / Total) * 100;
 
                     // When all the times are zero no bars are drawn and the previous bars stay on
                     // screen, because Total would be zero and every share would be NaN.
@@ -674,13 +672,13 @@ namespace TalbeRel
                         AChart.Series["ExchTimesTx"].Points.Clear();
                         AChart.Series["ExchTimesRx"].Points.Clear();
 
-                        AChart.Series["ExchTimesSleep1"].Points.AddXY("Sleep 1", ESt_int);
-                        AChart.Series["ExchTimesSleep2"].Points.AddXY("Sleep 2", ESt_2_int);
-                        AChart.Series["ExchTimesTx"].Points.AddXY("Active Tx", EATx_int);
+                        AChart.Series["ExchTimesSleep1"].Points.AddXY("Sleep 1", Sleep1Share);
+                        AChart.Series["ExchTimesSleep2"].Points.AddXY("Sleep 2", Sleep2Share);
+                        AChart.Series["ExchTimesTx"].Points.AddXY("Active Tx", TxShare);
                         // The last bar is 100 minus the other truncated shares, so the stacked
                         // bars always reach exactly 100. Any truncation loss is absorbed here;
                         // with shares of 33, 33 and 20 this bar shows 14.
-                        AChart.Series["ExchTimesRx"].Points.AddXY("Active Rx", (100 - (ESt_int + ESt_2_int + EATx_int)));
+                        AChart.Series["ExchTimesRx"].Points.AddXY("Active Rx", (100 - (Sleep1Share + Sleep2Share + TxShare)));
 
                         AChart.Series["ExchTimesSleep1"].Points[0].Color = Color.Green;
                         AChart.Series["ExchTimesSleep2"].Points[0].Color = Color.Blue;
@@ -712,25 +710,25 @@ namespace TalbeRel
 
                     // A zero time gives a short percentage string, so this branch keeps the full
                     // text; otherwise each share is cut to four characters.
-                    if (TxTime == 0 || CCATime == 0 || RxTime == 0)
+                    if (TxTime == 0 || CCATime == 0 || SleepTime == 0)
                     {
-                        LabelSleepTime1 = "Sleep " + ((RxTime / Total) * 100).ToString() + "%";
+                        LabelSleepTime1 = "Sleep " + ((SleepTime / Total) * 100).ToString() + "%";
                         LabelActiveTx = "Active Tx" + ((TxTime / Total) * 100).ToString() + "%";
                         LabelActiveRx = "Active Rx" + ((CCATime / Total) * 100).ToString() + "%";
                     }
                     else
                     {
-                        LabelSleepTime1 = "Sleep " + FirstFourChars(((RxTime / Total) * 100).ToString()) + "%";
+                        LabelSleepTime1 = "Sleep " + FirstFourChars(((SleepTime / Total) * 100).ToString()) + "%";
                         LabelActiveTx = "Active Tx" + FirstFourChars(((TxTime / Total) * 100).ToString()) + "%";
                         LabelActiveRx = "Active Rx" + FirstFourChars(((CCATime / Total) * 100).ToString()) + "%";
                     }
 
-                    Single ESt = ((RxTime / Total) * 100);
-                    int ESt_int = (int)ESt;
+                    Single SleepPercent = ((SleepTime / Total) * 100);
+                    int SleepShare = (int)SleepPercent;
                     float TxPercent = ((TxTime / Total) * 100);
-                    int EATx_int = (int)TxPercent;
+                    int TxShare = (int)TxPercent;
 
-                    if (TxTime != 0 || CCATime != 0 || RxTime != 0)
+                    if (TxTime != 0 || CCATime != 0 || SleepTime != 0)
                     {
                         //Tx start chart
 
@@ -738,19 +736,19 @@ namespace TalbeRel
                         AChart.Series["ExchTimesTx"].Points.Clear();
                         AChart.Series["ExchTimesRx"].Points.Clear();
 
-                        AChart.Series["ExchTimesSleep1"].Points.AddXY("Sleep", ESt_int);
-                        AChart.Series["ExchTimesTx"].Points.AddXY("Active Tx", EATx_int);
+                        AChart.Series["ExchTimesSleep1"].Points.AddXY("Sleep", SleepShare);
+                        AChart.Series["ExchTimesTx"].Points.AddXY("Active Tx", TxShare);
                         // The Rx bar is 100 minus the truncated sleep and Tx shares, so the stack
                         // always sums to 100. For example, a sleep share of 60.7 and a Tx share of
                         // 20.5 give bars of 60, 20 and 20.
-                        AChart.Series["ExchTimesRx"].Points.AddXY("Active Rx", (100 - (ESt_int + EATx_int)));
+                        AChart.Series["ExchTimesRx"].Points.AddXY("Active Rx", (100 - (SleepShare + TxShare)));
 
                         AChart.Series["ExchTimesSleep1"].Points[0].Color = Color.Green;
                         AChart.Series["ExchTimesTx"].Points[0].Color = Color.Red;
                         AChart.Series["ExchTimesRx"].Points[0].Color = Color.Orange;
                         AChart.Invalidate();
 
-                        lblSleeptime.Text = "Sleep time (" + FirstFourChars(ESt.ToString()) + " %)";
+                        lblSleeptime.Text = "Sleep time (" + FirstFourChars(SleepPercent.ToString()) + " %)";
                     }
                     else
                     {

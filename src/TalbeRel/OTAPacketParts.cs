@@ -603,11 +603,11 @@ namespace TalbeRel
         // GET time used to Receive stuff from air... 
         public static Single StatsGetRxTime(ref Byte[] OTABuffer, Boolean Is6LP = false )
         {
-            Int32 tmp1;
-            Int32 tmp2;
-            Int32 tmp3;
+            Int32 TotalTime;
+            Int32 TxTime;
+            Int32 CCATime;
 
-            float sleept = 0.0f; 
+            float SleepTime = 0.0f; 
             if (!CheckPackValidity(ref OTABuffer))
             {
                 return 0;
@@ -624,24 +624,24 @@ namespace TalbeRel
             //THIS IS ADDED FOR 6LP AREA:
             if (Is6LP && (System.Configuration.ConfigurationManager.AppSettings["ExtendedStatisticsBytes"].ToString().ToLower().Trim() == "true"))
             {
-                tmp1 = (Int32)SimpleDataObjects.GetLongFromBuffer(2, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
-                tmp2 = (Int32)SimpleDataObjects.GetLongFromBuffer(3, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
-                tmp3 = (Int32)SimpleDataObjects.GetLongFromBuffer(4, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                TotalTime = (Int32)SimpleDataObjects.GetLongFromBuffer(2, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                TxTime = (Int32)SimpleDataObjects.GetLongFromBuffer(3, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                CCATime = (Int32)SimpleDataObjects.GetLongFromBuffer(4, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
                
             }
             //THIS IS ADD FOR 2 BYTE STATS AREA:
             else
             {
-                tmp1 = SimpleDataObjects.GetIntFromBuffer(0, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
-                tmp2 = SimpleDataObjects.GetIntFromBuffer(1, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
-                tmp3 = SimpleDataObjects.GetIntFromBuffer(2, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                TotalTime = SimpleDataObjects.GetIntFromBuffer(0, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                TxTime = SimpleDataObjects.GetIntFromBuffer(1, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                CCATime = SimpleDataObjects.GetIntFromBuffer(2, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
 
                 
             }
             if (Is6LP)
             {
                 // Sleep time is total - (tx + CCA). For example, 1000 - (300 + 200) = 500.
-                sleept = (tmp1 - (tmp2 + tmp3));
+                SleepTime = (TotalTime - (TxTime + CCATime));
                 // The sleep time held for the packet's node (by its address) is replaced when the
                 // total drops below it (counter restarted) or the new value is larger. Otherwise
                 // the stored value is returned, so with 500 stored, a new 400 with total 900
@@ -649,22 +649,22 @@ namespace TalbeRel
                 ulong node = BitConverter.ToUInt64(OTABuffer, 12);
                 int previousSleepTime;
                 previousSleepTimes.TryGetValue(node, out previousSleepTime);
-                if (tmp1 < previousSleepTime || sleept > previousSleepTime)
+                if (TotalTime < previousSleepTime || SleepTime > previousSleepTime)
                 {
-                    previousSleepTimes[node] = (int)sleept;
+                    previousSleepTimes[node] = (int)SleepTime;
                 }
                 else
                 {
-                    sleept = previousSleepTime;
+                    SleepTime = previousSleepTime;
                 }
             }
             else
             {
                 // Without Is6LP the raw difference is returned and the held value is left
                 // untouched. It can be negative if tx + CCA exceed the total.
-                sleept = (tmp1 - (tmp2 + tmp3));
+                SleepTime = (TotalTime - (TxTime + CCATime));
             }
-            return sleept; 
+            return SleepTime; 
         }
 
         // GET time used to Receive stuff from air... 
@@ -1153,13 +1153,13 @@ namespace TalbeRel
         BitArray bits = new BitArray(SensorInfo);
         List<Sensor> TmpSensorList = Sensor.InitSenors();
 
-        int tmp = 0;
+        int BitNo = 0;
         
         // nRF24SEN1  and WSNs2 commands
         foreach (var item in TmpSensorList)
         {
-            item.isIncluded = bits[tmp];
-            tmp++;
+            item.isIncluded = bits[BitNo];
+            BitNo++;
         }
         return TmpSensorList;
      }
