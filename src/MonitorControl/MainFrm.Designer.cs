@@ -1417,7 +1417,7 @@ namespace MonitorControl
             this.MaximizeBox = false;
             this.Name = "MainFrm";
             this.Text = "ANODE CENTER POINT";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainFrm_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.DeviceDetailsDG)).EndInit();
             this.MainTableCM.ResumeLayout(false);
             this.MainTableCM.PerformLayout();

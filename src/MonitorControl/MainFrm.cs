@@ -586,12 +586,12 @@ public partial class MainFrm : Form
             try
             {
                 int func, chan;
-                string t = string.Empty;
+                string lastSelectedItem = string.Empty;
                 // The selected text is saved before the list is cleared. It is restored only if an
                 // identical item is back after the refill.
                 if (DeviceLB.SelectedIndex >= 0)
                 {
-                    t = DeviceLB.SelectedItem.ToString();
+                    lastSelectedItem = DeviceLB.SelectedItem.ToString();
                 }
                 DeviceLB.Items.Clear();
                 
@@ -686,9 +686,9 @@ public partial class MainFrm : Form
                     DeviceLB.Items.Add("No devices found");
                     DeviceLB.Enabled = false;
                 }
-                if ((t != string.Empty) && DeviceLB.Items.Contains(t))
+                if ((lastSelectedItem != string.Empty) && DeviceLB.Items.Contains(lastSelectedItem))
                 {
-                    DeviceLB.SelectedItem = t;
+                    DeviceLB.SelectedItem = lastSelectedItem;
                 }
                 
             }
@@ -949,10 +949,10 @@ public partial class MainFrm : Form
             //program
             try
             {
-                string t = string.Empty;
+                string lastSelectedItem = string.Empty;
                 if (AvailableDevicesLB.SelectedIndex >= 0)
                 {
-                    t = AvailableDevicesLB.SelectedItem.ToString();
+                    lastSelectedItem = AvailableDevicesLB.SelectedItem.ToString();
                 }
                 FndDevBtn.Enabled = false;
                 mRunParmas.PortStatus = false;
@@ -975,9 +975,9 @@ public partial class MainFrm : Form
                 ComDevice.DiscoverDevices(75);  //This will find ports for app to open.
                 //Tricky.  Now that we have attached devices and we are back in control, we need to readjust 
                 //the ports to deal with spurious events.
-                if((t != string.Empty) &&(AvailableDevicesLB.Items.Contains(t)))
+                if((lastSelectedItem != string.Empty) &&(AvailableDevicesLB.Items.Contains(lastSelectedItem)))
                 {
-                        AvailableDevicesLB.SelectedItem = t;
+                        AvailableDevicesLB.SelectedItem = lastSelectedItem;
                         mRunParmas.PortStatus = true;
                         ComDevice.InitPort(AvailableDevicesLB.SelectedIndex);
                         GetEPInfo(InfoSteps.IS_GETCONFIG);
@@ -996,10 +996,10 @@ public partial class MainFrm : Form
             //program
             try
             {
-                string t = string.Empty;
+                string lastSelectedItem = string.Empty;
                 if (AvailableDevicesLB.SelectedIndex >= 0)
                 {
-                    t = AvailableDevicesLB.SelectedItem.ToString();
+                    lastSelectedItem = AvailableDevicesLB.SelectedItem.ToString();
                 }
                 
 
@@ -1022,9 +1022,9 @@ public partial class MainFrm : Form
                 //The second time in UpdaterBoardDiscovery finds the previously found devices and leaves the boards
                 //initialized from the first search
                 ComDevice.DiscoverDevices(75);  //This will find ports for app to open.
-                if ((t != string.Empty) && AvailableDevicesLB.Items.Contains(t))
+                if ((lastSelectedItem != string.Empty) && AvailableDevicesLB.Items.Contains(lastSelectedItem))
                 {
-                    AvailableDevicesLB.SelectedItem = t;
+                    AvailableDevicesLB.SelectedItem = lastSelectedItem;
                 }
                
                 if (mRunParmas.NoOfDevices == 0)
@@ -1033,9 +1033,9 @@ public partial class MainFrm : Form
                 }
                 //Tricky.  Now that we have attached devices and we are back in control, we need to readjust 
                 //the ports to deal with spurious events.
-                if ((t != string.Empty) && AvailableDevicesLB.Items.Contains(t))
+                if ((lastSelectedItem != string.Empty) && AvailableDevicesLB.Items.Contains(lastSelectedItem))
                 {
-                    AvailableDevicesLB.SelectedItem = t;
+                    AvailableDevicesLB.SelectedItem = lastSelectedItem;
                     mRunParmas.PortStatus = true;
                     ComDevice.InitPort(AvailableDevicesLB.SelectedIndex);
                     GetEPInfo(InfoSteps.IS_GETCONFIG);
@@ -1318,7 +1318,7 @@ public partial class MainFrm : Form
         }
 
         //Hides forms always on top forms to get the slow closing animation. This is a trick
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void MainFrm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The first close request is cancelled with FrmClosing set to 1. ClosingTimer then
             // sets it to 2 and calls Application.Exit, which raises this event again. That second

@@ -34,8 +34,8 @@ namespace ValnoLio
         private readonly object objlockingCOMErr = new object();
         private readonly object objlockingCOMDisc = new object();
         private List<DeviceCOMPortsList> ListDeviceCOMPortsList = new List<DeviceCOMPortsList>();
-        private USBDevConnected dy;
-        private USBDevRemoved dz;
+        private USBDevConnected mUSBConnected;
+        private USBDevRemoved mUSBRemoved;
         private bool IsFrom3NodeDemo;
         private bool ISOnlyGet3Node;
         private bool deviceInit;
@@ -53,8 +53,8 @@ namespace ValnoLio
             ComDevice = setCOMObject(new UARTComm());
             CommDelegate = new UpdateCommInfo(CommRxHandler);
             CommDescDelegate = new UpdateDescInfo(CommDescHandler);
-            dy = new USBDevConnected(USBDetected);
-            dz = new USBDevRemoved(USBRemoved);
+            mUSBConnected = new USBDevConnected(USBDetected);
+            mUSBRemoved = new USBDevRemoved(USBRemoved);
             obj3NodeDemo = _3_Node_Demo.Instance(this);
             SetUpControls();
             LoadStructAndDispWithDefaults();
@@ -336,7 +336,7 @@ namespace ValnoLio
             AddressGrid(DeviceAdrDV_6LP, 8);
             AddressGrid(IPv6Prefix_6LP, 8);
 
-            FormClosing += MainFrm_FormClosing;
+            FormClosing += Configuration_FormClosing;
             ResumeLayout(false);
         }
 

@@ -855,11 +855,11 @@ namespace ValnoLio
                     {
                         case DBT_DEVICEARRIVAL:
                             //Connect USB component for Gateway
-                            dy.Invoke();
+                            mUSBConnected.Invoke();
                             break;
 
                         case DBT_DEVICEREMOVECOMPLETE:
-                            dz.Invoke();                            
+                            mUSBRemoved.Invoke();                            
                             break;
 
                         case 7: //Any device change
@@ -880,7 +880,7 @@ namespace ValnoLio
         }
 
         //This method closes down the form when the COM port is released
-        private void MainFrm_FormClosing(object sender, FormClosingEventArgs e)
+        private void Configuration_FormClosing(object sender, FormClosingEventArgs e)
 		{
                 // The form closes only after the port shutdown has set COM_DONE. Any earlier close
                 // request is cancelled and only marks the form as waiting, which also stops
@@ -954,8 +954,8 @@ namespace ValnoLio
                 // In 6LoWPAN mode the 6LoWPAN band table is reloaded from the config folder before
                 // erasing. A missing file throws here, before the confirmation is shown.
                 string filename = AppDomain.CurrentDomain.BaseDirectory + "\\config\\ADRadioNetISMChanTable_6LP.xml";
-                string ven = File.ReadAllText(filename);
-                mRunParmas.NoOfBands = CommonForms.LoadISMBandTypes(ven, ref mRunParmas.Bandlist);
+                string xmlString = File.ReadAllText(filename);
+                mRunParmas.NoOfBands = CommonForms.LoadISMBandTypes(xmlString, ref mRunParmas.Bandlist);
             }
 
             if (MessageBox.Show("Do you want to erase the configuration?", "Question", MessageBoxButtons.YesNo) == DialogResult.Yes)

@@ -1928,7 +1928,7 @@ namespace _6LowAN_Demo_Kit
             // turned back into "Node", so switching modes back and forth restores the plain name.
             try
             {
-                bool flag = false;
+                bool nextIsNode2 = false;
                 for (int deviceListDataIndex = 0; deviceListDataIndex < lstdevices.Items.Count; deviceListDataIndex++)
                 {
                     if (strDemoMode == "BNN")
@@ -1947,15 +1947,15 @@ namespace _6LowAN_Demo_Kit
                             {
                                 if (lstobjDevices.SingleOrDefault(a => a.DeviceName == "Node2") == null)
                                 {
-                                    flag = true;
+                                    nextIsNode2 = true;
                                 }
                             }
                         }
                         if (lstdevices.Items[deviceListDataIndex].ToString() == "Node")
                         {
-                            // Once one entry has become "Node 1", flag stays true for the rest of
+                            // Once one entry has become "Node 1", nextIsNode2 stays true for the rest of
                             // the loop, so at most one "Node 1" is created per call.
-                            if (flag)
+                            if (nextIsNode2)
                             {
                                 // Removing and inserting at the same index keeps the entry's
                                 // position, so the item count never changes and the loop index
@@ -1967,7 +1967,7 @@ namespace _6LowAN_Demo_Kit
                             {
                                 lstdevices.Items.RemoveAt(deviceListDataIndex);
                                 lstdevices.Items.Insert(deviceListDataIndex, "Node 1");
-                                flag = true;
+                                nextIsNode2 = true;
                             }
                         }
                     }
