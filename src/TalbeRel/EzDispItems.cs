@@ -186,15 +186,15 @@ namespace TalbeRel
         }
 
         /// <summary>
-        /// Returns "" for an invalid packet, when no statistics structure is found (65535 is the
-        /// not-found result), or when any step throws.
+        /// Returns "" for an invalid packet, when no statistics structure is found, or when any
+        /// step throws.
         /// </summary>
         public static String GetNodeStatsString(ref byte[] OTABuf, int datalen, bool Is6lp = false)
         {
             int pos;
             if (!OTAPacketParts.CheckPackValidity(ref OTABuf)) { return ""; }
-            pos = SimpleDataObjects.GetDataStructPos(ref OTABuf, 83, 26, 128);
-            if (pos == 65535) { return ""; }
+            pos = SimpleDataObjects.GetDataStructPos(ref OTABuf, Globals.STRK_ID_STATS, OTAPacketParts.GetPayloadOffset, 128);
+            if (pos == Globals.TAG_NOT_FOUND) { return ""; }
             try
             {
                 double PER = 0;

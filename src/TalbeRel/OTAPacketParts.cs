@@ -183,7 +183,6 @@ namespace TalbeRel
         private const int OTAPACK_FROM_ORBIT_OFF = 15;
         private const int OTA_ACK_REQ = 64;
         private const int OTA_DATA_DELTA_SIZE = 20;
-        private const int OTAPACK_STATS_MASK = 83;
         private const int OTAPACK_MAX_PAYLOAD = 128;
 
         public const string Version = "OTAPackParts lib. \tV1.0 - 20.06.2012 08:26";
@@ -208,7 +207,7 @@ namespace TalbeRel
         /// </summary>
         public static bool CheckPackValidity(ref Byte[] OTABuffer)
         {
-            if ((OTABuffer[0] == 0) || (OTABuffer[0] > 128) || (OTABuffer[0] < 9))
+            if ((OTABuffer[0] == 0) || (OTABuffer[0] > OTAPACK_MAX_PAYLOAD) || (OTABuffer[0] < 9))
             {
                 return false;
             }
@@ -234,7 +233,7 @@ namespace TalbeRel
                 return 0;
             }
 
-            return (int) OTABuffer[ 0];
+            return OTABuffer[0];
         }
 
         /// <summary>
@@ -242,7 +241,7 @@ namespace TalbeRel
         /// </summary>
         public static int GetPayloadOffset
         {
-            get { return (int)PAYLOAD_OFFSET;  }
+            get { return PAYLOAD_OFFSET;  }
         }
  
         // get how many hops this packet has taken to this node.
@@ -405,15 +404,11 @@ namespace TalbeRel
 
         public static string AdrAryToString(byte[] ByteAry)
         {
-            String TmpAdrString = String.Empty;
- 
             // Bytes are printed in reverse order, last byte first. {01,02,..,08} becomes
             // "08:07:06:05:04:03:02:01". The input must have at least 8 elements.
-            TmpAdrString = String.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}:{6:X2}:{7:X2}",
+            return String.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}:{6:X2}:{7:X2}",
                                           ByteAry[7], ByteAry[6], ByteAry[5], ByteAry[4],
                                           ByteAry[3], ByteAry[2], ByteAry[1], ByteAry[0]); 
-            
-            return TmpAdrString;
          }
 
 
@@ -466,10 +461,10 @@ namespace TalbeRel
         {
             try
             {
-                // A return of UInt16.MaxValue from GetDataStructPos is treated as "no stats
+                // A return of TAG_NOT_FOUND from GetDataStructPos is treated as "no stats
                 // block", and any exception counts as absent too.
-                int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK, PAYLOAD_OFFSET, DataLen);
-                if (stats_ptr == UInt16.MaxValue)
+                int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS, PAYLOAD_OFFSET, DataLen);
+                if (stats_ptr == Globals.TAG_NOT_FOUND)
                     return false;
                 return true;
             }
@@ -491,10 +486,10 @@ namespace TalbeRel
             int datalen = OTAPACK_MAX_PAYLOAD;
 
              /*** Changes made for 6lp area *****/
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                         PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
             
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -505,11 +500,11 @@ namespace TalbeRel
                 // Extended layout stores 32-bit fields, and total time is field 2. The short
                 // layout uses 16-bit field 0. Field indexes differ between layouts, so keep each
                 // pair in step when changing either.
-                return (Single)SimpleDataObjects.GetLongFromBuffer(2, OTABuffer, stats_ptr, datalen);
+                return SimpleDataObjects.GetLongFromBuffer(2, OTABuffer, stats_ptr, datalen);
             }
             else
             {
-                return (Single)SimpleDataObjects.GetIntFromBuffer(0, OTABuffer, stats_ptr, datalen);
+                return SimpleDataObjects.GetIntFromBuffer(0, OTABuffer, stats_ptr, datalen);
             }
         }
 
@@ -522,9 +517,9 @@ namespace TalbeRel
             }
 
             /*** Changes made for 6lp area *****/
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                         PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -533,11 +528,11 @@ namespace TalbeRel
             if (is6lp && (System.Configuration.ConfigurationManager.AppSettings["ExtendedStatisticsBytes"].ToString().ToLower().Trim() == "true"))
             {
                 // Tx time: extended field 3, short field 1.
-                return (Single)SimpleDataObjects.GetLongFromBuffer(3, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                return SimpleDataObjects.GetLongFromBuffer(3, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
             }
             else
             {
-                return (Single)SimpleDataObjects.GetIntFromBuffer(1, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                return SimpleDataObjects.GetIntFromBuffer(1, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
             }
         }
 
@@ -550,10 +545,10 @@ namespace TalbeRel
             }
 
             /*** Changes made for 6lp area *****/
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                         PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
                 
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -562,11 +557,11 @@ namespace TalbeRel
             if (is6lp && (System.Configuration.ConfigurationManager.AppSettings["ExtendedStatisticsBytes"].ToString().ToLower().Trim() == "true"))
             {
                 // CCA time: extended field 4, short field 2.
-                return (Single)SimpleDataObjects.GetLongFromBuffer(4, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                return SimpleDataObjects.GetLongFromBuffer(4, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
             }
             else
             {
-                return (Single)SimpleDataObjects.GetIntFromBuffer(2, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                return SimpleDataObjects.GetIntFromBuffer(2, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
             }
         }
 
@@ -579,10 +574,10 @@ namespace TalbeRel
             }
 
             /*** Changes made for 6lp area *****/
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                         PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
           
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -590,13 +585,13 @@ namespace TalbeRel
             //THIS IS ADDED FOR 6LP AREA:
             if (is6lp && (System.Configuration.ConfigurationManager.AppSettings["ExtendedStatisticsBytes"].ToString().ToLower().Trim() == "true"))
             {
-                return (Single)SimpleDataObjects.GetLongFromBuffer(5, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                return SimpleDataObjects.GetLongFromBuffer(5, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
             }
             else
             {
                 // The short layout has no separate field, so it reads the same field 2 as
                 // StatsGetCCATime.
-                return (Single)SimpleDataObjects.GetIntFromBuffer(2, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                return SimpleDataObjects.GetIntFromBuffer(2, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
             }
         }
 
@@ -613,9 +608,9 @@ namespace TalbeRel
                 return 0;
             }
 
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                          PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -675,9 +670,9 @@ namespace TalbeRel
                 return 0;
             }
 
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                          PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -688,12 +683,12 @@ namespace TalbeRel
             {
                 // Despite the name, this is the same extended field 4 / short field 2 that
                 // StatsGetCCATime reads.
-                return (Single)SimpleDataObjects.GetLongFromBuffer(4, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                return SimpleDataObjects.GetLongFromBuffer(4, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
             }
             //THIS IS ADD FOR 2 BYTE STATS AREA:
             else
             {
-                return (Single)SimpleDataObjects.GetIntFromBuffer(2, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                return SimpleDataObjects.GetIntFromBuffer(2, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
             }
         }
 
@@ -706,9 +701,9 @@ namespace TalbeRel
                 return 0;
             } 
 
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                          PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -719,7 +714,7 @@ namespace TalbeRel
             {
                 // Extended fields 7, 8 and 9 are the two sleep times and the up time. The short
                 // layout has none, so those getters return 0.
-                return (Single)SimpleDataObjects.GetLongFromBuffer(7, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                return SimpleDataObjects.GetLongFromBuffer(7, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
             }
             //THIS IS ADD FOR 2 BYTE STATS AREA:
             else
@@ -736,9 +731,9 @@ namespace TalbeRel
                 return 0;
             }
 
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                          PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -747,7 +742,7 @@ namespace TalbeRel
             //THIS IS ADDED FOR 6LP AREA:
             if (Is6LP && (System.Configuration.ConfigurationManager.AppSettings["ExtendedStatisticsBytes"].ToString().ToLower().Trim() == "true"))
             {
-                return (Single)SimpleDataObjects.GetLongFromBuffer(8, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                return SimpleDataObjects.GetLongFromBuffer(8, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
             }
             //THIS IS ADD FOR 2 BYTE STATS AREA:
             else
@@ -765,9 +760,9 @@ namespace TalbeRel
                 return 0;
             }
 
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                          PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -776,7 +771,7 @@ namespace TalbeRel
             //THIS IS ADDED FOR 6LP AREA:
             if (Is6LP && (System.Configuration.ConfigurationManager.AppSettings["ExtendedStatisticsBytes"].ToString().ToLower().Trim() == "true"))
             {
-                return (Single)SimpleDataObjects.GetLongFromBuffer(9, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
+                return SimpleDataObjects.GetLongFromBuffer(9, OTABuffer, stats_ptr, OTAPACK_MAX_PAYLOAD);
             }
             //THIS IS ADD FOR 2 BYTE STATS AREA:
             else
@@ -795,9 +790,9 @@ namespace TalbeRel
                     return -107;
                 }
 
-                int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+                int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                              PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
-                if (stats_ptr == UInt16.MaxValue)
+                if (stats_ptr == Globals.TAG_NOT_FOUND)
                 {
                     return -107;
                 }
@@ -817,9 +812,9 @@ namespace TalbeRel
                 return 0;
             }
 
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                          PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -834,9 +829,9 @@ namespace TalbeRel
                 return 0;
             }
 
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                          PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -851,9 +846,9 @@ namespace TalbeRel
                 return -107;
             }
 
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                          PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return -107;
             }
@@ -871,9 +866,9 @@ namespace TalbeRel
 
             // Unlike the other stats getters, this one searches only up to the caller's datalen,
             // not 128.
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                          PAYLOAD_OFFSET, datalen);
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -888,9 +883,9 @@ namespace TalbeRel
                 return 0;
             }
 
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                          PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -907,9 +902,9 @@ namespace TalbeRel
                 return 0;
             }
             
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                          PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -924,9 +919,9 @@ namespace TalbeRel
                 return 0;
             }
 
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                          PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -958,9 +953,9 @@ namespace TalbeRel
             UInt32 timeslots;
             UInt32 good;
             
-            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK,
+            int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS,
                                                          PAYLOAD_OFFSET, OTAPACK_MAX_PAYLOAD);
-            if (stats_ptr == UInt16.MaxValue)
+            if (stats_ptr == Globals.TAG_NOT_FOUND)
             {
                 return 0;
             }
@@ -990,8 +985,8 @@ namespace TalbeRel
             try
             {
                 // Returns the stats block position, or -1 when it is absent or the search throws.
-                int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, OTAPACK_STATS_MASK, PAYLOAD_OFFSET, DataLen);
-                if (stats_ptr == UInt16.MaxValue)
+                int stats_ptr = SimpleDataObjects.GetDataStructPos(ref OTABuffer, Globals.STRK_ID_STATS, PAYLOAD_OFFSET, DataLen);
+                if (stats_ptr == Globals.TAG_NOT_FOUND)
                     return -1;
                 return stats_ptr; 
             }
@@ -1014,14 +1009,14 @@ namespace TalbeRel
         {
             List<String> Strings = new List<String>(); 
        
-            // The Convert round trip just produces byte 0x73. IndexOf searches the whole buffer,
-            // header included, so a header byte equal to 0x73 also starts the scan.
-            int ptr = Array.IndexOf(OTABuffer, Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("73", 16))), 16));
+            // IndexOf searches the whole buffer, header included, so a header byte equal to the
+            // string mark ('s', 0x73) also starts the scan.
+            int ptr = Array.IndexOf(OTABuffer, SimpleDataObjects.STR_MARK);
             if ( ptr > -1 )
             {
                 for (int index = ptr; index < OTABuffer.Length; index++)
                 {
-                    if (OTABuffer[index] == Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("73", 16))), 16))
+                    if (OTABuffer[index] == SimpleDataObjects.STR_MARK)
                     {
                         int strLen = 0;
                         Strings.Add(getSensorString(OTABuffer, index, out strLen));
@@ -1045,7 +1040,7 @@ namespace TalbeRel
             {
                  // The length byte follows the tag. If the copy runs past the buffer end, strLen
                  // keeps that length, an empty string is added, and the scan still skips ahead.
-                 strLen = (Convert.ToInt32(OTABuffer[Index + 1]));
+                 strLen = OTABuffer[Index + 1];
 
                 byte[] bytes = new byte[strLen];
 
@@ -1053,8 +1048,7 @@ namespace TalbeRel
             
  
                 // The copied bytes are read as UTF-8, with no terminator expected.
-                String valueStr  = Encoding.UTF8.GetString(bytes);
-                return valueStr; 
+                return Encoding.UTF8.GetString(bytes);
             }
             catch (Exception)
             {
@@ -1068,12 +1062,12 @@ namespace TalbeRel
         {
             List<float> floats = new List<float>();
       
-            int ptr = Array.IndexOf(OTABuffer, Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("66", 16))), 16));
+            int ptr = Array.IndexOf(OTABuffer, SimpleDataObjects.SINGLE_MARK);
             if (ptr > -1)
             {
                 for (int index = ptr; index < OTABuffer.Length; index++)
                 {
-                    if (OTABuffer[index] == Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("66", 16))), 16))
+                    if (OTABuffer[index] == SimpleDataObjects.SINGLE_MARK)
                     {
                         floats.Add(getSensorSingle(OTABuffer, index));
                         // Skips the tag and its 4 value bytes, together with the loop's ++.
@@ -1094,9 +1088,7 @@ namespace TalbeRel
                 // end gives 0.
                 Array.Copy(OTABuffer, (Index+1), bytes, 0, 4);
 
-                float floatvalue = BitConverter.ToSingle(bytes, 0);
- 
-                return floatvalue;
+                return BitConverter.ToSingle(bytes, 0);
             }
             catch (Exception)
             {
@@ -1108,12 +1100,12 @@ namespace TalbeRel
         public static List<short> GetSensorInformationInt16(ref Byte[] OTABuffer)
         {
             List<short> shorts = new List<short>();
-            int ptr = Array.IndexOf(OTABuffer, Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("6C", 16))), 16));
+            int ptr = Array.IndexOf(OTABuffer, SimpleDataObjects.LONG_MARK);
             if (ptr > -1)
             {
                 for (int index = ptr; index < OTABuffer.Length; index++)
                 {
-                    if (OTABuffer[index] == Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("6C", 16))), 16))
+                    if (OTABuffer[index] == SimpleDataObjects.LONG_MARK)
                     {
                         // Skips the tag and its 2 value bytes, together with the loop's ++.
                         shorts.Add(getSensorInt16(OTABuffer, index));
@@ -1133,9 +1125,7 @@ namespace TalbeRel
                 // Two bytes after the tag in machine byte order. A read past the end gives 0.
                 Array.Copy(OTABuffer, (Index + 1), bytes, 0, 2);
 
-                short shortvalue = BitConverter.ToInt16(bytes, 0); 
-
-                return shortvalue;
+                return BitConverter.ToInt16(bytes, 0);
             }
             catch (Exception)
             {
@@ -1176,18 +1166,18 @@ namespace TalbeRel
     Byte[] AdrsCmd = new Byte[23];
     try
     {
-        AdrsCmd[0] = Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("61", 16))), 16);
-        AdrsCmd[1] = Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("08", 16))), 16);
-        AdrsCmd[10] = Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("6C", 16))), 16);
-        AdrsCmd[15] = Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("63", 16))), 16);
-        AdrsCmd[16] = Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("0F", 16))), 16);
+        AdrsCmd[0] = SimpleDataObjects.BYTEARY_MARK;
+        AdrsCmd[1] = 0x08;
+        AdrsCmd[10] = SimpleDataObjects.LONG_MARK;
+        AdrsCmd[15] = SimpleDataObjects.BYTE_MARK;
+        AdrsCmd[16] = 0x0F;
         
-        AdrsCmd[17] = Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("69", 16))), 16);
-        AdrsCmd[18] = Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("01", 16))), 16);
+        AdrsCmd[17] = SimpleDataObjects.INT_MARK;
+        AdrsCmd[18] = 0x01;
           
         // Same as the array's default zero, written out for the layout.
-        AdrsCmd[19] = Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("00", 16))), 16);
-        AdrsCmd[20] = Convert.ToByte(String.Format("{0:X}", (Convert.ToByte("69", 16))), 16);
+        AdrsCmd[19] = 0x00;
+        AdrsCmd[20] = SimpleDataObjects.INT_MARK;
 
          // DataBuf bytes 3..10 go to 2..9, 11..14 to 11..14, and 15..16 to 21..22. DataBuf needs
          // at least 17 bytes. If it is shorter, the copy throws, the catch swallows it, and a

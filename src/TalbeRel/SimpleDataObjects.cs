@@ -20,12 +20,12 @@ namespace TalbeRel
         public const String Version = "SO lib. \t V1.0 - 13.06.2012 16:59";
 
 
-        private const Byte INT_MARK = (byte)'i';
-        private const Byte STR_MARK = (byte)'s';
-        private const Byte SINGLE_MARK = (byte)'f';
-        private const Byte LONG_MARK = (byte)'l';
-        private const Byte BYTE_MARK = (byte)'c';
-        private const Byte BYTEARY_MARK = (byte)'a';
+        internal const Byte INT_MARK = (byte)'i';
+        internal const Byte STR_MARK = (byte)'s';
+        internal const Byte SINGLE_MARK = (byte)'f';
+        internal const Byte LONG_MARK = (byte)'l';
+        internal const Byte BYTE_MARK = (byte)'c';
+        internal const Byte BYTEARY_MARK = (byte)'a';
         private const Byte UNIT_MARK = (byte)'u';
         /// <summary>
         /// Sizes include the mark byte: float and long are 1+4, int and unit 1+2, byte 1+1; string
@@ -53,14 +53,14 @@ namespace TalbeRel
             {
                 if (DataBuffer[dstart] == StructType)
                 {
-                    return (int)(dstart + 1); // the next data the 1st obj after the type
+                    return dstart + 1; // the next data the 1st obj after the type
                 }
                 int foundobjlen = GetNextBufPos(dstart, DataBuffer);
                 if(foundobjlen == 0)
-                    return 0xFFFF; // not found return on error
+                    return Globals.TAG_NOT_FOUND; // not found return on error
                 dstart += foundobjlen;
             }
-            return 0xFFFF; // none found
+            return Globals.TAG_NOT_FOUND; // none found
     } // end GetDataStructPos
 
 /*
@@ -143,14 +143,12 @@ namespace TalbeRel
 
                     if (DataBuffer[dstart] == LONG_MARK)    // deal with each prospective object
                     {
-                        UInt32 lval = BitConverter.ToUInt32(DataBuffer, dstart + 1);
-                        string SRetVal = lval.ToString();
-                        return SRetVal;
+                        return BitConverter.ToUInt32(DataBuffer, dstart + 1).ToString();
                     }
 
                     if (DataBuffer[dstart] == STR_MARK)     // we have a match do parse the value to the return sting
                     {
-                        int len = (int)DataBuffer[dstart + 1];
+                        int len = DataBuffer[dstart + 1];
 
                         // The stored length counts the trailing null, so zero is invalid and len-1
                         // characters are copied.
@@ -162,26 +160,20 @@ namespace TalbeRel
 
                         for (foundobjlen = 0; foundobjlen < len - 1; foundobjlen++) // the length includes buffer ob terminator
                             s[foundobjlen] = (char)DataBuffer[dstart + 2 + foundobjlen]; // the rest can be dealth with on the work side
-                        string strg = new string(s);
-                        return strg;
+                        return new string(s);
                     }
 
                     if (DataBuffer[dstart] == SINGLE_MARK)
                     {
-                        float fresult = BitConverter.ToSingle(DataBuffer, dstart + 1);
-                        string fRS = fresult.ToString();
-                        return fRS;
+                        return BitConverter.ToSingle(DataBuffer, dstart + 1).ToString();
                     }
                     if (DataBuffer[dstart] == INT_MARK)
                     {
-                        Int16 int16s = BitConverter.ToInt16(DataBuffer, dstart + 1);
-                        string IRS = int16s.ToString();
-                        return IRS;
+                        return BitConverter.ToInt16(DataBuffer, dstart + 1).ToString();
                     }
                     if (DataBuffer[dstart] == BYTE_MARK)
                     {
-                        string BRS = DataBuffer[dstart + 1].ToString();
-                        return BRS;
+                        return DataBuffer[dstart + 1].ToString();
                     }
                     return ""; // ok prob a byte ary, control needed not used at the moment, strictm ix that we want to discriminate against them
                 }                                                 // objects of the wrong type
@@ -336,8 +328,8 @@ namespace TalbeRel
              if(BufPos + SINGLEOBJLEN > BufEnd) return BufPos; // no room
 
             DataBuffer[BufPos] = SINGLE_MARK;                               // float (single) identifier
-            Byte[] FloatAsByteAry = BitConverter.GetBytes((float)sVal);    // interepret float wrt buffer endian-ness
-            for(int i = 0; i < BitConverter.GetBytes((float)sVal).Length; i++)
+            Byte[] FloatAsByteAry = BitConverter.GetBytes(sVal);    // interepret float wrt buffer endian-ness
+            for(int i = 0; i < BitConverter.GetBytes(sVal).Length; i++)
                 DataBuffer[BufPos + 1 + i] = FloatAsByteAry[i];                    // the subsequent 4 bytes use chance to overlap buffer terminator
 
             return BufPos + SINGLEOBJLEN;
@@ -409,8 +401,7 @@ namespace TalbeRel
                 {
                     if(counter == Index)
                     {
-                        float result = BitConverter.ToSingle(DataBuffer, dstart+1); // extract a float from the value bytes in the buffer
-                        return result;
+                        return BitConverter.ToSingle(DataBuffer, dstart+1); // extract a float from the value bytes in the buffer
                     }
                     ++counter;
                 }                
@@ -439,8 +430,7 @@ namespace TalbeRel
                 {
                     if(counter == Index)
                     {
-                        uint result = BitConverter.ToUInt32(DataBuffer, dstart + 1); // extract a long from the value bytes in the buffer
-                        return result;
+                        return BitConverter.ToUInt32(DataBuffer, dstart + 1); // extract a long from the value bytes in the buffer
                     }
                     ++counter;
                 }                
@@ -510,7 +500,7 @@ namespace TalbeRel
                     if(counter == Index)
                     {
            
-                        int len = (int)DataBuffer[dstart + 1]; // med it should be 13, $ at the end same thing
+                        int len = DataBuffer[dstart + 1]; // med it should be 13, $ at the end same thing
 
                         // Rejects a zero length and one reaching past the array before any copy.
                         if (len == 0 || len > (BufEnd - DataStart) || dstart + len >= DataBuffer.Length) return null;
@@ -520,9 +510,7 @@ namespace TalbeRel
  */                     char[] arry = new char[len-1];   // minus the buffer terminator            
                         for(int i = 0; i < len-1; i++)
                         arry[i] = (char) DataBuffer[dstart + 2 + i]; // the rest can be dealth with on the work side
-                        string str = new string(arry);
-
-                        return str; // copied - ret null so dev code can test for pits
+                        return new string(arry); // copied - ret null so dev code can test for pits
                    }
                     ++counter;
                 }                
@@ -551,8 +539,7 @@ namespace TalbeRel
                 {
                     if(counter == Index)
                     {
-                        UInt16 Ival = BitConverter.ToUInt16(DataBuffer, dstart + 1);  // in-built rule for type conversion  
-                        return (int)Ival;                 // a transfer takes see how it works out, should be n okay for 14 chars
+                        return BitConverter.ToUInt16(DataBuffer, dstart + 1);
                     }
                     ++counter;
                 }                
