@@ -365,7 +365,7 @@ namespace TalbeRel
 
                     // The counter drops by one only when a node matching Addr was removed.
                     if (ANodeAry.Length < OldLength)
-                        mNodeCntr = (uint)GetNoOfNodes - 1;
+                        mNodeCntr = GetNoOfNodes - 1;
                 }
             }
             catch

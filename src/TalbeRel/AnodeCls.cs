@@ -39,8 +39,8 @@ namespace TalbeRel
         {
             mNodeParmas.AdrByteAry = new Byte[8];
             mNodeParmas.DataBuffer = new Byte[128];
-            mNodeParmas.ChanActivity = new uint[9];
-            mNodeParmas.UpChanAry = new Byte[9];
+            mNodeParmas.ChanActivity = new uint[Globals.NO_OF_UPPHY_CHANS];
+            mNodeParmas.UpChanAry = new Byte[Globals.NO_OF_UPPHY_CHANS];
             ResetAllChanActivity();
             mNodeParmas.Version = string.Empty;
             mNodeParmas.NodeDescriptionShort = "No data currently availale";
@@ -50,7 +50,7 @@ namespace TalbeRel
             mNodeParmas.SleepTime = 0;
             mNodeParmas.NoOfMissedMsgs = 0;
             // Default type until a registration packet supplies the real one.
-            mNodeParmas.DeviceType = 0x1000;
+            mNodeParmas.DeviceType = Globals.ANODE_DEFAULT_DEVICE_TYPE;
             mNodeParmas.TablePos = 0;
             mNodeParmas.RoutingEnable = 0;
             mNodeParmas.NodeRegistered = false;
@@ -132,9 +132,9 @@ namespace TalbeRel
             float chact = 0;
             uint accu = 0;
             // Channel numbers 9 and above are out of the 9-entry table and read as 0 % activity.
-            if (ChNo < 9)
+            if (ChNo < Globals.NO_OF_UPPHY_CHANS)
             {
-                for (int i = 0; i < 9; i++)
+                for (int i = 0; i < Globals.NO_OF_UPPHY_CHANS; i++)
                 {
                     accu += mNodeParmas.ChanActivity[i];
                 }
@@ -150,7 +150,7 @@ namespace TalbeRel
         }
         public void ResetAllChanActivity()
         {
-            for (int i = 0; i < 9; i++)         // clear test result
+            for (int i = 0; i < Globals.NO_OF_UPPHY_CHANS; i++)         // clear test result
             {
                 mNodeParmas.ChanActivity[i] = 0;
             }
@@ -215,9 +215,9 @@ namespace TalbeRel
             try
             {
                 int strlen = 0;
-                // Registration packets must arrive on port 1033; anything else leaves the node
-                // unchanged.
-                if (OTAPacketParts.GetPort(ref OTABuffer) != 1033) return false;   // Wrong port to be valid
+                // Registration packets must arrive on the register port, 1033; anything else leaves
+                // the node unchanged.
+                if (OTAPacketParts.GetPort(ref OTABuffer) != (int)Globals.ANODEPORTS.PORT_REGISTER) return false;   // Wrong port to be valid
                 OTAPacketParts.GetIPv6Adr(ref OTABuffer, ref mNodeParmas.AdrByteAry);
                 strlen = OTAPacketParts.GetPacketLength(ref OTABuffer);
                 mNodeParmas.NodeDescriptionShort = SimpleDataObjects.GetStringFromBuffer(0, OTABuffer, OTAPacketParts.GetPayloadOffset, strlen);
@@ -259,10 +259,10 @@ namespace TalbeRel
                     outpstr += "Routing enabled - listening in Ch" + mNodeParmas.DnChanNo.ToString() + "\r\n";
                 }
                 outpstr += "Up chans = ";
-                for (int i = 0; i < 9; i++)
+                for (int i = 0; i < Globals.NO_OF_UPPHY_CHANS; i++)
                 {
                     // 255 marks an unused up channel slot and is left out of the list.
-                    if (mNodeParmas.UpChanAry[i] != 255)
+                    if (mNodeParmas.UpChanAry[i] != Globals.CHAN_INACTIVE)
                     {
                         outpstr += "Ch" + mNodeParmas.UpChanAry[i].ToString() + " ";
                     }
@@ -284,7 +284,7 @@ namespace TalbeRel
                 int chan = OTAPacketParts.StatsGetActiveUpChanNo(ref OTAPackage, datalen);
                 // The stats channel is counted only when it falls inside the 9-entry activity
                 // table.
-                if (chan < 9) mNodeParmas.ChanActivity[chan]++;  // Update tests result
+                if (chan < Globals.NO_OF_UPPHY_CHANS) mNodeParmas.ChanActivity[chan]++;  // Update tests result
                 // Any good packet resets the miss logic so IncTick starts a fresh interval from
                 // now.
                 mNodeParmas.Connected = true;       // If data package is arriving we are connected to CenterPoint
@@ -349,12 +349,10 @@ namespace TalbeRel
 
         public string GetAdrString()    // IPv6 adr formatting
         {
-            string rstr = string.Empty;
             // The bytes are printed last to first, so AdrByteAry[7] appears leftmost.
-            rstr = string.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}:{6:X2}:{7:X2}",
+            return string.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}:{6:X2}:{7:X2}",
                 mNodeParmas.AdrByteAry[7], mNodeParmas.AdrByteAry[6], mNodeParmas.AdrByteAry[5], mNodeParmas.AdrByteAry[4],
                 mNodeParmas.AdrByteAry[3], mNodeParmas.AdrByteAry[2], mNodeParmas.AdrByteAry[1], mNodeParmas.AdrByteAry[0]);
-            return rstr;     
         }
     }
     

@@ -105,7 +105,7 @@ namespace TalbeRel
                     ISMBandTypeIndex++;
                 }
 
-                TargetList = (List<string>)ISMBandTypes.Distinct().ToList();
+                TargetList = ISMBandTypes.Distinct().ToList();
                 return (ISMBandTypeIndex);
             }
             catch
@@ -153,7 +153,7 @@ namespace TalbeRel
                         foreach (var dstElement in opModeName.Elements("PHYProfile"))
                         {
                             // Commas are turned into spaces in each description.
-                            TargetList.Add(dstElement.Element("ProfileDescp").Value.Replace(',', ' ').ToString());
+                            TargetList.Add(dstElement.Element("ProfileDescp").Value.Replace(',', ' '));
                             // Each profile overwrites MaxChannels, so the last matching profile
                             // wins. Stays 0 if none match.
                             MaxChannels = Convert.ToInt32(dstElement.Element("MaxChannel").Value);
@@ -310,7 +310,7 @@ namespace TalbeRel
             DispBox.Clear();
             DispBox.AppendText("Protocol version = " + DeviceConfig.DeviceVersion + "\r\n");
 
-            if ((int)DeviceConfig.DeviceFunction == 0)
+            if (DeviceConfig.DeviceFunction == Globals.NodeFunction.NF_UNCONFIGURED)
             {
                 DispBox.AppendText("Protocol not configured");
                 return;
@@ -457,7 +457,7 @@ namespace TalbeRel
             for (int i = 0; i < CommPort.NoOfDevices; i++)
             {
                 int devFunc = CommPort.GetDeviceFunction(i) & 0xF;
-                if ((devFunc == 1) || (devFunc == 0))
+                if ((devFunc == (int)Globals.NodeFunction.NF_ENDPOINT) || (devFunc == (int)Globals.NodeFunction.NF_UNCONFIGURED))
                 {
                     if (IncEPs)     // Add EPs if flag set, regardless if EP in block mode (portable OG)
                     {

@@ -134,8 +134,8 @@ namespace TalbeRel
             // needs an array of that exact size.
             mRunParams.AdrAry = new byte[8];
             mRunParams.BindAdrAry = new byte[8];
-            mRunParams.UpChanNoAry = new byte[9];
-            mRunParams.EncryptKey = new byte[16];
+            mRunParams.UpChanNoAry = new byte[Globals.NO_OF_UPPHY_CHANS];
+            mRunParams.EncryptKey = new byte[Globals.AES128KEYLENGTH_IN_BYTES];
             mStrucInit = false;
         }
 
@@ -183,49 +183,48 @@ namespace TalbeRel
             {
                 //Start with some general device defaults
                 mRunParams.SleepTime_ms = 1000;
-                mRunParams.DeviceType = 0x1000;
+                mRunParams.DeviceType = Globals.ANODE_DEFAULT_DEVICE_TYPE;
                 mRunParams.ServerIPAdr = 0;
                 mRunParams.MyIPAdr = 0;
 
                 // The own address is filled from this fixed number by ConvertIPv6NumberToAry.
-                UtilFunctions.ConvertIPv6NumberToAry((Int64)1095216071936L, ref mRunParams.AdrAry);
+                UtilFunctions.ConvertIPv6NumberToAry(Globals.EUI_64_ADRBLOCK, ref mRunParams.AdrAry);
                 for (int BytePos = 0; BytePos < 8; BytePos++)
                 {
                     // The bind address defaults to all 0xFF bytes.
                     mRunParams.BindAdrAry[BytePos] = 0xff;
                 }
 
-                for (int i = 0; i < 9; i++)
+                for (int i = 0; i < Globals.NO_OF_UPPHY_CHANS; i++)
                 {
-                    mRunParams.UpChanNoAry[i] = 0xff;
+                    mRunParams.UpChanNoAry[i] = Globals.CHAN_INACTIVE;
                 }
 
                 mRunParams.MainOpts = 0;
                 mRunParams.SecOpts = 0;
 
-                for (int i = 0; i < 16; i++)
+                for (int i = 0; i < Globals.AES128KEYLENGTH_IN_BYTES; i++)
                 {
                     // The key is filled with the ASCII character '0' (0x30), not with zero bytes.
                     mRunParams.EncryptKey[i] = (byte)'0';
                 }
-                // 0xAD shifted left four bits gives 0xAD0, which is 2768.
-                mRunParams.PANID = 0xad << 4;
-                mRunParams.RepeatLimit = 3;
+                mRunParams.PANID = Globals.ANODE_DEF_PANID;
+                mRunParams.RepeatLimit = Globals.ANODE_DEF_REPEAT_LIM;
                 mRunParams.ISMBand = 0;
-                mRunParams.RepeatsTillLost = (3);
+                mRunParams.RepeatsTillLost = Globals.REPEATS_TILL_LOST;
                 // 17 is 0x11, meaning one total try in the high nibble and one good try in the low
                 // nibble.
                 mRunParams.CCAParams = 17;
-                mRunParams.MaxTxPwr = 63;
-                mRunParams.MaxTxPwr_6LP = 63;
-                mRunParams.CCA_Lim = -75;
-                mRunParams.Min_RSS = -80;
+                mRunParams.MaxTxPwr = Globals.MAX_TXREG_PWR;
+                mRunParams.MaxTxPwr_6LP = Globals.MAX_TXREG_PWR_6LP;
+                mRunParams.CCA_Lim = Globals.ANODE_DEF_CCA_LIM_DBM;
+                mRunParams.Min_RSS = Globals.ANODE_DEF_RSS_LIM_DBM;
                 mRunParams.CheckSum = 0;
                 mRunParams.DWChanPHY = 0;
                 mRunParams.UPChanPHY = 0;
                 // This general Orbit of 1 stays only for functions the switch below does not
                 // handle.
-                mRunParams.Orbit = (1);
+                mRunParams.Orbit = Globals.ANODE_DEF_NETWORK_ORBIT;
                 mRunParams.UpChanNoAry[0] = 0;
                 mRunParams.UpChanNoAry[1] = 1;
                 mRunParams.DWChanNo = 0;
@@ -318,8 +317,7 @@ namespace TalbeRel
             GCHandle h = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             try
             {
-                object s = Marshal.PtrToStructure(h.AddrOfPinnedObject(), structType);
-                return s;
+                return Marshal.PtrToStructure(h.AddrOfPinnedObject(), structType);
             }
             finally
             {
@@ -350,14 +348,14 @@ namespace TalbeRel
 
 
             int i;
-            Char[] DevVer = new Char[16];
+            Char[] DevVer = new Char[Globals.RADIONET_VER_LEN];
 
             // The low nibble of byte 0 is the node function and the high nibble the listening
             // channel, so 0x32 gives function 2 and channel 3.
             mDeviceFunction = (Globals.NodeFunction)(ParamAry[0] & 0x0f); // nodeFunction
             mListeningChan = ((ParamAry[0] >> 4) & 0x0f);
             mHWState = ParamAry[1];
-            for (i = 0; i < 16; i++)
+            for (i = 0; i < Globals.RADIONET_VER_LEN; i++)
                 DevVer[i] = (char)ParamAry[2 + i];
             mDevVer = new string(DevVer);
 
@@ -392,24 +390,24 @@ namespace TalbeRel
             // and coordinators orbit 0.
             if (mDeviceFunction == Globals.NodeFunction.NF_CENTRALPOINT) // Coordinator
             {
-                mRunParams.NodeType = 3;
+                mRunParams.NodeType = (byte)Globals.NodeFunction.NF_CENTRALPOINT;
                 mRunParams.Orbit = 0;
             }
 
             if (mDeviceFunction == Globals.NodeFunction.NF_SNIFFER) // Sniffer
             {
-                mRunParams.NodeType = 4;
+                mRunParams.NodeType = (byte)Globals.NodeFunction.NF_SNIFFER;
             }
 
             if (mDeviceFunction == Globals.NodeFunction.NF_ROUTER) // Router
             {
-                mRunParams.NodeType = 2;
+                mRunParams.NodeType = (byte)Globals.NodeFunction.NF_ROUTER;
            }
 
             if (mDeviceFunction == Globals.NodeFunction.NF_ENDPOINT) // Endpoint
             {
                 mRunParams.Orbit = 15;
-                mRunParams.NodeType = 1;
+                mRunParams.NodeType = (byte)Globals.NodeFunction.NF_ENDPOINT;
             }
 
             mRunParams.SleepTime_ms = mSleepTime * 1000;
@@ -426,10 +424,10 @@ namespace TalbeRel
         /// </summary>
         private void CheckConfigValues()
         {
-            // These fields are unsigned bytes, so the "< 0" tests never hold and only the upper
+            // These fields are unsigned bytes, so the tests against 0 never hold and only the upper
             // bounds take effect.
-            if (mRunParams.Orbit < 0 || mRunParams.Orbit > 15)
-                mRunParams.Orbit = 1;
+            if (mRunParams.Orbit < Globals.ANODE_MIN_NETWORK_ORBIT || mRunParams.Orbit > Globals.ANODE_MAX_NETWORK_ORBIT)
+                mRunParams.Orbit = Globals.ANODE_DEF_NETWORK_ORBIT;
 
             // The upper bound is inclusive, so a band equal to mNoOfBands is kept.
             if (mRunParams.ISMBand < 0 || mRunParams.ISMBand > (byte)mNoOfBands)
@@ -439,7 +437,7 @@ namespace TalbeRel
             mRunParams.DWChanNo_6LP = mRunParams.DWChanNo;
 
             //Check the normal DW channel - it goes from zero to 8
-            if (mRunParams.DWChanNo < 0 || mRunParams.DWChanNo > 8)
+            if (mRunParams.DWChanNo < Globals.MIN_CHAN_NO || mRunParams.DWChanNo > Globals.MAX_CHAN_NO)
                 mRunParams.DWChanNo = 0;
 
             // DWChanNo_6LP has already been copied from DWChanNo, so it keeps the device value
@@ -453,28 +451,28 @@ namespace TalbeRel
             // The 6LP power is taken from MaxTxPwr before MaxTxPwr is checked, and clamped to 4 to
             // 63. A stored 10 gives a 6LP value of 10, while MaxTxPwr itself becomes 63.
             mRunParams.MaxTxPwr_6LP = mRunParams.MaxTxPwr;
-            if (mRunParams.MaxTxPwr_6LP < 4)  
-                mRunParams.MaxTxPwr_6LP = 4;
-            else if(mRunParams.MaxTxPwr_6LP > 63)
-                mRunParams.MaxTxPwr_6LP = 63;
+            if (mRunParams.MaxTxPwr_6LP < Globals.MIN_TXREG_PWR_6LP)  
+                mRunParams.MaxTxPwr_6LP = Globals.MIN_TXREG_PWR_6LP;
+            else if(mRunParams.MaxTxPwr_6LP > Globals.MAX_TXREG_PWR_6LP)
+                mRunParams.MaxTxPwr_6LP = Globals.MAX_TXREG_PWR_6LP;
 
             // Out-of-range power is reset to 63, not clamped to the nearest limit.
-            if (mRunParams.MaxTxPwr < 22 || mRunParams.MaxTxPwr > 63)
-                mRunParams.MaxTxPwr = 63; 
+            if (mRunParams.MaxTxPwr < Globals.MIN_TXREG_PWR || mRunParams.MaxTxPwr > Globals.MAX_TXREG_PWR)
+                mRunParams.MaxTxPwr = Globals.MAX_TXREG_PWR; 
 
-            if (mRunParams.CCA_Lim < -110 || mRunParams.CCA_Lim > -40)
-                mRunParams.CCA_Lim = -75;
+            if (mRunParams.CCA_Lim < Globals.ANODE_MIN_CCA_LIM_DBM || mRunParams.CCA_Lim > Globals.ANODE_MAX_CCA_LIM_DBM)
+                mRunParams.CCA_Lim = Globals.ANODE_DEF_CCA_LIM_DBM;
 
-            if (mRunParams.Min_RSS < -110 || mRunParams.Min_RSS > -40)
-                mRunParams.Min_RSS = -80;
+            if (mRunParams.Min_RSS < Globals.ANODE_MIN_RSS_LIM_DBM || mRunParams.Min_RSS > Globals.ANODE_MAX_RSS_LIM_DBM)
+                mRunParams.Min_RSS = Globals.ANODE_DEF_RSS_LIM_DBM;
 
-            if (mRunParams.RepeatLimit < 0 || mRunParams.RepeatLimit > 10)
-                mRunParams.RepeatLimit = 3;
+            if (mRunParams.RepeatLimit < Globals.ANODE_MIN_REPEAT_LIM || mRunParams.RepeatLimit > Globals.ANODE_MAX_REPEAT_LIM)
+                mRunParams.RepeatLimit = Globals.ANODE_DEF_REPEAT_LIM;
 
             // Out-of-range values are reset to 10 here, not to the default of 3 used in
             // LoadDefaults.
-            if (mRunParams.RepeatsTillLost < 0 || mRunParams.RepeatsTillLost > 10)
-                mRunParams.RepeatsTillLost = 10;
+            if (mRunParams.RepeatsTillLost < Globals.ANODE_MIN_REPEAT_LIM || mRunParams.RepeatsTillLost > Globals.ANODE_MAX_REPEAT_LIM)
+                mRunParams.RepeatsTillLost = Globals.ANODE_DEF_LOST_REPEAT_LIM;
 
             // 86399 is one second short of a day. Anything at or above it falls back to 1 s.
             if (mSleepTime >= 86399)
@@ -490,7 +488,7 @@ namespace TalbeRel
             }
             set
             {
-                mRunParams.Latitude = (float)value;
+                mRunParams.Latitude = value;
             }
         }
 
@@ -502,7 +500,7 @@ namespace TalbeRel
             }
             set
             {
-                mRunParams.Longitude = (float)value;
+                mRunParams.Longitude = value;
             }
         }
 
@@ -514,7 +512,7 @@ namespace TalbeRel
             }
             set
             {
-                mRunParams.ISMBand = (byte)value;
+                mRunParams.ISMBand = value;
             }
         }
 
@@ -526,7 +524,7 @@ namespace TalbeRel
             }
             set
             {
-                mRunParams.PANID = (ushort)value;
+                mRunParams.PANID = value;
             }
         }
 
@@ -577,7 +575,7 @@ namespace TalbeRel
             }
             set
             {
-                mRunParams.RepeatsTillLost = (byte)value;
+                mRunParams.RepeatsTillLost = value;
             }
         }
 
@@ -589,7 +587,7 @@ namespace TalbeRel
             }
             set
             {
-                mRunParams.DWChanNo = (byte)value;
+                mRunParams.DWChanNo = value;
             }
         }
 
@@ -625,7 +623,7 @@ namespace TalbeRel
         public void SetUpChanNo(int TabPos, byte ChNo)
         {
             // A negative TabPos passes this test and throws on the array index.
-            if (TabPos < 9)
+            if (TabPos < Globals.NO_OF_UPPHY_CHANS)
             {
                 mRunParams.UpChanNoAry[TabPos] = ChNo;
             }
@@ -651,7 +649,7 @@ namespace TalbeRel
             }
             set
             {
-                mRunParams.RepeatLimit = (byte)value;
+                mRunParams.RepeatLimit = value;
             }
         }
 
@@ -679,7 +677,7 @@ namespace TalbeRel
             }
             set
             {
-                mRunParams.MaxTxPwr = (byte)value;
+                mRunParams.MaxTxPwr = value;
             }
         }
 
@@ -691,7 +689,7 @@ namespace TalbeRel
             }
             set
             {
-                mRunParams.MaxTxPwr_6LP = (byte)value;
+                mRunParams.MaxTxPwr_6LP = value;
             }
         }
 
@@ -703,7 +701,7 @@ namespace TalbeRel
             }
             set
             {
-                mRunParams.CCA_Lim = (sbyte)value;
+                mRunParams.CCA_Lim = value;
             }
         }
 
@@ -746,7 +744,7 @@ namespace TalbeRel
             }
             set
             {
-                mRunParams.Min_RSS = (sbyte)value;
+                mRunParams.Min_RSS = value;
             }
         }
 
@@ -762,7 +760,7 @@ namespace TalbeRel
             {
                 // The caller's array is stored by reference, and a later save marshals whatever it
                 // then holds.
-                mRunParams.EncryptKey = (byte[])(value);
+                mRunParams.EncryptKey = value;
             }
         }
 
@@ -774,7 +772,7 @@ namespace TalbeRel
             }
             set
             {
-                mRunParams.MainOpts = (byte)value;
+                mRunParams.MainOpts = value;
             }
         }
 
@@ -786,7 +784,7 @@ namespace TalbeRel
             }
             set
             {
-                mRunParams.SecOpts = (byte)value;
+                mRunParams.SecOpts = value;
             }
         }
 
@@ -799,14 +797,14 @@ namespace TalbeRel
             }
             set
             {
-                mDeviceFunction = (Globals.NodeFunction)value;
+                mDeviceFunction = value;
             }
         }
 
         public byte DispOrbit
         {
             get { return mRunParams.Orbit; }
-            set { mRunParams.Orbit = (byte)value; }
+            set { mRunParams.Orbit = value; }
         }
 
         public Boolean InitComplete
@@ -843,7 +841,7 @@ namespace TalbeRel
             }
             set
             {
-                mRunParams.DWChanNo_6LP = (byte)value;
+                mRunParams.DWChanNo_6LP = value;
             }
         }
 
@@ -950,7 +948,7 @@ namespace TalbeRel
         {
             try
             {
-                if (BytePos < 16)
+                if (BytePos < Globals.AES128KEYLENGTH_IN_BYTES)
                 {
                     return mRunParams.EncryptKey[BytePos];
                 }
@@ -967,7 +965,7 @@ namespace TalbeRel
 
         public void SetAESByte(int BytePos, byte ByteVal)
         {
-            if (BytePos < 16)
+            if (BytePos < Globals.AES128KEYLENGTH_IN_BYTES)
             {
                 mRunParams.EncryptKey[BytePos] = ByteVal;
             }
@@ -1001,7 +999,7 @@ namespace TalbeRel
                 NewAdrByteValue = UtilFunctions.xtoi(NewAdrByteStr);
                 // Unlike address bytes, key text gets no character or length filter before
                 // parsing; only the parsed range is checked.
-                if (BytePos >= 16)
+                if (BytePos >= Globals.AES128KEYLENGTH_IN_BYTES)
                     return (false);
                 if ((NewAdrByteValue >= 0) && (NewAdrByteValue <= 0xff))
                 {

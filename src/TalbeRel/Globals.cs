@@ -66,7 +66,7 @@ namespace TalbeRel
         /// <summary>
         /// Header is four bytes, so at most 146 payload bytes fit in a frame.
         /// </summary>
-        public const int UARTMAXDATALEN = UARTBUFFERSIZE - 4; // 4 byte header length
+        public const int UARTMAXDATALEN = UARTBUFFERSIZE - UART_HEADER_LEN;
         public const int UARTBAUDRATE = 460800;
         /// <summary>
         /// Sub-command codes carried in the command byte of a UART frame; each value is an ASCII
@@ -121,7 +121,7 @@ namespace TalbeRel
         /// <summary>
         /// Same offset as UART_PAYLOAD_START: the SRD header sits where the UART payload begins.
         /// </summary>
-        public const ushort SRDHEADER_POS_IN_UARTBUF = 4; // 20.8.11
+        public const ushort SRDHEADER_POS_IN_UARTBUF = UART_PAYLOAD_START; // 20.8.11
 
 // smartobject defs
         public enum ANODEPORTS
