@@ -39,7 +39,7 @@ namespace TalbeRel
                 //---AxisY for Area1
                 AChart.ChartAreas["MainArea1"].AxisY.Enabled = AxisEnabled.True;
                 AChart.ChartAreas["MainArea1"].AxisY.LabelStyle.ForeColor =  Color.Blue;               
-                AChart.ChartAreas["MainArea1"].AxisY.LabelStyle.Font = new Font("Tahoma", (float)7);
+                AChart.ChartAreas["MainArea1"].AxisY.LabelStyle.Font = new Font("Tahoma", 7F);
             
                 AChart.ChartAreas["MainArea1"].AxisX.MajorGrid.Enabled = false;
                 AChart.ChartAreas["MainArea1"].AxisY.MajorGrid.Enabled = false;
@@ -54,7 +54,7 @@ namespace TalbeRel
                 ////---AxisY2 for Area2
                 AChart.ChartAreas["MainArea2"].AxisY.Enabled = AxisEnabled.True;
                 AChart.ChartAreas["MainArea2"].AxisY.LabelStyle.ForeColor = Color.OrangeRed;                
-                AChart.ChartAreas["MainArea2"].AxisY.LabelStyle.Font = new Font("Tahoma", (float)7);
+                AChart.ChartAreas["MainArea2"].AxisY.LabelStyle.Font = new Font("Tahoma", 7F);
                 AChart.ChartAreas["MainArea2"].BackColor = Color.White;
 
                 AChart.BackColor = Color.White;
@@ -187,8 +187,8 @@ namespace TalbeRel
                 AChart.Series["ActSeries"]["BarLabelStyle"] = "Center";
                 AChart.Series["ActSeries"].Points.AddY(0);
 
-                AChart.ChartAreas["MainArea"].AxisY.LabelStyle.Font = new Font("Tahoma", (float)7);
-                AChart.ChartAreas["MainArea"].AxisX.LabelStyle.Font = new Font("Tahoma", (float)7);
+                AChart.ChartAreas["MainArea"].AxisY.LabelStyle.Font = new Font("Tahoma", 7F);
+                AChart.ChartAreas["MainArea"].AxisX.LabelStyle.Font = new Font("Tahoma", 7F);
 
                 if (IsFanMac == true)
                 {
@@ -417,7 +417,6 @@ namespace TalbeRel
                 }
 
                 double[] Values = new double[3];
-                Series s = new Series();
                 if (Is6lp == false)
                 {
                     Values = new double[3];
@@ -830,7 +829,7 @@ namespace TalbeRel
                 RSSITxChart.ChartAreas["MainArea"].AxisY.Maximum = 30;               
                 RSSITxChart.ChartAreas["MainArea"].AxisY.Enabled = AxisEnabled.True;               
                 RSSITxChart.ChartAreas["MainArea"].AxisY.LabelStyle.ForeColor = Color.OrangeRed;
-                RSSITxChart.ChartAreas["MainArea"].AxisY.LabelStyle.Font = new Font("Tahoma", (float)7);
+                RSSITxChart.ChartAreas["MainArea"].AxisY.LabelStyle.Font = new Font("Tahoma", 7F);
 
                 
                 //---AxisY2 for 2nd series Tx Pwr
@@ -838,7 +837,7 @@ namespace TalbeRel
                 RSSITxChart.ChartAreas["MainArea"].AxisY2.Maximum = 110;
                 RSSITxChart.ChartAreas["MainArea"].AxisY2.Enabled = AxisEnabled.True;
                 RSSITxChart.ChartAreas["MainArea"].AxisY2.LabelStyle.ForeColor = Color.Blue;
-                RSSITxChart.ChartAreas["MainArea"].AxisY2.LabelStyle.Font = new Font("Tahoma", (float)7);
+                RSSITxChart.ChartAreas["MainArea"].AxisY2.LabelStyle.Font = new Font("Tahoma", 7F);
                 RSSITxChart.ChartAreas["MainArea"].AxisY2.MajorGrid.Enabled = true;
                 RSSITxChart.ChartAreas["MainArea"].AxisY2.MajorGrid.LineColor = Color.Lime;
                 RSSITxChart.ChartAreas["MainArea"].AxisY2.MajorGrid.LineDashStyle = ChartDashStyle.Dot;
@@ -954,13 +953,13 @@ namespace TalbeRel
                 //---AxisY 
                 ObjSensorChart.ChartAreas["MainArea"].AxisY.Enabled = AxisEnabled.True;
                 ObjSensorChart.ChartAreas["MainArea"].AxisY.LabelStyle.ForeColor = Color.Black;
-                ObjSensorChart.ChartAreas["MainArea"].AxisY.LabelStyle.Font = new Font("Tahoma", (float)7);
+                ObjSensorChart.ChartAreas["MainArea"].AxisY.LabelStyle.Font = new Font("Tahoma", 7F);
 
 
                 //-----AxisY2 
                 ObjSensorChart.ChartAreas["MainArea"].AxisY2.Enabled = AxisEnabled.True;
                 ObjSensorChart.ChartAreas["MainArea"].AxisY2.LabelStyle.ForeColor = Color.Blue;
-                ObjSensorChart.ChartAreas["MainArea"].AxisY2.LabelStyle.Font = new Font("Tahoma", (float)7);
+                ObjSensorChart.ChartAreas["MainArea"].AxisY2.LabelStyle.Font = new Font("Tahoma", 7F);
                 ObjSensorChart.ChartAreas["MainArea"].AxisY2.MajorGrid.Enabled = true;
                 ObjSensorChart.ChartAreas["MainArea"].AxisY2.MajorGrid.LineColor = Color.Yellow;
                 ObjSensorChart.ChartAreas["MainArea"].AxisY2.MajorGrid.LineDashStyle = ChartDashStyle.Dot;
@@ -1121,10 +1120,8 @@ namespace TalbeRel
                 SensorChart.Series["Value2"].LegendText = objSensor.graphLegend[1];
                 SensorChart.Series["Value3"].LegendText = objSensor.graphLegend[2];
             }
-            catch (Exception ex)
+            catch
             {
-                string Message;
-                Message = ex.Message;
             }
         }
 
@@ -1168,7 +1165,7 @@ namespace TalbeRel
                 // Custom format with sections for positive, negative and zero values: 1 is shown
                 // as ON, and 0 is shown as OFF.
                 AChart.ChartAreas["MainArea"].AxisY.LabelStyle.Format = "{0:ON;5;OFF}";
-                AChart.ChartAreas["MainArea"].AxisX.LabelStyle.Font = new Font("Tahoma", (float)7);
+                AChart.ChartAreas["MainArea"].AxisX.LabelStyle.Font = new Font("Tahoma", 7F);
                                 
                 string LEDNoStr = string.Empty;
 

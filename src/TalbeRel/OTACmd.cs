@@ -121,7 +121,7 @@ namespace TalbeRel
                         mRunParmas.CmdOkay = true;
                         // CmdOkay is set before the port is parsed; a bad port string throws into
                         // the catch, which clears it again.
-                        mRunParmas.CmdPort = Convert.ToInt16((string)CmdNode["port"].InnerText);
+                        mRunParmas.CmdPort = Convert.ToInt16(CmdNode["port"].InnerText);
                         foreach (XmlNode parmVal in parmLst)
                         {
                             // There is no row-count check here, so a command with more CMDPARMS
@@ -294,24 +294,20 @@ namespace TalbeRel
                 return 0;
             if (len == 1)
             {
-                byte ll = (byte)GetHexVal(hex[0]);
-
-                return ll;
+                return (byte)GetHexVal(hex[0]);
             }
             else
             {
                 // Only the first two characters are used; anything after them is ignored.
-                byte ll = (byte)((GetHexVal(hex[0]) << 4) +
+                return (byte)((GetHexVal(hex[0]) << 4) +
                             (GetHexVal(hex[1])));
-
-                return ll;
             }
             
         }
 
         public static int GetHexVal(char hex)
         {
-            int val = (int)hex;
+            int val = hex;
             // 58 is just past '9', and 97 is 'a'. Uppercase letters subtract 55, so 'A' gives 10,
             // and lowercase letters subtract 87, so 'a' gives 10. No other input is validated.
             return val - (val < 58 ? 48 : (val < 97 ? 55 : 87));

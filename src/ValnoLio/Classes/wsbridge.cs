@@ -119,9 +119,8 @@ namespace ValnoLio.Classes
             {
                 try
                 {
-                    // 460800 baud, 8 data bits, no parity, one stop bit; must match the sniffer's
-                    // UART.
-                    p = new SerialPort(port, 460800, Parity.None, 8, StopBits.One);
+                    // The nodes' UART settings, 460800 baud 8N1; must match the sniffer's UART.
+                    p = new SerialPort(port, TalbeRel.Globals.UARTBAUDRATE, Parity.None, 8, StopBits.One);
                     p.Open();
                 }
                 catch (Exception)
@@ -164,12 +163,12 @@ namespace ValnoLio.Classes
                 {
                     p.Close();
                     _disposePipe();
-                    MessageBox.Show("Could not launch Wireshark, please verfy if WireShark Installation folder path is updated correctly in " + Directory.GetCurrentDirectory().ToString() + "\\SYSANO-UI-Tool.exe.config file.");
+                    MessageBox.Show("Could not launch Wireshark, please verfy if WireShark Installation folder path is updated correctly in " + Directory.GetCurrentDirectory() + "\\SYSANO-UI-Tool.exe.config file.");
                 }
             }
             else
             {
-                MessageBox.Show("WireShark Installation folder path is not updated correctly in " + Directory.GetCurrentDirectory().ToString() + "\\SYSANO-UI-Tool.exe.config file.");
+                MessageBox.Show("WireShark Installation folder path is not updated correctly in " + Directory.GetCurrentDirectory() + "\\SYSANO-UI-Tool.exe.config file.");
             }
         }
         /// <summary>
@@ -236,7 +235,7 @@ namespace ValnoLio.Classes
                             if (ch != 0xA5)
                             {
                                 /* for the non-A5 case */
-                                len = (byte)ch;
+                                len = ch;
                                 byte_ctr++;
                                 write_frame(len);
                                 byte_ctr = 0;
@@ -429,8 +428,8 @@ namespace ValnoLio.Classes
             {
                 ws.Write((uint)sec);
                 ws.Write((uint)usec);
-                ws.Write((uint)incl_len);
-                ws.Write((uint)orig_len);
+                ws.Write(incl_len);
+                ws.Write(orig_len);
             }
             catch
             {
@@ -485,8 +484,8 @@ namespace ValnoLio.Classes
                 {
                     ws.Write((uint)sec);
                     ws.Write((uint)usec);
-                    ws.Write((uint)incl_len);
-                    ws.Write((uint)orig_len);
+                    ws.Write(incl_len);
+                    ws.Write(orig_len);
                     isFirstPacketAfterRecapture =  false;
                 }
                 catch
