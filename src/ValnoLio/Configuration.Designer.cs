@@ -251,7 +251,7 @@ namespace ValnoLio
             DeviceTypeLB.SelectedIndexChanged += DeviceTypeTB_SelectedIndexChanged;
             Place(TabBS, DeviceTypeDescTB, "DeviceTypeDescTB", 320, 118, 405, 50).Multiline = true;
             Field(TabBS, "Orbit", OrbitNud, "OrbitNud", 0, 6);
-            Limits(PANID_NUD, 1, 65535);
+            Limits(PANID_NUD, Globals.ANODE_MIN_PANID, Globals.ANODE_MAX_PANID);
             PANID_NUD.Hexadecimal = true;
             Field(TabBS, "PAN ID", PANID_NUD, "PANID_NUD", 1, 6);
             Limits(SecondsSelector, 0, 86398);
@@ -321,7 +321,7 @@ namespace ValnoLio
             Place(Tab6LOWPAN, DeviceVerTB_6LP, "DeviceVerTB_6LP", 420, 8, 305).ReadOnly = true;
             Field(Tab6LOWPAN, "Description", NodeDescriptionTB_6LP, "NodeDescriptionTB_6LP", 0, 1, 300);
             Field(Tab6LOWPAN, "Orbit", OrbitNud_6LP, "OrbitNud_6LP", 0, 2);
-            Limits(PANID_NUD_6LP, 1, 65535);
+            Limits(PANID_NUD_6LP, Globals.ANODE_MIN_PANID, Globals.ANODE_MAX_PANID);
             PANID_NUD_6LP.Hexadecimal = true;
             Field(Tab6LOWPAN, "PAN ID", PANID_NUD_6LP, "PANID_NUD_6LP", 1, 2);
             Limits(SecondsSelector_6LP, 0, 86398);

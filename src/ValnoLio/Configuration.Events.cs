@@ -49,7 +49,7 @@ namespace ValnoLio
 			{
 				// The low four bits of the device function word hold the node function code (0 to
 				// 15); the upper bits are read separately as a channel below.
-				k = CommPort.GetDeviceFunction(i) & 15; ;
+				k = CommPort.GetDeviceFunction(i) & 15;
 
                 // The header, erase button and demo name follow the function code of each port in
                 // turn, so after the loop they reflect the last port listed.
@@ -100,7 +100,7 @@ namespace ValnoLio
 						{
 							// Bits 4 to 7 hold the channel. For example, a function word of 0x37
 							// gives function 7 and channel 3.
-							j = CommPort.GetDeviceFunction(i) >> 4 & 15; ;
+							j = CommPort.GetDeviceFunction(i) >> 4 & 15;
 							DeviceLB.Items.Add(Globals.DeviceFunctions(k));
 						}
 						else
@@ -111,7 +111,7 @@ namespace ValnoLio
 				}
 				else
 				{
-					j = CommPort.GetDeviceFunction(i) >> 4 & 15; ;
+					j = CommPort.GetDeviceFunction(i) >> 4 & 15;
                     // 6LoWPAN and FAN MAC codes are listed without a channel; any other code gets
                     // its channel appended to the name.
                     if ((k == 8) || (k == 6) || (k == 7) || (k == 9)
@@ -186,12 +186,10 @@ namespace ValnoLio
                 // Enter actually acquired it, even if Enter itself throws.
                 bool lockWasTaken = false;
 
-                var temp = objlockingCOMRx;
-
                 try
                 {
                     //GET MANAGED LOCK
-                    Monitor.Enter(temp, ref lockWasTaken);
+                    Monitor.Enter(objlockingCOMRx, ref lockWasTaken);
 
                     //DON'T PROCESS EVENTS WHEN THE FORM IS CLOSING
                     if (mRunParmas.FrmClosing != 0)
@@ -207,7 +205,7 @@ namespace ValnoLio
                 {
                     //RELEASE LOCK
                     if (lockWasTaken)
-                        Monitor.Exit(temp);
+                        Monitor.Exit(objlockingCOMRx);
                 }
                 // DoEvents runs after the lock is released, so pumped messages cannot re-enter
                 // while the receive lock is held.
@@ -221,18 +219,17 @@ namespace ValnoLio
         //This function is the callback function for the COM RX events
         private void CommRxHandler()
         {
-            ComDevice.GetRxBuffer();
 			switch (ComDevice.GetMainCmd())
 			{
 				//CHANGE NODE DESCRIPTION
-				case 0x41:
+				case (byte)Globals.STANDARDCMDS.UART_SUBCMD_GETINITBLK:
                     {
-                        byte Result = SimpleDataObjects.GetByteFromBuffer(0, ComDevice.GetRxBuffer(), 4, ComDevice.GetRxPacketLen());
+                        byte Result = SimpleDataObjects.GetByteFromBuffer(0, ComDevice.GetRxBuffer(), Globals.UART_PAYLOAD_START, ComDevice.GetRxPacketLen());
                         // When bit 0 of the first payload byte is clear, the reply carries a
                         // string. When it is set, the reply confirms a save.
                         if ((Result & (1 << 0)) == 0)
                         {
-                            string tempstr = SimpleDataObjects.GetStringFromBuffer(0, ComDevice.GetRxBuffer(), 4, ComDevice.GetRxPacketLen());
+                            string tempstr = SimpleDataObjects.GetStringFromBuffer(0, ComDevice.GetRxBuffer(), Globals.UART_PAYLOAD_START, ComDevice.GetRxPacketLen());
                             if (tempstr != string.Empty)
                             {
                                 // Bit 7 marks the string as the gateway URL. Otherwise it is the
@@ -264,26 +261,26 @@ namespace ValnoLio
                         break;
                     }
 				//GET 6 times the rx buffer from RF 
-				case 0x42:
+				case (byte)Globals.STANDARDCMDS.UART_SUBCMD_GETTRANSREG:
 					{
                         byte[] RxEvnt = ComDevice.GetRxBuffer();                        
 						int totalbytes = RxEvnt.Count();
 						// The first int in the payload gives how many received bytes the
 						// transceiver form should display.
-						int LenRcvd = SimpleDataObjects.GetIntFromBuffer(0, RxEvnt, 4, totalbytes);
-                        mTransceiverForm.DispDataStrFromDevice(SimpleDataObjects.GetByteAryFromBuffer(0, RxEvnt, 4, totalbytes), LenRcvd);
+						int LenRcvd = SimpleDataObjects.GetIntFromBuffer(0, RxEvnt, Globals.UART_PAYLOAD_START, totalbytes);
+                        mTransceiverForm.DispDataStrFromDevice(SimpleDataObjects.GetByteAryFromBuffer(0, RxEvnt, Globals.UART_PAYLOAD_START, totalbytes), LenRcvd);
 						try
 						{
 							// Version display is optional; any parse failure is ignored so the
 							// readout still goes on to the config step.
-							mTransceiverForm.DispVerData(SimpleDataObjects.GetByteAryFromBuffer(1, RxEvnt, 4, totalbytes), SimpleDataObjects.GetByteFromBuffer(0, RxEvnt, 4, totalbytes));							
+							mTransceiverForm.DispVerData(SimpleDataObjects.GetByteAryFromBuffer(1, RxEvnt, Globals.UART_PAYLOAD_START, totalbytes), SimpleDataObjects.GetByteFromBuffer(0, RxEvnt, Globals.UART_PAYLOAD_START, totalbytes));							
 						}
 						catch { }
 						GetEPInfo(InfoSteps.IS_GETCONFIG);
 						break;
 					}
 					//GET COMMON CONFIG
-				case 0x4C:
+				case (byte)Globals.STANDARDCMDS.UART_SUBCMD_GETCONFIG:
                     try
                     {
                         // The config is parsed against the PHY and band counts loaded earlier. A
@@ -299,8 +296,8 @@ namespace ValnoLio
                     }
 					break;
                 //Get Node Description
-                case 0x4F:
-                    string tempstr2 = SimpleDataObjects.GetStringFromBuffer(0, ComDevice.GetRxBuffer(), 4, ComDevice.GetRxPacketLen());
+                case (byte)Globals.STANDARDCMDS.UART_SUBCMD_GETSYSSTR:
+                    string tempstr2 = SimpleDataObjects.GetStringFromBuffer(0, ComDevice.GetRxBuffer(), Globals.UART_PAYLOAD_START, ComDevice.GetRxPacketLen());
                     if (tempstr2 != string.Empty)
                     {
                         NodeDescriptionTB.Text = tempstr2;
@@ -316,8 +313,8 @@ namespace ValnoLio
                         GetEPInfo(InfoSteps.IS_GETURL);
                     }
                     break;
-                //SET COMMON CONFIG
-                case 0x50:
+                //SET NODE DESCRIPTION
+                case (byte)Globals.STANDARDCMDS.UART_SUBCMD_SETSYSSTR:
                     {
                         mRunParmas.GWStrCntr = 0;
                         if (!Is6LOWPAN)
@@ -327,10 +324,10 @@ namespace ValnoLio
                         break;
                     }
                 //READ GW URL                
-                case 0x54:
+                case (byte)Globals.STANDARDCMDS.UART_SUBCMD_GETGWSTRS:
                     {
-                        byte tmpTyp = SimpleDataObjects.GetByteFromBuffer(0, ComDevice.GetRxBuffer(), 4, ComDevice.GetRxPacketLen());
-                        string tempstr3 = SimpleDataObjects.GetStringFromBuffer(0, ComDevice.GetRxBuffer(), 4, ComDevice.GetRxPacketLen());
+                        byte tmpTyp = SimpleDataObjects.GetByteFromBuffer(0, ComDevice.GetRxBuffer(), Globals.UART_PAYLOAD_START, ComDevice.GetRxPacketLen());
+                        string tempstr3 = SimpleDataObjects.GetStringFromBuffer(0, ComDevice.GetRxBuffer(), Globals.UART_PAYLOAD_START, ComDevice.GetRxPacketLen());
                         if (tempstr3 != string.Empty)
                         {
                             // Type 0 fills the gateway URL box and type 1 the second box; an empty
@@ -360,7 +357,7 @@ namespace ValnoLio
                         
                         break;
                     }
-                case 0x53:
+                case (byte)Globals.STANDARDCMDS.UART_SUBCMD_SETGWSTRS:
                     {
                         if (!Is6LOWPAN)
                         {
@@ -369,14 +366,14 @@ namespace ValnoLio
                             
                         break;
                     }
-                //SET NODE DESCRIPTION
-                case 0x4D:
+                //SET COMMON CONFIG
+                case (byte)Globals.STANDARDCMDS.UART_SUBCMD_SETCONFIG:
                     {
                         GetEPInfo(InfoSteps.IS_SETDESSTR);
                         break;
                     }
 
-                case 0x48:
+                case (byte)Globals.STANDARDCMDS.UART_SUBCMD_AUTOSEND:
 					{
                         //Send Wireshark capture message to automated program
                         if (mRunParmas.AutoSend == 1)
@@ -393,7 +390,7 @@ namespace ValnoLio
                         break;
 					}
 				//Wired TX device only
-                case 0x51:
+                case (byte)Globals.STANDARDCMDS.UART_SUBCMD_WIREDNWDATA:
                     {
                         // A payload shorter than 4 bytes means the device has no IP settings, so
                         // the IP tab is removed.
@@ -403,7 +400,6 @@ namespace ValnoLio
                         }
                         else
                         {
-                            int len = ComDevice.GetRxPacketLen();
                             // The payload is copied into the wired data structure first, and the
                             // host and server address controls are then filled from it.
                             mWiredData.ToStruct(ComDevice.GetRxPayloadBuffer(), 0);
@@ -412,7 +408,7 @@ namespace ValnoLio
                         }
                         break;
                     }
-                case 0x55:
+                case (byte)Globals.STANDARDCMDS.UART_SUBCMD_MONSER:
                     {
                         if (ComDevice.GetRxPacketLen() < 4)
                         {
@@ -420,8 +416,8 @@ namespace ValnoLio
                         }
                         else
                         {
-                            byte val = SimpleDataObjects.GetByteFromBuffer(1, ComDevice.GetRxBuffer(), 4, ComDevice.GetRxPacketLen());
-                            byte con = SimpleDataObjects.GetByteFromBuffer(0, ComDevice.GetRxBuffer(), 4, ComDevice.GetRxPacketLen());
+                            byte val = SimpleDataObjects.GetByteFromBuffer(1, ComDevice.GetRxBuffer(), Globals.UART_PAYLOAD_START, ComDevice.GetRxPacketLen());
+                            byte con = SimpleDataObjects.GetByteFromBuffer(0, ComDevice.GetRxBuffer(), Globals.UART_PAYLOAD_START, ComDevice.GetRxPacketLen());
                             // A non-zero connection byte turns the server indicator green; bits 0,
                             // 1 and 2 of the status byte drive the response, account and database
                             // indicators.
@@ -443,9 +439,9 @@ namespace ValnoLio
                                 DBOkayCir.BackColor = Color.Red;
                             // Response time is shown in milliseconds; the two long values are the
                             // total and bad message counts.
-                            RespTimeTB.Text = SimpleDataObjects.GetIntFromBuffer(0, ComDevice.GetRxBuffer(), 4, ComDevice.GetRxPacketLen()).ToString() + "ms";
-                            TotalMsgsTB.Text = SimpleDataObjects.GetLongFromBuffer(0, ComDevice.GetRxBuffer(), 4, ComDevice.GetRxPacketLen()).ToString();
-                            BadMsgsTB.Text = SimpleDataObjects.GetLongFromBuffer(1, ComDevice.GetRxBuffer(), 4, ComDevice.GetRxPacketLen()).ToString();
+                            RespTimeTB.Text = SimpleDataObjects.GetIntFromBuffer(0, ComDevice.GetRxBuffer(), Globals.UART_PAYLOAD_START, ComDevice.GetRxPacketLen()).ToString() + "ms";
+                            TotalMsgsTB.Text = SimpleDataObjects.GetLongFromBuffer(0, ComDevice.GetRxBuffer(), Globals.UART_PAYLOAD_START, ComDevice.GetRxPacketLen()).ToString();
+                            BadMsgsTB.Text = SimpleDataObjects.GetLongFromBuffer(1, ComDevice.GetRxBuffer(), Globals.UART_PAYLOAD_START, ComDevice.GetRxPacketLen()).ToString();
                         }
                         break;
                     }
@@ -459,12 +455,10 @@ namespace ValnoLio
             {
                 bool lockWasTaken = false;
 
-                var temp = objlockingCOMErr;
-
                 try
                 {
                     //GET MANAGED LOCK
-                    Monitor.Enter(temp, ref lockWasTaken);
+                    Monitor.Enter(objlockingCOMErr, ref lockWasTaken);
 
                     //SAVE ERROR TYPE
                     mRunParmas.UARTErr = UARTErr;
@@ -476,7 +470,7 @@ namespace ValnoLio
                 {
                     //RELEASE LOCK
                     if (lockWasTaken)
-                        Monitor.Exit(temp);
+                        Monitor.Exit(objlockingCOMErr);
                 }
                 Application.DoEvents();
             }
@@ -524,7 +518,6 @@ namespace ValnoLio
                     AvailableDevicesLB.SelectedIndex = -1;
                     mRunParmas.PortStatus = true;
                     AvailableDevicesLB.SelectedIndex = intSelectedIndex;                    
-                    string Mode = AvailableDevicesLB.SelectedItem.ToString();
 
                     EndPointRB.Checked = false;
                     CenterPointRB.Checked = false;
@@ -661,17 +654,6 @@ namespace ValnoLio
             string lastSelectedItem = string.Empty;
             try
             {
-                DriveInfo[] allDrives = DriveInfo.GetDrives();
-                string DetectedDriveName = string.Empty;
-
-                foreach (DriveInfo d in allDrives)
-                {
-                    if (d.IsReady)
-                    {
-                        var driveType = d.DriveType.ToString();
-                    }
-                }
-
                 FndDevBtn.Enabled = false;
                 DeviceFndPB.Show();
 

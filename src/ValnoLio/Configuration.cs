@@ -13,11 +13,11 @@ namespace ValnoLio
     {
         /// <summary>
         /// Builds and sends one serial request to the node for the given step. The payload is built
-        /// in a 150-byte buffer, and Adr ends up holding its length.
+        /// in a UART-frame-sized buffer, and Adr ends up holding its length.
         /// </summary>
         private void GetEPInfo(InfoSteps InfoStep)
         {
-            byte[] TxDataBuffer = new byte[150];
+            byte[] TxDataBuffer = new byte[TalbeRel.Globals.UARTBUFFERSIZE];
             int Adr = 0;
             switch (InfoStep)
             {
@@ -25,7 +25,7 @@ namespace ValnoLio
                     // AutoSend is set to 2 before the request that sends the value 1 (enable) to
                     // the node.
                     mRunParmas.AutoSend = 2;
-                    Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer(1, TxDataBuffer, Adr, 150);
+                    Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer(1, TxDataBuffer, Adr, TalbeRel.Globals.UARTBUFFERSIZE);
                     SendDataToEP(TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_AUTOSEND, TxDataBuffer, Adr, "Enable auto-reply");
                     break;
 
@@ -49,7 +49,7 @@ namespace ValnoLio
                         // earlier selection never survive. DispStruct and
                         // updateDeviceDetails3NodeDemo skip 0xFF.
                         for (i = 0; i < 9; i++)
-                            mDeviceConfig.SetUpChanNo(i, 0xFF);
+                            mDeviceConfig.SetUpChanNo(i, TalbeRel.Globals.CHAN_INACTIVE);
 
                         m = 0;
                         // Checked uplink channels are packed into consecutive slots using m. For
@@ -76,7 +76,7 @@ namespace ValnoLio
                     break;
 
                 case InfoSteps.IS_GETDESSTR:
-                    Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer(0, TxDataBuffer, Adr, 150);
+                    Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer(0, TxDataBuffer, Adr, TalbeRel.Globals.UARTBUFFERSIZE);
                      SendDataToEP(TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_GETSYSSTR, null, 0, "Read short description");
                      break;
                 case InfoSteps.IS_SETDESSTR:
@@ -87,8 +87,8 @@ namespace ValnoLio
                     else
                         mRunParmas.DescrStr = NodeDescriptionTB.Text;
 
-                    Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer((byte)0, TxDataBuffer, Adr, 150);
-                    Adr = TalbeRel.SimpleDataObjects.AddStringToBuffer(mRunParmas.DescrStr, mRunParmas.DescrStr.Length, TxDataBuffer, Adr, 150);
+                    Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer(0, TxDataBuffer, Adr, TalbeRel.Globals.UARTBUFFERSIZE);
+                    Adr = TalbeRel.SimpleDataObjects.AddStringToBuffer(mRunParmas.DescrStr, mRunParmas.DescrStr.Length, TxDataBuffer, Adr, TalbeRel.Globals.UARTBUFFERSIZE);
                     SendDataToEP(TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_SETSYSSTR, TxDataBuffer, Adr, "Write short description");
                     break;
 
@@ -96,7 +96,7 @@ namespace ValnoLio
 
                      // The byte sent selects which gateway string the node returns, so GWStrCntr
                      // must be set before this step.
-                     Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer((byte)mRunParmas.GWStrCntr, TxDataBuffer, Adr, 150);
+                     Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer((byte)mRunParmas.GWStrCntr, TxDataBuffer, Adr, TalbeRel.Globals.UARTBUFFERSIZE);
                      SendDataToEP(TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_GETGWSTRS, TxDataBuffer, Adr, "Read URL " + mRunParmas.GWStrCntr.ToString());
                      break;
 
@@ -112,8 +112,8 @@ namespace ValnoLio
                    // nothing.
                    if (mRunParmas.GWStrCntr < 2)
                    {
-                       Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer((byte)mRunParmas.GWStrCntr, TxDataBuffer, Adr, 150);
-                       Adr = TalbeRel.SimpleDataObjects.AddStringToBuffer(mRunParmas.URLStr, mRunParmas.URLStr.Length, TxDataBuffer, Adr, 150);
+                       Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer((byte)mRunParmas.GWStrCntr, TxDataBuffer, Adr, TalbeRel.Globals.UARTBUFFERSIZE);
+                       Adr = TalbeRel.SimpleDataObjects.AddStringToBuffer(mRunParmas.URLStr, mRunParmas.URLStr.Length, TxDataBuffer, Adr, TalbeRel.Globals.UARTBUFFERSIZE);
                        SendDataToEP(TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_SETGWSTRS, TxDataBuffer, Adr, "FINISHED WRITING");
                        // The counter advances after each write, so two calls in a row send string
                        // 0 and then string 1.
@@ -129,7 +129,7 @@ namespace ValnoLio
                      if (mTransceiverForm.GetWhichDataSource() == true)
                          RegSource = 1;
 
-                     Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer(RegSource, TxDataBuffer, Adr, 150);
+                     Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer(RegSource, TxDataBuffer, Adr, TalbeRel.Globals.UARTBUFFERSIZE);
                      SendDataToEP(TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_GETTRANSREG, TxDataBuffer, Adr, "Get transceiver register info");
                      break;
 
@@ -145,12 +145,12 @@ namespace ValnoLio
                      GWURL_TB.Text = "";
                      NodeDescriptionTB.Text = "";
                      NodeDescriptionTB_6LP.Text = "";
-                     Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer(0, TxDataBuffer, Adr, 150);
+                     Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer(0, TxDataBuffer, Adr, TalbeRel.Globals.UARTBUFFERSIZE);
                      SendDataToEP(TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_AUTOSEND, TxDataBuffer, Adr, "Disable auto-reply");
                      break;
 
                  case InfoSteps.IS_DISAUTORPLY:
-                       Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer(0, TxDataBuffer, Adr, 150);
+                       Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer(0, TxDataBuffer, Adr, TalbeRel.Globals.UARTBUFFERSIZE);
                        SendDataToEP(TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_AUTOSEND, TxDataBuffer, Adr, "Disable auto-reply");
                        break;
 
@@ -179,10 +179,10 @@ namespace ValnoLio
 
                      // Payload order is a 0 byte, then level, then frequency, then mode, giving
                      // four bytes in all.
-                     Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer((byte)0, TxDataBuffer, Adr, 150);
-                     Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer((byte)TestFreqLevelUD.Value, TxDataBuffer, Adr, 150);
-                     Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer((byte)TestFreqUD.Value, TxDataBuffer, Adr, 150);
-                     Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer((byte)TestVal, TxDataBuffer, Adr, 150);
+                     Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer(0, TxDataBuffer, Adr, TalbeRel.Globals.UARTBUFFERSIZE);
+                     Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer((byte)TestFreqLevelUD.Value, TxDataBuffer, Adr, TalbeRel.Globals.UARTBUFFERSIZE);
+                     Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer((byte)TestFreqUD.Value, TxDataBuffer, Adr, TalbeRel.Globals.UARTBUFFERSIZE);
+                     Adr = TalbeRel.SimpleDataObjects.AddByteToBuffer(TestVal, TxDataBuffer, Adr, TalbeRel.Globals.UARTBUFFERSIZE);
                      SendDataToEP(TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_TESTMOD, TxDataBuffer, Adr, "Set TX output");
                      break;
             }
@@ -261,10 +261,10 @@ namespace ValnoLio
 
                 // A NumericUpDown throws if Value is set outside Minimum..Maximum, so out-of-range
                 // orbits fall back to 1.
-                if ((decimal)mDeviceConfig.DispOrbit <= OrbitNud.Maximum && (decimal)mDeviceConfig.DispOrbit >= OrbitNud.Minimum)
+                if (mDeviceConfig.DispOrbit <= OrbitNud.Maximum && mDeviceConfig.DispOrbit >= OrbitNud.Minimum)
                 {
-                    OrbitNud.Value = (decimal)mDeviceConfig.DispOrbit;
-                    OrbitNud_6LP.Value = (decimal)mDeviceConfig.DispOrbit;
+                    OrbitNud.Value = mDeviceConfig.DispOrbit;
+                    OrbitNud_6LP.Value = mDeviceConfig.DispOrbit;
                 }
                 else
                 {
@@ -272,14 +272,14 @@ namespace ValnoLio
                     OrbitNud_6LP.Value = 1;
                 }
                 
-                PANID_NUD.Value = (decimal)mDeviceConfig.PANID;
-                PANID_NUD_6LP.Value = (decimal)mDeviceConfig.PANID;
+                PANID_NUD.Value = mDeviceConfig.PANID;
+                PANID_NUD_6LP.Value = mDeviceConfig.PANID;
                 // This guard keeps an ISM band index beyond the list from throwing here. The
                 // 6LoWPAN box on the next line has no such guard.
                 if (DWBandListCB.Items.Count > mDeviceConfig.ISMBand)
-                    DWBandListCB.SelectedIndex = (int)mDeviceConfig.ISMBand;
+                    DWBandListCB.SelectedIndex = mDeviceConfig.ISMBand;
 
-                DWBandListCB_6LP.SelectedIndex = (int)mDeviceConfig.ISMBand;
+                DWBandListCB_6LP.SelectedIndex = mDeviceConfig.ISMBand;
 
 
                 // Downlink channel and PHY will be configured on the basis of ISMband selected
@@ -303,18 +303,18 @@ namespace ValnoLio
                         UpDownChanel_6LP.Maximum = MaxCh - 1;
                 }
 
-                if ((decimal)mDeviceConfig.DWChanNo_6LP <= UpDownChanel_6LP.Maximum &&
-                     (decimal)mDeviceConfig.DWChanNo_6LP >= UpDownChanel_6LP.Minimum)
-                    UpDownChanel_6LP.Value = (decimal)mDeviceConfig.DWChanNo_6LP;
+                if (mDeviceConfig.DWChanNo_6LP <= UpDownChanel_6LP.Maximum &&
+                     mDeviceConfig.DWChanNo_6LP >= UpDownChanel_6LP.Minimum)
+                    UpDownChanel_6LP.Value = mDeviceConfig.DWChanNo_6LP;
                  else
                     UpDownChanel_6LP.Value = 0;
 
 
                 // Minimum and Maximum are set before Value. A stored power outside 4..63 throws
                 // and ends DispStruct.
-                NUDTxPower.Maximum = 63;
-                NUDTxPower.Minimum = 4;
-                NUDTxPower.Value = (decimal)mDeviceConfig.MaxTxPwr_6LP;
+                NUDTxPower.Maximum = TalbeRel.Globals.MAX_TXREG_PWR_6LP;
+                NUDTxPower.Minimum = TalbeRel.Globals.MIN_TXREG_PWR_6LP;
+                NUDTxPower.Value = mDeviceConfig.MaxTxPwr_6LP;
                 
                 if (DW_PHY_CB.Items.Count > mDeviceConfig.DWChanPHY) DW_PHY_CB.SelectedIndex = mDeviceConfig.DWChanPHY;
                 if (DW_PHY_CB_6LP.Items.Count > mDeviceConfig.DWChanPHY) DW_PHY_CB_6LP.SelectedIndex = mDeviceConfig.DWChanPHY;
@@ -337,13 +337,13 @@ namespace ValnoLio
                 for (C = 0; C < 9; C++)
                 {
                     // Both 0xFF and values of 9 or more are skipped, because only 9 boxes exist.
-                    if (mDeviceConfig.GetUpChanNo(C) != 0xFF)
+                    if (mDeviceConfig.GetUpChanNo(C) != TalbeRel.Globals.CHAN_INACTIVE)
                     {
                         if (mDeviceConfig.GetUpChanNo(C) < 9)
                         UpChanAryCB[mDeviceConfig.GetUpChanNo(C)].Checked = true;
                     }                    
                 }
-                if (mDeviceConfig.DWChanNo != 0xFF)
+                if (mDeviceConfig.DWChanNo != TalbeRel.Globals.CHAN_INACTIVE)
                 {
                     if (mDeviceConfig.DWChanNo < 9)
                     DnChanAryRB[mDeviceConfig.DWChanNo].Checked = true;
@@ -353,8 +353,8 @@ namespace ValnoLio
                 // and shown as 1.
                 try
                 {
-                    SecondsSelector.Value = (decimal)mDeviceConfig.SleepTime_s;
-                    SecondsSelector_6LP.Value = (decimal)mDeviceConfig.SleepTime_s;
+                    SecondsSelector.Value = mDeviceConfig.SleepTime_s;
+                    SecondsSelector_6LP.Value = mDeviceConfig.SleepTime_s;
                 }
                 catch
                 {
@@ -362,17 +362,17 @@ namespace ValnoLio
                     SecondsSelector_6LP.Value = 1;
                 }
 
-                DispDevicePict((TalbeRel.Globals.NodeFunction)mDeviceConfig.DeviceFunction, false);
+                DispDevicePict(mDeviceConfig.DeviceFunction, false);
                 DeviceVerTB.Text = "Firmware version - " + mDeviceConfig.DeviceVersion;
                 DeviceVerTB_6LP.Text = "Firmware version - " + mDeviceConfig.DeviceVersion;
 
-                MaxTxPwr.Value = (decimal)mDeviceConfig.MaxTxPwr;
-                GoodCCAQtySB.Value = (decimal)mDeviceConfig.CCA_GoodTries;
-                TotalCCASB.Value = (decimal)mDeviceConfig.CCA_TotalTries;
-                CCALimTB.Value = (decimal)mDeviceConfig.CCA_Lim;
-                RSSLimTB.Value = (decimal)mDeviceConfig.Min_RSS;
-                RepeatSleepLimTB.Value = (decimal)mDeviceConfig.RepeatLimit;
-                LostRepeatLimTB.Value = (decimal)mDeviceConfig.RepeatsTillLost;
+                MaxTxPwr.Value = mDeviceConfig.MaxTxPwr;
+                GoodCCAQtySB.Value = mDeviceConfig.CCA_GoodTries;
+                TotalCCASB.Value = mDeviceConfig.CCA_TotalTries;
+                CCALimTB.Value = mDeviceConfig.CCA_Lim;
+                RSSLimTB.Value = mDeviceConfig.Min_RSS;
+                RepeatSleepLimTB.Value = mDeviceConfig.RepeatLimit;
+                LostRepeatLimTB.Value = mDeviceConfig.RepeatsTillLost;
 
                 IPv4ServerField.SetAdr(mDeviceConfig.ServerIPAdr);
 
@@ -468,7 +468,7 @@ namespace ValnoLio
             {
                 // The band and PHY indexes are used directly on the combo items, so they must be
                 // inside the lists or this throws.
-                CurrentDevice.ISMBand = DWBandListCB_6LP.Items[(int)mDeviceConfig.ISMBand].ToString();
+                CurrentDevice.ISMBand = DWBandListCB_6LP.Items[mDeviceConfig.ISMBand].ToString();
                 CurrentDevice.DownChannelPhy = DW_PHY_CB_6LP.Items[mDeviceConfig.DWChanPHY].ToString();
                 CurrentDevice.DownChannel = mDeviceConfig.DWChanNo_6LP.ToString();
                 CurrentDevice.PANID = mDeviceConfig.PANID.ToString("X");
@@ -480,7 +480,7 @@ namespace ValnoLio
                     CurrentDevice.MacAddress += String.Format("{0:X2}", mDeviceConfig.GetAdrByte(TalbeRel.Globals.ADRTYPE.ADR_MY, i));
                 }
 
-                if ((decimal)mDeviceConfig.DispOrbit <= OrbitNud.Maximum && (decimal)mDeviceConfig.DispOrbit >= OrbitNud.Minimum)
+                if (mDeviceConfig.DispOrbit <= OrbitNud.Maximum && mDeviceConfig.DispOrbit >= OrbitNud.Minimum)
                 {
                     CurrentDevice.Orbit = mDeviceConfig.DispOrbit.ToString();
                 }
@@ -491,7 +491,7 @@ namespace ValnoLio
             }
             else
             {
-                CurrentDevice.ISMBand = DWBandListCB.Items[(int)mDeviceConfig.ISMBand].ToString();                
+                CurrentDevice.ISMBand = DWBandListCB.Items[mDeviceConfig.ISMBand].ToString();                
                 CurrentDevice.MacAddress = String.Empty;
                 for (int i = 0; i < 8; i++)
                 {
@@ -499,12 +499,11 @@ namespace ValnoLio
                 }
                 CurrentDevice.UpchannelPhy = UP_PHY_CB.Items[mDeviceConfig.UPChanPHY].ToString();
                 CurrentDevice.Upchannel = String.Empty;
-                CurrentDevice.Upchannel = String.Empty;
                 // Builds a comma list of the valid uplink channels. For slots 2, 5 followed by
                 // 0xFF, the result is "2,5," before trimming.
                 for (int i = 0; i < 9; i++)
                 {
-                    if (mDeviceConfig.GetUpChanNo(i) != 0xFF)
+                    if (mDeviceConfig.GetUpChanNo(i) != TalbeRel.Globals.CHAN_INACTIVE)
                     {
                         if (mDeviceConfig.GetUpChanNo(i) < 9)
                         {
@@ -534,7 +533,6 @@ namespace ValnoLio
         /// </summary>
         private void DisplAdr()
         {
-            int cols = DeviceAdrDV.ColumnCount;
             int i = 0;
             // Clear items in Datagridview
             for (; i < DeviceAdrDV.ColumnCount; i++)
@@ -575,7 +573,6 @@ namespace ValnoLio
 
         private void DisplAESKey()
         {
-            int cols = AESKeyDG.ColumnCount;
             int i = 0;
             // Clear items in Datagridview
             for (; i < AESKeyDG.ColumnCount; i++)
@@ -584,7 +581,7 @@ namespace ValnoLio
             }
 
             // The key is 16 bytes, so the grid needs at least 16 columns.
-            for (i = 0; i < 16; i++)
+            for (i = 0; i < TalbeRel.Globals.AES128KEYLENGTH_IN_BYTES; i++)
             {
                 // Update AES key in Datagridview
                 AESKeyDG.Rows[0].Cells[i].Value = (String.Format("{0:X2}", (mDeviceConfig.GetAESByte(i))));
@@ -632,15 +629,14 @@ namespace ValnoLio
 
                 TalbeRel.CommonForms.LoadDeviceType(xmlString, ref mRunParmas.DeviceTypeList);
                 DeviceTypeLB.DataSource = mRunParmas.DeviceTypeList;
-                // 4096 is selected as the default device type, and its description is shown
-                // further down.
-                TalbeRel.CommonForms.FindDeviceTypeInListBox(DeviceTypeLB, 4096); // default device type
+                // The default device type is selected, and its description is shown further down.
+                TalbeRel.CommonForms.FindDeviceTypeInListBox(DeviceTypeLB, TalbeRel.Globals.ANODE_DEFAULT_DEVICE_TYPE);
 
                 // Reading xml list File
                 string xmlFileName = AppDomain.CurrentDomain.BaseDirectory + "\\config\\ADRadioNetISMChanTable.xml";
                 string xmlFileString = System.IO.File.ReadAllText(xmlFileName);
 
-                DeviceTypeDescTB.Text = TalbeRel.CommonForms.GetDeviceTypeDescription(xmlString, 4096); // default device type
+                DeviceTypeDescTB.Text = TalbeRel.CommonForms.GetDeviceTypeDescription(xmlString, TalbeRel.Globals.ANODE_DEFAULT_DEVICE_TYPE);
 
                 mRunParmas.NoOfBands = TalbeRel.CommonForms.LoadISMBandTypes(xmlFileString, ref mRunParmas.Bandlist);               
                 DWBandListCB.DataSource = mRunParmas.Bandlist;
@@ -656,15 +652,15 @@ namespace ValnoLio
 
                 // Setup limits and defaults
 
-                MaxTxPwr.Value = 63;
+                MaxTxPwr.Value = TalbeRel.Globals.MAX_TXREG_PWR;
                 // These defaults are written before the limits further down are set, so they must
                 // fit the designer limits of each control.
-                CCALimTB.Value = -75;
-                RSSLimTB.Value = -80;
-                GoodCCAQtySB.Value = 2;
-                TotalCCASB.Value = 4;
-                RepeatSleepLimTB.Value = 3;
-                LostRepeatLimTB.Value = 10;
+                CCALimTB.Value = TalbeRel.Globals.ANODE_DEF_CCA_LIM_DBM;
+                RSSLimTB.Value = TalbeRel.Globals.ANODE_DEF_RSS_LIM_DBM;
+                GoodCCAQtySB.Value = TalbeRel.Globals.ANODE_DEF_CCA_GOODTRIES;
+                TotalCCASB.Value = TalbeRel.Globals.ANODE_DEF_CCA_TOTAL;
+                RepeatSleepLimTB.Value = TalbeRel.Globals.ANODE_DEF_REPEAT_LIM;
+                LostRepeatLimTB.Value = TalbeRel.Globals.ANODE_DEF_LOST_REPEAT_LIM;
 
                 mRunParmas.NoOfBands = TalbeRel.CommonForms.LoadPHYList(xmlFileString, ref mRunParmas.UpPHYlist);
 
@@ -684,10 +680,10 @@ namespace ValnoLio
                 OrbitNud.Maximum = 14;
                 OrbitNud_6LP.Minimum = 1;
                 OrbitNud_6LP.Maximum = 14;
-                PANID_NUD.Minimum = 1;
-                PANID_NUD.Maximum = 65535;
-                PANID_NUD_6LP.Minimum = 1;
-                PANID_NUD_6LP.Maximum = 65535;
+                PANID_NUD.Minimum = TalbeRel.Globals.ANODE_MIN_PANID;
+                PANID_NUD.Maximum = TalbeRel.Globals.ANODE_MAX_PANID;
+                PANID_NUD_6LP.Minimum = TalbeRel.Globals.ANODE_MIN_PANID;
+                PANID_NUD_6LP.Maximum = TalbeRel.Globals.ANODE_MAX_PANID;
                 UP_PHY_CB.DataSource = mRunParmas.UpPHYlist;
                 DW_PHY_CB.DataSource = mRunParmas.DwPHYlist;
 
