@@ -119,26 +119,26 @@ public partial class MainFrm : Form
             //
             //Init runparms
             mRunParmas.FromInitialised = true;
-            mRunParmas.FrmClosing = 0;
+            mRunParmas.FrmClosing = (int)TalbeRel.Globals.FRMCLOSING.FRM_CLOSING_NONE;
             mRunParmas.ConnAttempts = 0;
             //Set up network object
             WSNetwork = new TalbeRel.ANodeNetwork(NO_OF_ANODEDEVICES);
             //Setup orbit sleep cycle combo box
-            for (int i = 0; i <= 15; i++)
+            for (int i = 0; i <= TalbeRel.Globals.ANODE_MAX_NETWORK_ORBIT; i++)
             {
                 NWOrbitLB.Items.Add(string.Format("{0}", i));
             }
-            NWOrbitLB.SelectedIndex = 15;  //sleep is a bit short at 1  (no sleep)
+            NWOrbitLB.SelectedIndex = TalbeRel.Globals.ANODE_MAX_NETWORK_ORBIT;  //sleep is a bit short at 1  (no sleep)
             DeviceAdrTB.Text = "FF:FF:FF:FF:FF:FF:FF:FF";  //set to broadcast
             //setup runparms 
             mRunParmas.PortStatus = false;
             ClearCommDispElements();
             //Set up device table
-            DeviceDetailsDG.RowCount = 1000;
+            DeviceDetailsDG.RowCount = (int)NO_OF_ANODEDEVICES;
             BackgroundTimer.Interval = 25;
             ClearNetworkDeviceInfo();
             BackgroundTimer.Enabled = true;
-            ProgVerTB.Text = "Version = V1.0.29 0715";
+            ProgVerTB.Text = "Version = " + TalbeRel.Globals.Version;
             mRunParmas.DeviceTypeDir = Application.StartupPath + "\\..\\resources\\BrariRaDevicetypes.xml";
             //Setup stream data richtext box
             StreamDataRTB.Font = new System.Drawing.Font("Courier New", 8);
@@ -206,7 +206,6 @@ public partial class MainFrm : Form
             // Performance, 3 Sensor Data, 4 Config/Commands.
             MainTab.SelectedIndex = 0;
             //Initialize notification for frm
-            string tmpDir = Path.GetDirectoryName(Application.ExecutablePath);
             mRunParmas.MsgIndex = 0;
             USBDetectNotify.Icon = ValnoLio.Properties.Resources.analog;
             USBDetectNotify.Text = "SYSANO-UI";
@@ -227,26 +226,26 @@ public partial class MainFrm : Form
             //
             //Init runparms
             mRunParmas.FromInitialised = true;
-            mRunParmas.FrmClosing = 0;
+            mRunParmas.FrmClosing = (int)TalbeRel.Globals.FRMCLOSING.FRM_CLOSING_NONE;
             mRunParmas.ConnAttempts = 0;
             //Set up network object
             WSNetwork = new TalbeRel.ANodeNetwork(NO_OF_ANODEDEVICES);
             //Setup orbit sleep cycle combo box
-            for (int i = 0; i <= 15; i++)
+            for (int i = 0; i <= TalbeRel.Globals.ANODE_MAX_NETWORK_ORBIT; i++)
             {
                 NWOrbitLB.Items.Add(string.Format("{0}", i));
             }
-            NWOrbitLB.SelectedIndex = 15;  //sleep is a bit short at 1  (no sleep)
+            NWOrbitLB.SelectedIndex = TalbeRel.Globals.ANODE_MAX_NETWORK_ORBIT;  //sleep is a bit short at 1  (no sleep)
             DeviceAdrTB.Text = "FF:FF:FF:FF:FF:FF:FF:FF";  //set to broadcast
             //setup runparms 
             mRunParmas.PortStatus = false;
             ClearCommDispElements();
             //Set up device table
-            DeviceDetailsDG.RowCount = 1000;
+            DeviceDetailsDG.RowCount = (int)NO_OF_ANODEDEVICES;
             BackgroundTimer.Interval = 25;
             ClearNetworkDeviceInfo();
             BackgroundTimer.Enabled = true;
-            ProgVerTB.Text = "Version = V1.0.29 0715";
+            ProgVerTB.Text = "Version = " + TalbeRel.Globals.Version;
             mRunParmas.DeviceTypeDir = Application.StartupPath + "\\..\\resources\\BrariRaDevicetypes.xml";
             //Setup stream data richtext box
             StreamDataRTB.Font = new System.Drawing.Font("Courier New", 8);
@@ -305,7 +304,6 @@ public partial class MainFrm : Form
             }
             MainTab.SelectedIndex = 0;
             //Initialize notification for frm
-            string tmpDir = Path.GetDirectoryName(Application.ExecutablePath);
             mRunParmas.MsgIndex = 0;
             USBDetectNotify.Icon = ValnoLio.Properties.Resources.analog;
             USBDetectNotify.Text = "SYSANO-UI";
@@ -343,7 +341,7 @@ public partial class MainFrm : Form
 
         private void GetEPInfo (InfoSteps InfoStep)
         {
-            byte[] StreamBuffer = new byte[150];
+            byte[] StreamBuffer = new byte[TalbeRel.Globals.UARTBUFFERSIZE];
             byte Val;
             int PackLen = 0;
             // HoldState records the last step requested, whatever the reply.
@@ -352,7 +350,7 @@ public partial class MainFrm : Form
             {
                 case InfoSteps.IS_AUTORPLY:
                     // The auto-reply payload is one byte, value 1, length 1.
-                    PackLen = TalbeRel.SimpleDataObjects.AddByteToBuffer(1,StreamBuffer,PackLen, 150);
+                    PackLen = TalbeRel.SimpleDataObjects.AddByteToBuffer(1,StreamBuffer,PackLen, TalbeRel.Globals.UARTBUFFERSIZE);
                     SendDataToEP(TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_AUTOSEND, 
                                      StreamBuffer, PackLen, "Enable auto-reply");
                     break;
@@ -360,7 +358,7 @@ public partial class MainFrm : Form
                     Val = 0;
                     // The mute payload is one byte: 1 when checked, 0 otherwise.
                     if (MutePA_CB.Checked == true) Val = 1;
-                    PackLen = TalbeRel.SimpleDataObjects.AddByteToBuffer(Val, StreamBuffer, PackLen, 150);
+                    PackLen = TalbeRel.SimpleDataObjects.AddByteToBuffer(Val, StreamBuffer, PackLen, TalbeRel.Globals.UARTBUFFERSIZE);
                     SendDataToEP(TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_MUTE,
                                      StreamBuffer, PackLen, "Muting base station");
                     break;
@@ -426,7 +424,7 @@ public partial class MainFrm : Form
         {
             string ReturnVal = string.Empty;
             int PackLen;
-            byte[] PackBuf = new byte[102];
+            byte[] PackBuf = new byte[TalbeRel.Globals.SRDMAXDATALEN];
             byte[] LenBuf = new byte[2];
             byte[] tmSmpBuf = new byte[4];
             byte[] tmpAdrBuf = new byte[8];
@@ -434,22 +432,21 @@ public partial class MainFrm : Form
             int tmpIndex = 0;
             if (!TalbeRel.OTAPacketParts.ConvertIPv6StringToAry(DeviceAdrTB.Text,ref tmpAdrBuf))
                     return;
-            String st = BitConverter.ToString(LenBuf);
             //Now build the buffer
             //First, insert the IPv6 payload header
-            PackBuf[tmpIndex++] = Convert.ToByte(String.Format("{0:X}", "61"), 16);
-            PackBuf[tmpIndex++] = Convert.ToByte((1*8));  //8 byte address
+            PackBuf[tmpIndex++] = TalbeRel.SimpleDataObjects.BYTEARY_MARK;
+            PackBuf[tmpIndex++] = 8;  //8 byte address
             for (i = 0; i < 8; i++)
             {
                 PackBuf[tmpIndex++] = tmpAdrBuf[i];  //put in address
             }
             //Next, add the time stamp
             tmSmpBuf = BitConverter.GetBytes(TalbeRel.UtilFunctions.ConvertToUnixTimestamp(DateTime.Now));
-            PackBuf[tmpIndex++] = Convert.ToByte(String.Format("{0:X}", "6C"), 16);  //time stamp tag
+            PackBuf[tmpIndex++] = TalbeRel.SimpleDataObjects.LONG_MARK;  //time stamp tag
             for (i = 0; i < 4; i++)
-                PackBuf[tmpIndex++] = (byte)tmSmpBuf[i];  //put in time
+                PackBuf[tmpIndex++] = tmSmpBuf[i];  //put in time
             //Next add orbit
-            PackBuf[tmpIndex++] = Convert.ToByte(String.Format("{0:X}", "63"), 16);  //This is the orbit/broadcast tag
+            PackBuf[tmpIndex++] = TalbeRel.SimpleDataObjects.BYTE_MARK;  //This is the orbit/broadcast tag
             // The orbit index is 0 to 15. With broadcast, index 15 becomes 0x8F; without it, the
             // 0x1F mask leaves the index unchanged.
             if (BroadCastCB.Checked == true)
@@ -457,21 +454,19 @@ public partial class MainFrm : Form
             else
                 PackBuf[tmpIndex++] = (byte)(0x1F & NWOrbitLB.SelectedIndex);  //put in orbit only, no broadcast
             //Next add message index
-            PackBuf[tmpIndex++] = Convert.ToByte(String.Format("{0:X}", "69"), 16);  //This is the msg index tag
+            PackBuf[tmpIndex++] = TalbeRel.SimpleDataObjects.INT_MARK;  //This is the msg index tag
             // BitConverter writes in host byte order, low byte first on x86, so a MsgIndex of
             // 0x0102 goes out as 02 01.
-            LenBuf = BitConverter.GetBytes((UInt16)(mRunParmas.MsgIndex));
+            LenBuf = BitConverter.GetBytes(mRunParmas.MsgIndex);
             for (i = 0; i < 2; i++)
-                PackBuf[tmpIndex++] =  (byte)(LenBuf[i]);  //put in message index
-            String st2 = BitConverter.ToString(PackBuf);
+                PackBuf[tmpIndex++] = LenBuf[i];  //put in message index
             //Here goes th port number
-            PackBuf[tmpIndex++] = Convert.ToByte(String.Format("{0:X}", "69"), 16);  //This is the index tag
+            PackBuf[tmpIndex++] = TalbeRel.SimpleDataObjects.INT_MARK;  //This is the index tag
             LenBuf = BitConverter.GetBytes(mCmdSet.GetCmdPort());  //This is the port number
             for (i = 0; i < 2; i++)
-                PackBuf[tmpIndex++] = (byte)(LenBuf[i]);  //Port number
+                PackBuf[tmpIndex++] = LenBuf[i];  //Port number
             //Get the parameters in UI
-            ReturnVal = mCmdSet.ReadUIParams(ref PackBuf, ref tmpIndex,102);
-            String st3 = BitConverter.ToString(PackBuf);
+            ReturnVal = mCmdSet.ReadUIParams(ref PackBuf, ref tmpIndex, TalbeRel.Globals.SRDMAXDATALEN);
             if (ReturnVal == "")
             {
                 //Dispay the packet
@@ -500,33 +495,31 @@ public partial class MainFrm : Form
             int i;
             int tmpIndex = 0;
             //First, insert the IPv6 payload header
-            DataBuf[tmpIndex++] = Convert.ToByte(String.Format("{0:X}", "61"), 16);
-            DataBuf[tmpIndex++] = Convert.ToByte(String.Format("{0:X}", "08"), 16);  //8 byte address
+            DataBuf[tmpIndex++] = TalbeRel.SimpleDataObjects.BYTEARY_MARK;
+            DataBuf[tmpIndex++] = 8;  //8 byte address
             for (i = 0; i < 8; i++)
             {
                 DataBuf[tmpIndex++] = IPv6Adr[i];  //put in address
             }
             //Next, add the time stamp
-            DataBuf[tmpIndex++] = Convert.ToByte(String.Format("{0:X}", "6C"), 16);  //time stamp tag
+            DataBuf[tmpIndex++] = TalbeRel.SimpleDataObjects.LONG_MARK;  //time stamp tag
             timBuf = BitConverter.GetBytes(TalbeRel.UtilFunctions.ConvertToUnixTimestamp(DateTime.Now));
             for (i = 0; i < 4; i++)
-                DataBuf[tmpIndex++] = (byte)timBuf[i];  //put in time
+                DataBuf[tmpIndex++] = timBuf[i];  //put in time
             //Next add orbit
-            DataBuf[tmpIndex++] = Convert.ToByte(String.Format("{0:X}", "63"), 16);  //This is the orbit/broadcast tag
+            DataBuf[tmpIndex++] = TalbeRel.SimpleDataObjects.BYTE_MARK;  //This is the orbit/broadcast tag
             DataBuf[tmpIndex++] = OrbitAndTxType;
             //Next add message index
-            DataBuf[tmpIndex++] = Convert.ToByte(String.Format("{0:X}", "69"), 16);  //This is the msg index tag
-            tmpBuf = BitConverter.GetBytes((UInt16)(mRunParmas.MsgIndex));
+            DataBuf[tmpIndex++] = TalbeRel.SimpleDataObjects.INT_MARK;  //This is the msg index tag
+            tmpBuf = BitConverter.GetBytes(mRunParmas.MsgIndex);
             for (i = 0; i < 2; i++)
-                DataBuf[tmpIndex++] = (byte)(tmpBuf[i]);  //put in message index
-            String st2 = BitConverter.ToString(DataBuf);
+                DataBuf[tmpIndex++] = tmpBuf[i];  //put in message index
             //Here goes the port number
-            DataBuf[tmpIndex++] = Convert.ToByte(String.Format("{0:X}", "69"), 16);  //This is the index tag
+            DataBuf[tmpIndex++] = TalbeRel.SimpleDataObjects.INT_MARK;  //This is the index tag
             tmpBuf = BitConverter.GetBytes(Port);  //This is the port number
             for (i = 0; i < 2; i++)
-                DataBuf[tmpIndex++] = (byte)(tmpBuf[i]);  //Port number
+                DataBuf[tmpIndex++] = tmpBuf[i];  //Port number
             //Display
-            String st = BitConverter.ToString(DataBuf);
             if (!DontAppenMsg)
             {
                 for (i = 0; i < tmpIndex; i++)
@@ -726,7 +719,7 @@ public partial class MainFrm : Form
         void CommRxHandler()
         {
             int PacketLen;
-            byte[] tmpBuf = new byte[150];
+            byte[] tmpBuf = new byte[TalbeRel.Globals.UARTBUFFERSIZE];
             byte[] OTABuf = new byte[128];
             byte[] IPv6Adr = new byte[8];
             UInt32 Field = 0;
@@ -739,7 +732,7 @@ public partial class MainFrm : Form
 
             switch (ComDevice.GetMainCmd())  //Points input in OTA buffer
             {
-                case 74: //New packet
+                case (byte)TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_SRDBUFFER: //New packet
                    //Get the stream data here
                    OTABuf = ComDevice.GetRxPayloadBuffer();
                    PacketLen = ComDevice.GetRxPacketLen();
@@ -751,7 +744,7 @@ public partial class MainFrm : Form
                    if ((FreezeStreamCB.Checked == false) && MainTab.SelectedIndex == 0 && (blnFreezeStreamCB == false))
                        TalbeRel.EzDispItems.DisplayStreamFormated(ref OTABuf, StreamDataRTB, Is6LP);
                    //Just do the handshake here
-                   if (TalbeRel.OTAPacketParts.GetPort(ref OTABuf) == 1033)
+                   if (TalbeRel.OTAPacketParts.GetPort(ref OTABuf) == (int)TalbeRel.Globals.ANODEPORTS.PORT_REGISTER)
                    {
                        NodeMsgTB1.AppendText(DateTime.Now.ToLongTimeString() + "  Registration from " + TalbeRel.OTAPacketParts.AdrAryToString(IPv6Adr) + "\r\n");
                        // ORing with 0x0F sets the low four bits whatever the node reported, so an
@@ -760,14 +753,13 @@ public partial class MainFrm : Form
                        // DontAppenMsg is true so registration replies stay out of TxMsgTB. The
                        // reply goes back on the port read from the packet (1033), and MsgIndex
                        // still advances.
-                       int i = MakeOTACommand(tmpBuf, IPv6Adr, (byte)(orbit ), TalbeRel.OTAPacketParts.GetPort(ref OTABuf), true);
-                       String st = BitConverter.ToString(tmpBuf);
+                       int i = MakeOTACommand(tmpBuf, IPv6Adr, orbit, TalbeRel.OTAPacketParts.GetPort(ref OTABuf), true);
                        SendDataToEP(TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_ADDRESMESG,
                                  tmpBuf, i, "Sending request to node");
                    }
                    //Now process any formatting and payloads keyed off of the handshake port 1033 or port 1035
-                   if (TalbeRel.OTAPacketParts.GetPort(ref OTABuf) == 1033 ||
-                       TalbeRel.OTAPacketParts.GetPort(ref OTABuf) == 1035)
+                   if (TalbeRel.OTAPacketParts.GetPort(ref OTABuf) == (int)TalbeRel.Globals.ANODEPORTS.PORT_REGISTER ||
+                       TalbeRel.OTAPacketParts.GetPort(ref OTABuf) == (int)TalbeRel.Globals.ANODEPORTS.PORT_SMARTOBJS)
                    {
                        if (WSNetwork.PlaceNodeInNetworkAry(ref OTABuf, ref Field, PacketLen))
                        {
@@ -865,10 +857,8 @@ public partial class MainFrm : Form
                                                ss = "lblSensorYUnit" + (ListField).ToString();
                                                lbl = this.Controls.Find(ss, true).FirstOrDefault() as Label;
                                                lbl.Text = data.units;
-                                               lbl = this.Controls.Find(ss, true).FirstOrDefault() as Label;
                                                lbl.Visible = true;
                                                ss = "lblSensorXUnit" + (ListField).ToString();
-                                               lbl = this.Controls.Find(ss, true).FirstOrDefault() as Label;
                                                lbl = this.Controls.Find(ss, true).FirstOrDefault() as Label;
                                                lbl.Visible = true;
                                            }
@@ -882,7 +872,7 @@ public partial class MainFrm : Form
                        }
                    }
                    break;
-               case 76:  //Mesh config
+               case (byte)TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_GETCONFIG:  //Mesh config
                      string ChanTabFile = AppDomain.CurrentDomain.BaseDirectory +"\\config\\BrariRaISMChanTable.xml";
                      if (Is6LP == true)
                          ChanTabFile = AppDomain.CurrentDomain.BaseDirectory + "\\config\\BrariRaISMChanTable_6LP.xml";
@@ -902,10 +892,10 @@ public partial class MainFrm : Form
                      }
 
                      break;
-               case 67:  //Return to auto of auto
+               case (byte)TalbeRel.Globals.STANDARDCMDS.UART_SUBCMD_MUTE:  //Return to auto of auto
                    // Setting Checked raises MutePA_CB_CheckedChanged when the state changes, which
                    // sends IS_MUTEBS with the new value back out.
-                   if (TalbeRel.SimpleDataObjects.GetByteFromBuffer(0, ComDevice.GetRxBuffer(), 4, ComDevice.GetRxPacketLen()) == 0)
+                   if (TalbeRel.SimpleDataObjects.GetByteFromBuffer(0, ComDevice.GetRxBuffer(), TalbeRel.Globals.UART_PAYLOAD_START, ComDevice.GetRxPacketLen()) == 0)
                        MutePA_CB.Checked = false;
                    else MutePA_CB.Checked = true;
 
@@ -1113,20 +1103,20 @@ public partial class MainFrm : Form
                 {
                     // The 26-byte header is skipped. With PacketLen 60 and no stats the payload is
                     // 34 bytes; with stats at position 50 it is 24.
-                    payoadlen -= 26;
+                    payoadlen -= TalbeRel.OTAPacketParts.GetPayloadOffset;
                 }
                 else
                 {
-                    payoadlen = PacketLen - 26;
+                    payoadlen = PacketLen - TalbeRel.OTAPacketParts.GetPayloadOffset;
                 }
                 // A PacketLen below 26 gives a negative size. That throws into the catch, and null
                 // is returned.
                 byte[] buff = new byte[payoadlen];
-                Array.Copy(OTABuf, 26,buff, 0, payoadlen);
+                Array.Copy(OTABuf, TalbeRel.OTAPacketParts.GetPayloadOffset, buff, 0, payoadlen);
 
                 //Wi-sun use Len(2byte) ,output has multiple sensor, so the received packet has multiple datasets,
 
-                if (buff[0] == Convert.ToByte(String.Format("{0:X}", "69"), 16))
+                if (buff[0] == TalbeRel.SimpleDataObjects.INT_MARK)
                 {
                     datalst = TalbeRel.OTAPacketParts.updateSensorList(new byte[] { buff[1], buff[2]});
                     // Each of the three calls drops the first byte, removing the tag and the two
@@ -1134,7 +1124,6 @@ public partial class MainFrm : Form
                     buff = buff.Where((val, idx) => idx != 0).ToArray();
                     buff = buff.Where((val, idx) => idx != 0).ToArray();
                     buff = buff.Where((val, idx) => idx != 0).ToArray();
-                    String st = BitConverter.ToString(buff);
 
                     sensorname = TalbeRel.OTAPacketParts.GetSensorInformationStringType(ref buff);
                     sensordata = TalbeRel.OTAPacketParts.GetSensorInformationSingle(ref buff);
@@ -1310,9 +1299,9 @@ public partial class MainFrm : Form
         {
             // ClosingTimer runs every 5 ms. It moves to 2 before Application.Exit so the
             // re-entered FormClosing does not cancel again.
-            if (mRunParmas.FrmClosing == 1)
+            if (mRunParmas.FrmClosing == (int)TalbeRel.Globals.FRMCLOSING.FRM_CLOSING_WAITING_FOR_COMPLETE)
             {
-                mRunParmas.FrmClosing = 2;
+                mRunParmas.FrmClosing = (int)TalbeRel.Globals.FRMCLOSING.FRM_CLOSING_COM_DONE;
                 Application.Exit();
             }
         }
@@ -1323,13 +1312,13 @@ public partial class MainFrm : Form
             // The first close request is cancelled with FrmClosing set to 1. ClosingTimer then
             // sets it to 2 and calls Application.Exit, which raises this event again. That second
             // time it is let through.
-            if (mRunParmas.FrmClosing == 2)   //Everything has taken care of in ClosingTimer
+            if (mRunParmas.FrmClosing == (int)TalbeRel.Globals.FRMCLOSING.FRM_CLOSING_COM_DONE)   //Everything has taken care of in ClosingTimer
             {
                 e.Cancel = false;
             }
             else
             {
-                mRunParmas.FrmClosing = 1;
+                mRunParmas.FrmClosing = (int)TalbeRel.Globals.FRMCLOSING.FRM_CLOSING_WAITING_FOR_COMPLETE;
                 e.Cancel = true;         //Cancel close to finish up things
             }
         }
@@ -1527,7 +1516,7 @@ public partial class MainFrm : Form
             try
             {
                 if (mRunParmas.SelectedField >= WSNetwork.GetNoOfNodes) return;
-                cmbNodeAddrsList.SelectedIndex = (int)mRunParmas.SelectedField; ;
+                cmbNodeAddrsList.SelectedIndex = (int)mRunParmas.SelectedField;
                 MainTab.SelectedIndex = 3; 
             }
             catch
@@ -1612,7 +1601,7 @@ public partial class MainFrm : Form
                     return;
                 // An orbit above 15 has no list entry. The setter throws, and the catch leaves the
                 // address and tab unchanged.
-                NWOrbitLB.SelectedIndex = (int)TalbeRel.OTAPacketParts.GetOrbit(ref OrigBuf);
+                NWOrbitLB.SelectedIndex = TalbeRel.OTAPacketParts.GetOrbit(ref OrigBuf);
                 DeviceAdrTB.Text = TalbeRel.OTAPacketParts.GetIPv6AdrString(ref OrigBuf);
                 MainTab.SelectedIndex = 4;
             }

@@ -559,9 +559,6 @@ namespace _6LowAN_Demo_Kit
                 EdgeRouterStarted = false;
                 DeviceStarted.Clear();
                 tabMain.SelectedTab = tbIntermediate;
-                lock (lcklstdevices)
-                {
-                }
                 btnConnect.Focus();
             }
             catch
@@ -728,30 +725,30 @@ namespace _6LowAN_Demo_Kit
                 // Node1 and Node2.
                 switch (DeviceType)
                 {
-                    case 0:
+                    case (int)TalbeRel.Globals.NodeFunction.NF_UNCONFIGURED:
                         break;
-                    case 1:
+                    case (int)TalbeRel.Globals.NodeFunction.NF_ENDPOINT:
                         objDetectedDevices = lstobjDevices.SingleOrDefault(a => a.DeviceName == "EndPoint");
                         break;
-                    case 2:
+                    case (int)TalbeRel.Globals.NodeFunction.NF_ROUTER:
                         objDetectedDevices = lstobjDevices.SingleOrDefault(a => a.DeviceName == "Router");
                         break;
-                    case 3:
+                    case (int)TalbeRel.Globals.NodeFunction.NF_CENTRALPOINT:
                         objDetectedDevices = lstobjDevices.SingleOrDefault(a => a.DeviceName == "CenterPoint");
                         break;
-                    case 6:
+                    case (int)TalbeRel.Globals.NodeFunction.NF_6LN:
                         if (strDemoMode != "BNN")
                         {
                             objDetectedDevices = lstobjDevices.SingleOrDefault(a => a.DeviceName == "Node");
                         }
                         break;
-                    case 7:
+                    case (int)TalbeRel.Globals.NodeFunction.NF_6LR:
                         objDetectedDevices = lstobjDevices.SingleOrDefault(a => a.DeviceName == "Router");
                         break;
-                    case 8:
+                    case (int)TalbeRel.Globals.NodeFunction.NF_6LBR:
                         objDetectedDevices = lstobjDevices.SingleOrDefault(a => a.DeviceName == "BorderRouter");
                         break;
-                    case 9:
+                    case (int)TalbeRel.Globals.NodeFunction.NF_6LSNIFFER:
                         objDetectedDevices = lstobjDevices.SingleOrDefault(a => a.DeviceName == "Sniffer");
                         break;
                     default:
