@@ -423,7 +423,6 @@ public partial class MainFrm : Form
         private void FillOTABuffer(Boolean PostCmd)
         {
             string ReturnVal = string.Empty;
-            int PackLen;
             byte[] PackBuf = new byte[TalbeRel.Globals.SRDMAXDATALEN];
             byte[] LenBuf = new byte[2];
             byte[] tmSmpBuf = new byte[4];

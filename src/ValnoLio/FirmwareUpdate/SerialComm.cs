@@ -230,7 +230,7 @@ namespace ValnoLio.FirmwareUpdate
                         }
                     }
                 }
-                catch (Exception ex)
+                catch
                 {
                 }
             }
@@ -268,7 +268,7 @@ namespace ValnoLio.FirmwareUpdate
                 _retVal = (Instance.OpenSerialPort(Constants.PRIMARY_PORT, int.Parse(Constants.BAUDRATE), System.IO.Ports.Parity.None, 8, StopBits.One));
                
             }
-            catch (Exception ex)
+            catch
             {
             }
             return _retVal;
