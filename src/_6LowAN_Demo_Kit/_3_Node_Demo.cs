@@ -353,7 +353,7 @@ namespace _6LowAN_Demo_Kit
         /// </summary>
         /// <param name="sender">Object passed by raised event</param>
         /// <param name="e">Event argument/name</param>
-        private void button2_Click(object sender, EventArgs e)
+        private void btnBacktoIntermediate_Click(object sender, EventArgs e)
         {
             tabMain.SelectedTab = tbIntermediate;
         }
